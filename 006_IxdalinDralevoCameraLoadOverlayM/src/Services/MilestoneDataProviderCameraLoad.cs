@@ -1,0 +1,99 @@
+using System.Threading.Tasks;
+using Ixdalin.Dralevo.CameraLoadOverlay.Common.Helpers;
+using Ixdalin.Dralevo.CameraLoadOverlay.Common.Models;
+using Ixdalin.Dralevo.CameraLoadOverlay.Common.Services;
+using Microsoft.Extensions.Logging;
+using VideoOS.Platform;
+using VideoOS.Platform.Messaging;
+
+namespace Ixdalin.Dralevo.CameraLoadOverlay.MilestonePlugin.Client.Services;
+
+/// <summary>
+/// Retrieves camera load values using Milestone driver command
+/// </summary>
+public class MilestoneDataProviderCameraLoad: IDataProvider<CameraLoadData>, IDisposable
+{
+    private readonly ILogger<MilestoneDataProviderCameraLoad> logger;
+    private readonly object registeredReceiver;
+    /// <summary>
+    /// Replaced on each request, so only the most recent request can complete.
+    /// </summary>
+    private TaskCompletionSource<CameraLoadData>? dataReceived;
+    private FQID? camera;
+    private Guid? cameraId;
+
+    /// <summary>
+    /// ctor
+    /// </summary>
+    public MilestoneDataProviderCameraLoad(ILogger<MilestoneDataProviderCameraLoad> logger)
+    {
+        this.logger = logger;
+        // The receiver is registered for the object's whole lifetime and must be unregistered in
+        // Dispose, or the messaging environment keeps calling this instance.
+        registeredReceiver = EnvironmentManager.Instance.RegisterReceiver(OnReceive, new MessageIdFilter("Control.DriverResponse"));
+    }
+
+    /// <inheritdoc />
+    public void Dispose()
+    {
+        EnvironmentManager.Instance.UnRegisterReceiver(registeredReceiver);
+        GC.SuppressFinalize(this);
+    }
+
+    /// <inheritdoc/>
+    public Guid? CameraId
+    {
+        get => cameraId;
+        set
+        {
+            // Null is rejected, but an unknown id is accepted and leaves the camera null, so
+            // GetDataAsync then throws.
+            cameraId = value ?? throw new ArgumentNullException(nameof(value));
+            camera = Helpers.DriverHelper.GetCameraFqid(cameraId.Value);
+        }
+    }
+
+    /// <inheritdoc />
+    public async Task<CameraLoadData> GetDataAsync()
+    {
+        if (camera is null)
+        {
+            throw new InvalidOperationException($"{nameof(CameraId)} has to be set before calling this");
+        }
+
+        // Builds a single read request for the load register, which goes through the camera
+        // driver's rcp.xml command.
+        string cgiQueryString = RcpHelper.GetCgiQueryString(0x0CB5U, RcpPlusCommandBuilder.PayloadTypes.T_OCTET, RcpPlusCommandBuilder.Direction.READ, 1);
+
+        DriverCommandData driverCommandData = new()
+        {
+            Command = "GET:rcp.xml",
+            Parameter = cgiQueryString,
+            SyncObject = this,
+        };
+
+        EnvironmentManager.Instance.SendMessage(new Message("Control.DriverCommand", driverCommandData), camera);
+
+        // The completion source is created after the message is sent; a response arriving in
+        // between finds the previous source or none and is dropped.
+        dataReceived = new TaskCompletionSource<CameraLoadData>();
+
+        // Failed responses are ignored in OnReceive, so this await completes only when a
+        // successful response arrives.
+        return await dataReceived.Task;
+    }
+
+    private object? OnReceive(Message message, FQID destination, FQID sender)
+    {
+        // Responses meant for other providers carry a different sync object and are skipped.
+        if (message.Data is DriverResponseData { Success: true } driverResponseData &&
+            driverResponseData.SyncObject.Equals(this))
+        {
+            CameraLoadData? cameraLoadData = RcpHelper.ParseResponse(driverResponseData.Response);
+            // TrySetResult keeps a second response to the same request from throwing.
+            dataReceived?.TrySetResult(cameraLoadData);
+        }
+
+        return null;
+    }
+}

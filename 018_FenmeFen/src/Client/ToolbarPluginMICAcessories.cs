@@ -1,0 +1,65 @@
+using System;
+using VideoOS.Platform;
+using VideoOS.Platform.Client;
+using static BCA_Definition;
+using VideoOS.Platform.Messaging;
+using VideoOS.Platform.UI.Controls;
+using FenmeFen.Background;
+using System.Windows.Forms;
+using FenmeFen.Properties;
+using FenmeFen.Translation;
+
+namespace FenmeFen.Client
+{
+    /// <summary>
+    /// Toolbar plugin for the camera accessories button, such as IR light, white light, wiper and
+    /// washer.
+    /// </summary>
+    class ToolbarPluginMICAcessories : ViewItemToolbarPlugin
+    {
+        /// <summary>
+        /// This Id is the same value used by the rules and object properties plugins.
+        /// </summary>
+        static readonly Guid PluginId = new Guid("FC698CAF-0503-4FC7-87BA-CE9D3212D7D8");
+
+        public override Guid Id
+        {
+            get { return PluginId; }
+        }
+
+        public override string Name
+        {
+            get { return "Acessories Wiper"; }
+        }
+
+        public override ToolbarPluginOverflowMode ToolbarPluginOverflowMode
+        {
+            // AlwaysInOverflow keeps this button in the overflow menu, not the main toolbar.
+            get { return ToolbarPluginOverflowMode.AlwaysInOverflow; }
+        }
+
+        public override void Init()
+        {
+
+            // Register this plugin for the PTZ view items toolbar.
+            // Use the ViewItemIds to specify the type of ViewItems.
+            ViewItemToolbarPlaceDefinition.ViewItemIds =
+                new System.Collections.Generic.List<Guid> { ViewAndLayoutItem.CameraBuiltinId };
+
+            // Camera tiles in both Live and Playback get this button, in the Normal state only.
+            ViewItemToolbarPlaceDefinition.WorkSpaceIds =
+                new System.Collections.Generic.List<Guid> { ClientControl.LiveBuildInWorkSpaceId, ClientControl.PlaybackBuildInWorkSpaceId };
+
+            ViewItemToolbarPlaceDefinition.WorkSpaceStates =
+                new System.Collections.Generic.List<VideoOS.Platform.WorkSpaceState> { VideoOS.Platform.WorkSpaceState.Normal };
+        }
+
+        public override void Close()
+        { }
+
+        public override ViewItemToolbarPluginInstance GenerateViewItemToolbarPluginInstance()
+        {
+            return new MICAccessoriesToolbarInstance();
+        }
+    }
+}
