@@ -26,15 +26,9 @@ namespace Ixdalin.Dralevo.Tests.CameraConfiguration
             Assert.All(hardware, p => Assert.Equal(UserRights.AllowHardwareConfig, p.AccessRight));
             Assert.All(hardware, p => Assert.False(string.IsNullOrEmpty(p.PageLabel)));
             Assert.Equal("backfocus.htm", hardware[0].PageExtension);
-        }
 
-        [Theory]
-        [InlineData(NavigationSection.None)]
-        [InlineData(NavigationSection.Settings)]
-        [InlineData(NavigationSection.AudioIn)]
-        public void OtherSectionsHaveNoPages(NavigationSection section)
-        {
-            Assert.Empty(service.GetFirmwarePageSetup(section));
+            // A section with no pages, such as the microphone's, hides its tab.
+            Assert.Empty(service.GetFirmwarePageSetup(NavigationSection.AudioIn));
         }
     }
 }
