@@ -85,9 +85,6 @@ namespace Ixdalin.Dralevo.CameraLoadOverlay.Common.ViewModels
             // If no settings are stored, the defaults of a new CameraLoadOverlaySettings are used.
             var settings = settingsService.Load<CameraLoadOverlaySettings>("CameraLoadOverlaySettings") ?? new CameraLoadOverlaySettings();
             this.ApplySettings(settings);
-            // One fetch runs right away on the thread pool, so the overlay does not wait a full
-            // interval for its first data.
-            Task.Run(this.UpdateLoads);
         }
 
         /// <summary>
@@ -112,6 +109,9 @@ namespace Ixdalin.Dralevo.CameraLoadOverlay.Common.ViewModels
         protected override void OnActivated()
         {
             base.OnActivated();
+            // One fetch runs right away on the thread pool, so the overlay does not wait a full
+            // interval for its first data; activation comes after CameraId is set.
+            Task.Run(this.UpdateLoads);
             this.scheduler.Start();
         }
 

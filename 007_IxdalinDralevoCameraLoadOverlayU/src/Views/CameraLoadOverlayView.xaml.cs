@@ -1,4 +1,6 @@
 using System.Windows.Controls;
+using System.Windows.Input;
+using Ixdalin.Dralevo.CameraLoadOverlay.Common.ViewModels;
 
 namespace Ixdalin.Dralevo.CameraLoadOverlay.Ui.Views
 {
@@ -13,5 +15,9 @@ namespace Ixdalin.Dralevo.CameraLoadOverlay.Ui.Views
             // that content is only built and attached by this call.
             InitializeComponent();
         }
+
+        private void OnMouseEnter(object sender, MouseEventArgs e) => (this.DataContext as CameraLoadOverlayViewModel)?.MouseEnterCommand.Execute(null);
+
+        private void OnMouseLeave(object sender, MouseEventArgs e) => (this.DataContext as CameraLoadOverlayViewModel)?.MouseLeaveCommand.Execute(null);
     }
 }

@@ -1,0 +1,10 @@
+namespace Ixdalin.Dralevo.Wpf;
+
+/// <summary>
+/// The colour variant of a <see cref="ThemeType"/>.
+/// </summary>
+public enum ThemeColor
+{
+    Default,
+    Dark,
+}
