@@ -164,9 +164,9 @@ public sealed partial class FileSelectionViewModel : ObservableRecipient, IFileS
             this.ProgressAndStatusViewModel.Busy = false;
             this.ProjectLoaded = true;
             var lastOpenedFiles = this.LastOpenedFiles.ToList();
-            // Appended even if already present; the stored list is then read back and whatever the
-            // storage service returns is shown.
-            lastOpenedFiles.Add(this.ProjectPath);
+            // Put first, even if already present: the storage keeps the first ten distinct paths,
+            // so the list runs from the most recent. It is then read back and shown.
+            lastOpenedFiles.Insert(0, this.ProjectPath);
             await this.storageService.StoreLastOpenedFilesAsync(lastOpenedFiles.AsReadOnly()).ConfigureAwait(true);
             this.LastOpenedFiles = await this.storageService.GetLastOpenedFilesAsync().ConfigureAwait(true);
         }
