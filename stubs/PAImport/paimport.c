@@ -37,8 +37,13 @@ void *paConvertProjectFileToXml(const char *filename, const char *pwd)
         return finish(h, InvalidFileStream);
     }
 
-    fseek(f, 0, SEEK_END);
-    long size = ftell(f);
+    long size = fseek(f, 0, SEEK_END) == 0 ? ftell(f) : -1;
+    if (size < 0)
+    {
+        fclose(f);
+        return finish(h, InvalidFileStream);
+    }
+
     rewind(f);
     h->data = malloc(size + 1);
     h->data[fread(h->data, 1, size, f)] = '\0';
