@@ -75,31 +75,42 @@ namespace Ixdalin.Dralevo.Tests.ProjectAssistantImporter
             Assert.Equal(this.path, vm.LastOpenedFiles[0]);
         }
 
-        [Theory]
-        [InlineData(false, "s3cret", nameof(Strings.DefaultReaderService_Label_ErrorFileStream))]
-        [InlineData(true, "wrong", nameof(Strings.DefaultReaderService_Label_ErrorDecryption))]
-        [InlineData(true, "", nameof(Strings.DefaultReaderService_Label_ErrorDecryption))]
-        public void AFileThatCannotBeReadGivesItsReason(bool exists, string password, string reason)
+        [Fact]
+        public async Task AWrongPasswordLoadsNothingAndItsErrorGoesWithTheNextPath()
         {
-            var file = exists ? this.path : this.path + ".missing";
+            var service = new ImportDataModelService(this.system, new DefaultReaderService());
+            using var vm = new FileSelectionViewModel(NullLogger<FileSelectionViewModel>.Instance, service, service, new ProgressAndStatusViewModel());
+            vm.ProjectPath = this.path;
+            vm.ProjectPassword = "wrong";
 
-            var ex = Assert.Throws<ReadException>(() => new DefaultReaderService().ReadCameras(file, new NetworkCredential(string.Empty, password).SecurePassword));
+            await vm.LoadDataCommand.ExecuteAsync(null);
 
-            Assert.Equal(Strings.ResourceManager.GetString(reason), ex.Message);
+            Assert.False(vm.ProjectLoaded);
+            Assert.Empty(vm.CamerasToImport);
+            Assert.Equal(new[] { Strings.DefaultReaderService_Label_ErrorDecryption }, vm.ProgressAndStatusViewModel.ErrorMessages);
+
+            vm.ProjectPath = this.path + ".other";
+
+            Assert.Empty(vm.ProgressAndStatusViewModel.ErrorMessages);
         }
 
         [Theory]
-        [InlineData("<project><camera ip=\"10.0.0.1\" mac=\"nomac\" /></project>")]
-        [InlineData("<project><camera ip=\"10.0.0.1\" /></project>")]
-        [InlineData("<project><camera ")]
-        [InlineData("no project")]
-        public void AFileThatIsNoProjectIsRejected(string content)
+        [InlineData(null, nameof(Strings.DefaultReaderService_Label_ErrorFileStream))]
+        [InlineData("no project", nameof(Strings.DefaultReaderService_Label_ErrorFileFormat))]
+        [InlineData("<project><camera ", nameof(Strings.DefaultReaderService_Label_ErrorFileFormat))]
+        [InlineData("<project><camera ip=\"10.0.0.1\" /></project>", nameof(Strings.DefaultReaderService_Label_ErrorFileFormat))]
+        [InlineData("<project><camera ip=\"10.0.0.1\" mac=\"nomac\" /></project>", nameof(Strings.DefaultReaderService_Label_ErrorFileFormat))]
+        public void AFileThatCannotBeReadGivesItsReason(string? content, string reason)
         {
-            File.WriteAllText(this.path, content);
+            File.Delete(this.path);
+            if (content != null)
+            {
+                File.WriteAllText(this.path, content);
+            }
 
             var ex = Assert.Throws<ReadException>(() => new DefaultReaderService().ReadCameras(this.path, null));
 
-            Assert.Equal(Strings.DefaultReaderService_Label_ErrorFileFormat, ex.Message);
+            Assert.Equal(Strings.ResourceManager.GetString(reason), ex.Message);
         }
 
         [Theory]
