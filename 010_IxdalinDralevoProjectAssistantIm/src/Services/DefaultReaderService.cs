@@ -15,7 +15,8 @@ namespace Ixdalin.Dralevo.ProjectAssistantImporter.Common.Services;
 /// <summary>
 /// Turns the project file into XML through PAImportWrapper and reads one CameraData from each
 /// camera element (the README shows the XML). MACs come out as "AA-BB-CC-DD-EE-FF", positions in
-/// radians, and the recording server by name only (Guid.Empty) until it is matched with the system.
+/// radians (none without a latitude), and the recording server by name only (Guid.Empty) until it
+/// is matched with the system.
 /// </summary>
 public sealed class DefaultReaderService : IReaderService
 {
@@ -51,7 +52,7 @@ public sealed class DefaultReaderService : IReaderService
                     (string)e.Attribute("name") ?? string.Empty,
                     (string)e.Attribute("ip") ?? string.Empty,
                     BitConverter.ToString(mac.GetAddressBytes()),
-                    new GeoReference(Radians(e, "latitude"), Radians(e, "longitude"), (double?)e.Attribute("elevation") ?? 0.0),
+                    e.Attribute("latitude") == null ? null : new GeoReference(Radians(e, "latitude"), Radians(e, "longitude"), (double?)e.Attribute("elevation") ?? 0.0),
                     new DeviceCaps(
                         Enum<DeviceTypes>(e, "deviceType"),
                         Enum<PlatformTypes>(e, "platform"),
