@@ -59,6 +59,8 @@ namespace FenmeFen
             public bool hasAttributes { get; internal set; }
             public DrawRulesState rulesDisplay { get; internal set; }
             public EVCD_TrackerStateMode trackerState { get; internal set; }
+            public bool hasPanoramic { get; internal set; }
+            public EVCD_AutoFocusState autoFocusState { get; internal set; }
         }
 
 
@@ -279,6 +281,8 @@ namespace FenmeFen
                 _viewItemToolbarPlugins.Add(new ToolbarPluginTracker());
                 _viewItemToolbarPlugins.Add(new ToolbarPluginMICAcessories());
                 _viewItemToolbarPlugins.Add(new ToolbarPluginObjectProp());
+                _viewItemToolbarPlugins.Add(new ToolbarPluginDrawRules());
+                _viewItemToolbarPlugins.Add(new ToolbarPluginAutoFocus());
 
                 _backgroundPlugins.Add(new BIT_Background());
                 _optionsDialogPlugins.Add(new BIT_OptionsDialogPlugin());

@@ -1,3 +1,4 @@
+using Ixdalin.Dralevo.CommonMilestone.Camera;
 using Ixdalin.Dralevo.RcpPlusCommandBuilder;
 using System;
 using System.Collections.Concurrent;
@@ -11,7 +12,6 @@ using VideoOS.Platform;
 using VideoOS.Platform.Data;
 using VideoOS.Platform.Live;
 using VideoOS.Platform.Messaging;
-using VideoOS.Platform.Util;
 
 namespace FenmeFen.Background
 {
@@ -110,14 +110,14 @@ namespace FenmeFen.Background
         /// </summary>
         public void IsIxdalinHW()
         {
-			Background.BIT_DriverHelper.CameraDetails cd = null;
+			CameraDetails cd = null;
 
 			// detect Ixdalin HW
 			try
 			{
 				if (_CameraFQID.ServerId.UserContext != null)
 				{
-					cd = BIT_DriverHelper.DriverHelper.GetCameraDetails(_CameraFQID);
+					cd = CameraHelper.GetCameraDetails(_CameraFQID);
 					EnvironmentManager.Instance.Log(false, BCA_Definition.StaticName + ": ", "CamDetails: " + cd.Name + " : " + cd.Address + " : " + cd.Driver);
 				}
 				else
@@ -125,7 +125,7 @@ namespace FenmeFen.Background
 					IsIxdalin = IXDALINCam.NOT_SET;
 					return;
 				}
-				if (Background.BIT_DriverHelper.DriverHelper.IsIxdalinCamera(cd))
+				if (CameraHelper.IsIxdalinCamera(cd))
 				{
 					IsIxdalin = IXDALINCam.IS_IXDALIN;
 				}
@@ -133,7 +133,7 @@ namespace FenmeFen.Background
             catch (Exception ex)
             {
 				EnvironmentManager.Instance.Log(true, BCA_Definition.StaticName + ": SearchDefinition - ", ex.Message);
-				cd = new BIT_DriverHelper.CameraDetails("unknown", "unknown", "unknown");
+				cd = new CameraDetails("unknown", "unknown", "unknown");
 				IsIxdalin = IXDALINCam.NOT_IXDALIN;
 			}
 		}
@@ -352,7 +352,7 @@ namespace FenmeFen.Background
 			// The Tag must be a decimal string. GetBytes gives 8 bytes in machine byte order,
 			// which is little-endian on x86.
 			byte[] byteArray = BitConverter.GetBytes(Convert.ToUInt64((sender as Shape).Tag));
-			Background.BIT_Background.Instance.SendRcppDriverCommand(_CameraFQID, byteArray, PayloadTypes.T_OCTET, (ushort)Commands.AddClickTrackTarget,Direction.Write);
+			Background.BIT_Background.Instance.SendRcppDriverCommand(_CameraFQID, byteArray, PayloadTypes.T_OCTET, (ushort)Commands.AddClickTrackTarget,Direction.WRITE);
 		}
 
 		/// <summary>
@@ -391,8 +391,9 @@ namespace FenmeFen.Background
 				closeVCDDecoder();
 				_CameraFQID = null;
 
-				// Both _shapes and _bb1 must be at least MaxNofObjects long here.
-				for (int i = 0; i < Client.BIT_OptionsDialogPlugin.MaxNofObjects; i++)
+				// Both _shapes and _bb1 must be at least MaxNofObjects long here; they are made on
+				// the first drawing.
+				for (int i = 0; _shapes != null && i < Client.BIT_OptionsDialogPlugin.MaxNofObjects; i++)
 				{
 					_shapes[i].MouseEnter -= BIT_CameraObj_MouseEnter;
 					_shapes[i].MouseRightButtonDown -= BIT_CameraObj_MouseRightButtonDown;
@@ -406,7 +407,7 @@ namespace FenmeFen.Background
 					_outOfBoundsMarker[i] = null;
 				}
 
-				for (int i = 0; i < 32; ++i)
+				for (int i = 0; _primitive_Line != null && i < 32; ++i)
 				{
 					_primitive_Line[i] = null;
 					_primitive_Field[i] = null;

@@ -23,12 +23,14 @@ namespace FenmeFen.Background
     public enum PTZmode
     {
         NOT_SET  = 0,
+        UNKNOWN  = NOT_SET,
         IS_PTZ   = 1,
         NOT_PTZ  = 2
     }
     public enum IXDALINCam
     {
         NOT_SET = 0,
+        UNKOWN = NOT_SET,
         IS_IXDALIN = 1,
         NOT_IXDALIN = 2
     }

@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using VideoOS.Platform;
 using VideoOS.Platform.Client;
-using static BCA_Definition;
+using static FenmeFen.BCA_Definition;
 using VideoOS.Platform.Messaging;
 using VideoOS.Platform.UI.Controls;
 using System.Reflection;

@@ -76,9 +76,8 @@ namespace FenmeFen.Client
                         }
                     }
 
-                    _toolBarReceiver = null;
                     //save toolbar message for later
-                    _toolBarReceiver = tbm;
+                    _received = tbm;
 
                 }
             }

@@ -1,7 +1,7 @@
 using System;
 using VideoOS.Platform;
 using VideoOS.Platform.Client;
-using static BCA_Definition;
+using static FenmeFen.BCA_Definition;
 using VideoOS.Platform.Messaging;
 using FenmeFen.Background;
 
@@ -81,6 +81,20 @@ namespace FenmeFen.Client
                 Enabled = false;
             }
             return null;
+        }
+
+        /// <summary>
+        /// Turns the rules display of this tile's camera on or off; the background draws the
+        /// rules from the next frame on.
+        /// </summary>
+        public override void Activate()
+        {
+            FQID camera = BIT_Background.FindCurrentCamera(_viewItemInstance, _window);
+            if (camera == null)
+                return;
+            _received = BIT_Background._cameraCapaLookUptable.GetOrAdd(camera, _ => new ToolBarMessageData { CameraFQID = camera });
+            _received.rulesDisplay = _received.rulesDisplay == RULES_MODE.ENABLE ? RULES_MODE.DISABLE : RULES_MODE.ENABLE;
+            Tooltip = _received.rulesDisplay == RULES_MODE.ENABLE ? "Click to Disable Rules Display" : "Click to Enable Rules Display";
         }
 
         public override void Close()

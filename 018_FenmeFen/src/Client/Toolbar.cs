@@ -11,10 +11,9 @@ using VideoOS.Platform.UI.Controls;
 using FenmeFen.Background;
 using FenmeFen.Properties;
 using VideoOS.ConfigurationAPI;
-using static BCA_Definition;
+using static FenmeFen.BCA_Definition;
 using FenmeFen.Translation;
 using System.Text;
-using VideoOS.ConfigurationApi.ClientService;
 
 namespace FenmeFen.Client
 {

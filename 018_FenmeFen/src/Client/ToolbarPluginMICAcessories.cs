@@ -1,7 +1,7 @@
 using System;
 using VideoOS.Platform;
 using VideoOS.Platform.Client;
-using static BCA_Definition;
+using static FenmeFen.BCA_Definition;
 using VideoOS.Platform.Messaging;
 using VideoOS.Platform.UI.Controls;
 using FenmeFen.Background;

@@ -51,6 +51,87 @@ namespace FenmeFen.Translation {
         }
         
         /// <summary>
+        ///   Looks up a localized string similar to Auto Focus.
+        /// </summary>
+        internal static string AutoFocusTitel {
+            get {
+                return ResourceManager.GetString("AutoFocusTitel", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Auto Focus.
+        /// </summary>
+        internal static string AutoFocusToolTip {
+            get {
+                return ResourceManager.GetString("AutoFocusToolTip", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Full Range Refocus.
+        /// </summary>
+        internal static string AutoFocusToolFull {
+            get {
+                return ResourceManager.GetString("AutoFocusToolFull", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Local Range Refocus.
+        /// </summary>
+        internal static string AutoFocusToolLocal {
+            get {
+                return ResourceManager.GetString("AutoFocusToolLocal", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Far.
+        /// </summary>
+        internal static string DomeFocusFarTooll {
+            get {
+                return ResourceManager.GetString("DomeFocusFarTooll", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Near.
+        /// </summary>
+        internal static string DomeFocusNearTooll {
+            get {
+                return ResourceManager.GetString("DomeFocusNearTooll", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Auto.
+        /// </summary>
+        internal static string DomeFocusToolAuto {
+            get {
+                return ResourceManager.GetString("DomeFocusToolAuto", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Manual.
+        /// </summary>
+        internal static string DomeFocusToollManual {
+            get {
+                return ResourceManager.GetString("DomeFocusToollManual", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to One Push.
+        /// </summary>
+        internal static string DomeFocusToolOnePush {
+            get {
+                return ResourceManager.GetString("DomeFocusToolOnePush", resourceCulture);
+            }
+        }
+        
+        /// <summary>
         ///   Looks up a localized string similar to Heatmap.
         /// </summary>
         internal static string CheckBoxCounter {

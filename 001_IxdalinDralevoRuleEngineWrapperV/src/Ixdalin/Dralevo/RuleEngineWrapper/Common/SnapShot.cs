@@ -1,0 +1,15 @@
+namespace Ixdalin.Dralevo.RuleEngineWrapper.Common
+{
+    /// <summary>
+    /// A snapshot image of a detected object, as the metadata carries it.
+    /// </summary>
+    public struct SnapShot
+    {
+        public SnapShot(byte[] image)
+        {
+            Image = image;
+        }
+
+        public byte[] Image { get; }
+    }
+}

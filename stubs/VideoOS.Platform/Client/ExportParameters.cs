@@ -1,0 +1,8 @@
+// Stand-in for the host SDK (VideoOS.Platform.Client): what an export run writes.
+namespace VideoOS.Platform.Client
+{
+    public class ExportParameters
+    {
+        public string DestinationPath { get; set; }
+    }
+}
