@@ -114,10 +114,14 @@ namespace FenmeFen.Background
             if (cameraObj.IsIxdalin == IXDALINCam.IS_IXDALIN && BIT_OptionsDialogPlugin.EnablePlugin && _views.TryGetValue(cameraFqid.ObjectId, out var views))
             {
                 _cameraCapaLookUptable.TryGetValue(cameraFqid, out var choices);
-                foreach (var view in views)
+                // WPF shapes are made and changed on the client's UI thread.
+                ClientControl.Instance.CallOnUiThread(() =>
                 {
-                    cameraObj.DrawOverlay(view, choices);
-                }
+                    foreach (var view in views)
+                    {
+                        cameraObj.DrawOverlay(view, choices);
+                    }
+                });
             }
         }
 

@@ -42,8 +42,11 @@ namespace FenmeFen.Background
 
             _ResponseMessageParser = EnvironmentManager.Instance.RegisterReceiver(_ResponseHandler, new MessageIdFilter(MessageId.Control.DriverResponse));
             IsIxdalinHW();
+            // A camera whose driver names it gets no query from CheckIxdalinPTZ, whose reply
+            // would bring the capabilities: ask for them here.
+            bool driverSaysIxdalin = IsIxdalin == IXDALINCam.IS_IXDALIN;
             CheckIxdalinPTZ();
-            if (IsPTZ == PTZmode.IS_PTZ && IsIxdalin == IXDALINCam.IS_IXDALIN)
+            if (driverSaysIxdalin && IsPTZ == PTZmode.IS_PTZ)
             {
                 BIT_Background.Instance.SendRcppDriverCommand(_CameraFQID, null, PayloadTypes.T_OCTET, (ushort)Commands.Capabilities, Direction.READ);
             }

@@ -18,8 +18,8 @@ namespace FenmeFen.Background
         private EVCD_TrackerStateMode _mouseEventsFor = EVCD_TrackerStateMode.e_autotracking_undetermined_mode;
 
         /// <summary>
-        /// Puts the last decoded frame on the view: a shape per object (its box, in the view's
-        /// 0..1 coordinates), its class and attribute labels when the camera's toolbar choices say
+        /// Puts the last decoded frame on the view: unless the options' live mode disables them, a
+        /// shape per object (its box or shape, in the view's 0..1 coordinates), its class and attribute labels when the camera's toolbar choices say
         /// so, the trajectories and counters when the options say so, and the active rules when
         /// the rules display is on. In click mode the shapes take the click-to-track mouse events.
         /// </summary>
@@ -45,13 +45,17 @@ namespace FenmeFen.Background
             Brush objectBrush = BrushOf(Client.BIT_OptionsDialogPlugin.ColorRegularObject, Colors.Wheat);
             Brush traceBrush = BrushOf(Client.BIT_OptionsDialogPlugin.ColorObjectTrace, Colors.Green);
             int i = 0;
-            foreach (DetectedObject detected in _decoder_ruleEngine.Objects.Values.Where(o => o.BoundingBox.HasValue))
+            var objects = Client.BIT_OptionsDialogPlugin.EnableLiveBB == 0 ? Enumerable.Empty<DetectedObject>() : _decoder_ruleEngine.Objects.Values.Where(o => o.BoundingBox.HasValue);
+            foreach (DetectedObject detected in objects)
             {
                 if (i >= Client.BIT_OptionsDialogPlugin.MaxNofObjects || i >= _shapes.Length)
                     break;
                 var box = detected.BoundingBox.Value;
                 Polygon shape = _shapes[i];
-                shape.Points = new PointCollection { new Point(box.Left, box.Top), new Point(box.Right, box.Top), new Point(box.Right, box.Bottom), new Point(box.Left, box.Bottom) };
+                // The options' live mode: 1 bounding boxes, 2 the objects' shapes.
+                shape.Points = Client.BIT_OptionsDialogPlugin.EnableLiveBB == 2 && detected.Shape.Count > 0
+                    ? new PointCollection(detected.Shape.Select(p => new Point(p.X, p.Y)))
+                    : new PointCollection { new Point(box.Left, box.Top), new Point(box.Right, box.Top), new Point(box.Right, box.Bottom), new Point(box.Left, box.Bottom) };
                 shape.Stroke = detected.IsAlarming ? BrushOf(Client.BIT_OptionsDialogPlugin.ColorAlarmObject, Colors.Red) : objectBrush;
                 shape.Fill = new SolidColorBrush(Color.FromArgb(0x00, 0xFF, 0x00, 0x22));
                 shape.Tag = detected.ObjectId.ToString();

@@ -47,11 +47,13 @@ namespace Ixdalin.Dralevo.Tests.FenmeFen
             var camera = BIT_Background.FindPluginCameras().Single();
             var decoder = new Decoder();
             var source = new MetadataLiveSource(camera.Value) { LiveModeStart = true };
-            source.LiveContentEvent += (sender, content) => Assert.True(BIT_Background.DecodeMetadata(decoder, content.Content));
+            bool decoded = false;
+            source.LiveContentEvent += (sender, content) => decoded = BIT_Background.DecodeMetadata(decoder, content.Content);
             source.Init();
             site.SendFrame();
 
             Assert.Same(site.Camera, camera.Key);
+            Assert.True(decoded);
             Assert.Equal(new uint[] { 7, 9 }, decoder.Objects.Keys.OrderBy(k => k));
             Assert.Equal(128 / 255d, decoder[7].BoundingBox.Value.Right, 6);
             Assert.Equal(42u, decoder.CounterValues[1]);
