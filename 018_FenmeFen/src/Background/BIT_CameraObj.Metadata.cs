@@ -61,9 +61,9 @@ namespace FenmeFen.Background
         /// Decodes one metadata document and keeps its objects' trajectories and attributes, the
         /// counters and the tracker state; a document that does not decode is counted and skipped.
         /// </summary>
-        private void OnLiveContent(object sender, MetadataLiveContent content)
+        private void OnLiveContent(MetadataLiveSource sender, MetadataLiveContent content)
         {
-            if (_decoder_ruleEngine == null || !BIT_Background.DecodeMetadata(_decoder_ruleEngine, content.Content))
+            if (_decoder_ruleEngine == null || !BIT_Background.DecodeMetadata(_decoder_ruleEngine, content.Content.GetMetadataString()))
             {
                 _vcdDecoderetries++;
                 return;

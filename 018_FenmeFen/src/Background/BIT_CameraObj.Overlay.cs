@@ -101,9 +101,8 @@ namespace FenmeFen.Background
             }
 
             if (_overlays.TryGetValue(view, out Guid overlayId))
-                view.ShapesOverlayUpdate(overlayId, elements);
-            else
-                _overlays[view] = view.ShapesOverlayAdd(elements);
+                view.ActiveElementsOverlayRemove(overlayId);
+            _overlays[view] = view.ActiveElementsOverlayAdd(elements, new ActiveElementsOverlayRenderParameters());
         }
 
         private static Brush BrushOf(string htmlColor, Color fallback)

@@ -18,16 +18,16 @@ namespace VideoOS.Platform.Client
         /// <summary>The overlays on the view, by id.</summary>
         public Dictionary<Guid, List<FrameworkElement>> Overlays { get; } = new Dictionary<Guid, List<FrameworkElement>>();
 
-        public Guid ShapesOverlayAdd(List<FrameworkElement> elements)
+        public Guid ActiveElementsOverlayAdd(List<FrameworkElement> elements, ActiveElementsOverlayRenderParameters renderParameters)
         {
             var id = Guid.NewGuid();
             Overlays[id] = elements;
             return id;
         }
 
-        public void ShapesOverlayUpdate(Guid overlayId, List<FrameworkElement> elements)
+        public void ActiveElementsOverlayRemove(Guid overlayId)
         {
-            Overlays[overlayId] = elements;
+            Overlays.Remove(overlayId);
         }
     }
 }

@@ -1,16 +1,19 @@
-// Stand-in for the host SDK (VideoOS.Platform.Live): one live metadata document of a device.
+// Stand-in for the host SDK (VideoOS.Platform.Live): one live metadata document of a device and
+// the time it came.
 using System;
+using VideoOS.Platform.Metadata;
 
 namespace VideoOS.Platform.Live
 {
-    public class MetadataLiveContent : EventArgs
+    public class MetadataLiveContent
     {
-        public MetadataLiveContent(string content)
+        public MetadataLiveContent(MetadataContent content, DateTime beginTime)
         {
             Content = content;
+            BeginTime = beginTime;
         }
 
-        /// <summary>The metadata XML.</summary>
-        public string Content { get; }
+        public MetadataContent Content { get; }
+        public DateTime BeginTime { get; }
     }
 }

@@ -22,7 +22,7 @@ namespace VideoOS.Platform.Live
         public Item Item { get; }
         public bool LiveModeStart { get; set; }
 
-        public event EventHandler<MetadataLiveContent> LiveContentEvent;
+        public event MetadataLiveContentHandler LiveContentEvent;
 
         public void Init()
         {
@@ -38,7 +38,7 @@ namespace VideoOS.Platform.Live
         private object OnMetadata(Message message, FQID destination, FQID sender)
         {
             if (LiveModeStart && message.Data is string xml)
-                LiveContentEvent?.Invoke(this, new MetadataLiveContent(xml));
+                LiveContentEvent?.Invoke(this, new MetadataLiveContent(new Metadata.MetadataContent(xml), DateTime.Now));
             return null;
         }
     }

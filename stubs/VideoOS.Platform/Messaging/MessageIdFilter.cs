@@ -13,7 +13,7 @@ namespace VideoOS.Platform.Messaging
         public string MessageId { get; }
         public FQID Destination { get; }
 
-        internal bool Matches(Message message, FQID destination)
+        internal virtual bool Matches(Message message, FQID destination)
         {
             return message.MessageId == MessageId && (Destination == null || Destination.EqualGuids(destination));
         }

@@ -48,7 +48,7 @@ namespace Ixdalin.Dralevo.Tests.FenmeFen
             var decoder = new Decoder();
             var source = new MetadataLiveSource(camera.Value) { LiveModeStart = true };
             bool decoded = false;
-            source.LiveContentEvent += (sender, content) => decoded = BIT_Background.DecodeMetadata(decoder, content.Content);
+            source.LiveContentEvent += (sender, content) => decoded = BIT_Background.DecodeMetadata(decoder, content.Content.GetMetadataString());
             source.Init();
             site.SendFrame();
 
