@@ -426,7 +426,9 @@ namespace Ixdalin.Dralevo.Rtsp.Client
         (bool needMoreData, byte[] bufferPostProcessing) HandleResponse(byte[] data)
         {
             // we read as much data as we can on top of the previous leftovers, convert to string and look for the actual response
-            var str = Encoding.Default.GetString(data).TrimEnd('\0');
+            // ISO-8859-1 maps each byte to one char and back, so RTP bytes that follow the reply in
+            // the same read survive the round trip.
+            var str = Encoding.GetEncoding(28591).GetString(data).TrimEnd('\0');
             if (String.IsNullOrWhiteSpace(str))
             {
                 // Whitespace alone cannot be parsed, so the bytes are kept and more data is read.
@@ -456,7 +458,7 @@ namespace Ixdalin.Dralevo.Rtsp.Client
 
             // Any text left after the reply is turned back into bytes so the receiver loop can
             // parse it next, for example a following '$' packet.
-            byte[] leftBytes = Encoding.Default.GetBytes(left);
+            byte[] leftBytes = Encoding.GetEncoding(28591).GetBytes(left);
             // needMoreData is always false at this point, so the leftover bytes are parsed before
             // the socket is read again.
             return (needMoreData, leftBytes); // Continue receiving more data
@@ -464,8 +466,9 @@ namespace Ixdalin.Dralevo.Rtsp.Client
 
         async Task<TResponse> SendRequestAndReceiveResponseAsync<TResponse>(Request request, CancellationToken cancellationToken) where TResponse : Response
         {
-            // prepare a task completion source to wait for the response
-            var tcs = new TaskCompletionSource<string>();
+            // prepare a task completion source to wait for the response; the caller goes on off the
+            // receiver thread, so a caller that blocks does not stop the receipt of replies and media
+            var tcs = new TaskCompletionSource<string>(TaskCreationOptions.RunContinuationsAsynchronously);
             // The waiter is registered before the request is sent. This means a reply that arrives
             // quickly on the receiver thread always finds it. Reusing a CSeq replaces the earlier
             // waiter.
@@ -499,7 +502,7 @@ namespace Ixdalin.Dralevo.Rtsp.Client
                                 // Use DigestClientAuthentication to re-sign the request
                                 auth.Initialize(response.Header.WwwAuthenticate);
                                 // Re-send the request with authentication
-                                tcs = pendingResponses[request.Header.CSeq] = new TaskCompletionSource<string>();
+                                tcs = pendingResponses[request.Header.CSeq] = new TaskCompletionSource<string>(TaskCreationOptions.RunContinuationsAsynchronously);
                                 await SendAsync(request, cancellationToken).ConfigureAwait(false);
                                 
                                 using (var cts2 = CancellationTokenSource.CreateLinkedTokenSource(cancellationToken))

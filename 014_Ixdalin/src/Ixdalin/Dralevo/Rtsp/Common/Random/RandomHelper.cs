@@ -70,9 +70,8 @@ public static class RandomHelper
         // Eight bytes are drawn but only the first four are used.
         var bytes = new byte[8];
         RandomHelper.Rand.GetBytes(bytes);
-        // Dividing by 2^32 - 1 makes the result 1.0 when all four bytes are 0xFF, so the upper
-        // bound is reachable.
-        return BitConverter.ToUInt32(bytes, 0) / 4294967295.0;
+        // Dividing by 2^32 keeps the result below 1.0, so GetInt(n) stays below n.
+        return BitConverter.ToUInt32(bytes, 0) / 4294967296.0;
     }
 
     /// <summary>

@@ -4,7 +4,7 @@ using Ixdalin.Dralevo.Rtsp.Common.Exceptions;
 using Ixdalin.Dralevo.Rtsp.Common.Extensions;
 using Ixdalin.Dralevo.Rtsp.Common.Requests;
 using Ixdalin.Dralevo.Rtsp.Common.Responses;
-using Ixdalin.Dralevo.RtspMetadataServer;
+using Ixdalin.Dralevo.Rtsp.Server;
 using Microsoft.Extensions.Logging;
 using System;
 using System.Collections.Generic;
@@ -115,6 +115,36 @@ namespace Ixdalin.Dralevo.Rtsp.Common.Rtsp
             // Uses the first public constructor of T and expects it to take (FirstLine, Header,
             // Body) in that order.
             return (T)typeof(T).GetConstructors().First().Invoke(args);
+        }
+
+        /// <summary>
+        /// Reads the first whole message of a stream's text: the start line and headers up to the
+        /// blank line, then Content-Length characters of body. Returns null with needMoreData set
+        /// while the message is not complete; left is the text after the message.
+        /// </summary>
+        public static T TryDeserialize<T>(string rtspString, out string left, out bool needMoreData)
+            where T : Message
+        {
+            left = rtspString ?? string.Empty;
+            int headerEnd = left.IndexOf(LineSeparator + LineSeparator, StringComparison.Ordinal);
+            needMoreData = headerEnd < 0;
+            if (needMoreData)
+            {
+                return null;
+            }
+
+            int bodyStart = headerEnd + (2 * LineSeparator.Length);
+            Match contentLength = Regex.Match(left.Substring(0, headerEnd), @"\r\nContent-Length: (\d+)");
+            int messageLength = bodyStart + (contentLength.Success ? int.Parse(contentLength.Groups[1].Value, CultureInfo.InvariantCulture) : 0);
+            needMoreData = left.Length < messageLength;
+            if (needMoreData)
+            {
+                return null;
+            }
+
+            string message = left.Substring(0, messageLength);
+            left = left.Substring(messageLength);
+            return Deserialize<T>(message);
         }
 
         /// <summary>
@@ -421,7 +451,7 @@ namespace Ixdalin.Dralevo.Rtsp.Common.Rtsp
                 throw new RtspException("Transport missing interleaved parameter");
             }
 
-            return new Transport(specifier, delivery, start, end);
+            return new TcpTransport(specifier, delivery, start, end);
         }
 
         private static DigestAuthorizationRequest ParseDigestAuthorizationRequest(string str)
@@ -747,7 +777,8 @@ namespace Ixdalin.Dralevo.Rtsp.Common.Rtsp
         {
             // An empty Delivery produces ";;". ParseTransport would reject the empty parameter
             // between the two semicolons.
-            return string.Format("{0};{1};interleaved={2}-{3}", transport.Specifier, transport.Delivery, transport.InterleavedStart, transport.InterleavedEnd);
+            var tcp = (TcpTransport)transport;
+            return string.Format("{0};{1};interleaved={2}-{3}", tcp.Specifier, tcp.Delivery, tcp.InterleavedStart, tcp.InterleavedEnd);
         }
 
         private static string StringifyDigestAuthorizationRequest(DigestAuthorizationRequest digestAuthorizationRequest)

@@ -1,0 +1,72 @@
+using System;
+using System.Security.Cryptography;
+using System.Text;
+using Ixdalin.Dralevo.Rtsp.Common;
+using Ixdalin.Dralevo.Rtsp.Common.Base;
+using Ixdalin.Dralevo.Rtsp.Common.Exceptions;
+using Ixdalin.Dralevo.Rtsp.Common.Responses;
+using Ixdalin.Dralevo.Rtsp.Common.Rtp;
+using Ixdalin.Dralevo.Rtsp.Common.Rtsp;
+using Ixdalin.Dralevo.Rtsp.Common.Sdp;
+using Xunit;
+
+namespace Ixdalin.Dralevo.Tests.Rtsp
+{
+    /// <summary>
+    /// Rules of 014's protocol code that the client's jobs rest on.
+    /// </summary>
+    public class RtspProtocolTests
+    {
+        [Fact]
+        public void TryDeserializeWaitsForTheWholeReplyAndLeavesWhatFollows()
+        {
+            const string reply = "RTSP/1.0 200 OK\r\nCSeq: 2\r\nContent-Type: application/sdp\r\nContent-Length: 5\r\n\r\nv=0\r\n";
+
+            Assert.Null(RtspSerializer.TryDeserialize<Response>(reply.Substring(0, 30), out _, out bool noHeaderEnd));
+            Assert.Null(RtspSerializer.TryDeserialize<Response>(reply.Substring(0, reply.Length - 2), out _, out bool shortBody));
+            var whole = RtspSerializer.TryDeserialize<DescribeResponse>(reply + "$\u0000\u0000\u000c", out string left, out bool more);
+
+            Assert.True(noHeaderEnd && shortBody);
+            Assert.False(more);
+            Assert.Equal("$\u0000\u0000\u000c", left);
+            Assert.Equal(2u, whole.Header.CSeq);
+            Assert.Equal("v=0\r\n", whole.Body.Content);
+        }
+
+        [Fact]
+        public void ReplyWithoutCSeqOrWithUnknownStatusIsRefused()
+        {
+            Assert.Throws<RtspException>(() => RtspSerializer.Deserialize<Response>("RTSP/1.0 200 OK\r\nSession: 1\r\n\r\n"));
+            Assert.Throws<RtspException>(() => RtspSerializer.Deserialize<Response>("RTSP/1.0 299 Odd\r\nCSeq: 1\r\n\r\n"));
+        }
+
+        [Fact]
+        public void DigestResponseFollowsRfc2617()
+        {
+            using var md5 = MD5.Create();
+
+            string response = DigestAuthentication.CalcResponse(md5, "Mufasa", "testrealm@host.com", "Circle Of Life",
+                RtspMethod.DESCRIBE, "/dir/index.html", "dcd98b7102dd2f0e8b11d0f600bfb0c093", 1, "0a4f113b", "auth");
+
+            Assert.Equal("eb8af4678a7d127d0b4f513f90100c6e", response);
+        }
+
+        [Fact]
+        public void MalformedSdpLineIsRefused()
+        {
+            Assert.Throws<RtspException>(() => SdpParser.Parse("v=0\r\nm=application 0\r\n"));
+            Assert.Throws<RtspException>(() => SdpParser.Parse(" "));
+        }
+
+        [Fact]
+        public void InterleavedPacketStartsWithDollarChannelAndLength()
+        {
+            var rtp = new RtpPacket(98, Encoding.ASCII.GetBytes("abc")) { SequenceNumber = 7, Marker = true };
+
+            byte[] framed = new InterleavedRtpPacket(rtp, 2).Data.ToArray();
+
+            Assert.Equal(new byte[] { (byte)'$', 2, 0, 15, 0x80, 0x80 | 98, 0, 7 }, framed.AsSpan(0, 8).ToArray());
+            Assert.Equal("abc", Encoding.ASCII.GetString(framed, 16, 3));
+        }
+    }
+}
