@@ -88,6 +88,17 @@ namespace Ixdalin.Dralevo.Tests.Rtsp
         }
 
         [Fact]
+        public async Task SignedRequestsStayValidPastTheNinthNonceCount()
+        {
+            await SetupMetadataAsync();
+
+            for (int i = 0; i < 10; i++)
+            {
+                Assert.Equal(StatusCode.OK, (await client.SetParameterAsync()).StatusLine.StatusCode);
+            }
+        }
+
+        [Fact]
         public async Task DescribeGivesTheStreamsOfTheSdp()
         {
             var sdp = (await client.DescribeAsync()).ParseSdp();

@@ -524,9 +524,9 @@ namespace Ixdalin.Dralevo.Rtsp.Common.Rtsp
 
             try
             {
-                // nc is parsed as decimal. For example "00000001" becomes 1, and Stringify writes
-                // it back zero-padded to eight digits.
-                return new DigestAuthorizationRequest(username, realm, nonce, uri, qop, uint.Parse(nc, CultureInfo.InvariantCulture), cnonce, response, opaque);
+                // nc is eight hex digits (RFC 2617), as the digest hashes it. For example
+                // "0000000a" becomes 10, and Stringify writes it back the same way.
+                return new DigestAuthorizationRequest(username, realm, nonce, uri, qop, uint.Parse(nc, NumberStyles.HexNumber, CultureInfo.InvariantCulture), cnonce, response, opaque);
             }
             catch (Exception ex) when (ex is ArgumentNullException || ex is OverflowException || ex is FormatException)
             {
@@ -788,7 +788,7 @@ namespace Ixdalin.Dralevo.Rtsp.Common.Rtsp
                       "nonce=" + "\"" + digestAuthorizationRequest.Nonce + "\", " +
                       "uri=" + "\"" + digestAuthorizationRequest.Uri + "\", " +
                       "qop=" + "\"" + digestAuthorizationRequest.QualityOfProtection + "\", " +
-                      string.Format("nc=" + "\"{0:00000000}\", ", digestAuthorizationRequest.NonceCount) +
+                      string.Format("nc=" + "\"{0:x8}\", ", digestAuthorizationRequest.NonceCount) +
                       "cnonce=" + "\"" + digestAuthorizationRequest.ClientNonce + "\", " +
                       "response=" + "\"" + digestAuthorizationRequest.Response + "\", " +
                       "opaque=" + "\"" + digestAuthorizationRequest.Opaque + "\"";
