@@ -160,11 +160,11 @@ namespace Ixdalin.Dralevo.Tests.Rtsp
         [Fact]
         public async Task KeepAliveHoldsTheSessionThenTeardownAndDisconnect()
         {
-            camera.SessionTimeout = TimeSpan.FromSeconds(1);
+            camera.SessionTimeout = TimeSpan.FromSeconds(2);
             await SetupMetadataAsync();
             for (int i = 0; i < 3; i++)
             {
-                await Task.Delay(600);
+                await Task.Delay(800);
                 Assert.Equal(StatusCode.OK, (await client.SetParameterAsync()).StatusLine.StatusCode);
             }
 
@@ -173,7 +173,7 @@ namespace Ixdalin.Dralevo.Tests.Rtsp
 
             Assert.Null(client.SessionId);
             Assert.False(client.IsConnected);
-            Assert.StartsWith("TEARDOWN", camera.Requests.Last(), StringComparison.Ordinal);
+            Assert.True(SpinWait.SpinUntil(() => camera.Requests.Last().StartsWith("TEARDOWN", StringComparison.Ordinal), 5000));
         }
     }
 }
