@@ -36,5 +36,11 @@ namespace VideoOS.Platform
         {
             return Items.Where(i => i.FQID.Kind == kind).ToList();
         }
+
+        /// <summary>The item with this object id and kind, or null.</summary>
+        public Item GetItem(System.Guid id, System.Guid kind)
+        {
+            return Items.FirstOrDefault(i => i.FQID.ObjectId == id && i.FQID.Kind == kind);
+        }
     }
 }

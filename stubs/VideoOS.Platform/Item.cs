@@ -22,5 +22,11 @@ namespace VideoOS.Platform
         {
             return Configuration.Instance.Items.Where(i => i.FQID.ParentId == FQID.ObjectId).ToList();
         }
+
+        /// <summary>The other devices of this item's hardware (same parent), e.g. a camera's metadata device.</summary>
+        public List<Item> GetRelated()
+        {
+            return Configuration.Instance.Items.Where(i => i.FQID.ParentId == FQID.ParentId && !i.FQID.EqualGuids(FQID)).ToList();
+        }
     }
 }

@@ -2,6 +2,7 @@
 // host calls Init and then reads the lists Init filled.
 using System;
 using System.Collections.Generic;
+using VideoOS.Platform.Admin;
 using VideoOS.Platform.Background;
 using VideoOS.Platform.Client;
 using VideoOS.Platform.RuleAction;
@@ -39,5 +40,9 @@ namespace VideoOS.Platform
         public virtual void Close()
         {
         }
+
+        public virtual string SharedNodeName => "";
+        public virtual List<ItemNode> ItemNodes => new List<ItemNode>();
+        public virtual ICollection<TabPlugin> TabPlugins => new List<TabPlugin>();
     }
 }

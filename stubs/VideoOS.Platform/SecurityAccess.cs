@@ -23,5 +23,11 @@ namespace VideoOS.Platform
                     throw new UnauthorizedAccessException(securityAction + " is not granted");
             }
         }
+
+        /// <summary>Takes a granted security action back from the logged-in user.</summary>
+        public static void Revoke(Guid pluginId, string securityAction)
+        {
+            lock (_granted) { _granted.Remove(pluginId + "/" + securityAction); }
+        }
     }
 }

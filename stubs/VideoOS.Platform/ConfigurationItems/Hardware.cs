@@ -16,10 +16,16 @@ namespace VideoOS.Platform.ConfigurationItems
             Model = model;
             Address = address;
             HardwareDriverSettingsFolder = new HardwareDriverSettingsFolder(item);
+            Guid = id;
         }
 
         public string Model { get; }
         public string Address { get; }
         public HardwareDriverSettingsFolder HardwareDriverSettingsFolder { get; }
+
+        public Guid Guid { get; }
+
+        /// <summary>The site's cameras whose parent is this hardware.</summary>
+        public CameraFolder CameraFolder => new CameraFolder(Guid);
     }
 }

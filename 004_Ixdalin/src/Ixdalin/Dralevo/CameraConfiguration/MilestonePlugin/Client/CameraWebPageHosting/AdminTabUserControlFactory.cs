@@ -37,7 +37,7 @@ internal sealed class AdminTabUserControlFactory(
     {
         Dictionary<Guid, NavigationSection> itemKindToSectionMapping = new()
         {
-            { Kind.Hardware, NavigationSection.Settings },
+            { Kind.Hardware, NavigationSection.Hardware },
             { Kind.Camera, NavigationSection.Video },
             { Kind.Metadata, NavigationSection.Metadata },
             { Kind.Microphone, NavigationSection.AudioIn },

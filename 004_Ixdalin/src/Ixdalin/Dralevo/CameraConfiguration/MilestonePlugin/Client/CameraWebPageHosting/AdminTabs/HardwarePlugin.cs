@@ -8,7 +8,7 @@ using Microsoft.Extensions.Logging;
 using VideoOS.Platform;
 
 /// <summary>
-/// Tab for hardware items, which show the Settings section of the firmware pages.
+/// Tab for hardware items, which show the Hardware section of the firmware pages.
 /// </summary>
 internal sealed class HardwarePlugin(
     IFirmwareWebpageHostConfigService webPageNavigation,

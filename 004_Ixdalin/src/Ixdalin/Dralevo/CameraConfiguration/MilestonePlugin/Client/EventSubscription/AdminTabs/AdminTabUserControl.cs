@@ -76,10 +76,10 @@ internal sealed class AdminTabUserControl : TabUserControl
         foreach (var childItem in hardwareDeviceEventConfigItem.HardwareDeviceEventChildItems)
         {
             // Children are matched by display name, so duplicate names all take the first match's
-            // state.
+            // state; an event missing from the tree keeps its enabled state.
             var isActive = _eventSubscriptionViewModel.AvailableEvents
                 .SelectMany(t => t.Children)
-                .FirstOrDefault(child => child.Name == childItem.DisplayName).IsEnabled;
+                .FirstOrDefault(child => child.Name == childItem.DisplayName)?.IsEnabled ?? childItem.Enabled;
             childItem.Enabled = isActive;
             childItem.EventUsed = isActive;
 

@@ -44,7 +44,7 @@ internal sealed class CameraPlugin : TabPlugin
     {
         return new AdminTabUserControl(
             this.logger,
-            PluginDefinition.ServiceProvider.GetRequiredService<EventSubscriptionViewModel>(),
+            Client.PluginDefinition.ServiceProvider.GetRequiredService<EventSubscriptionViewModel>(),
             associatedItem);
     }
 
