@@ -81,6 +81,17 @@ namespace Ixdalin.Dralevo.Tests.CameraConfiguration
         }
 
         [Fact]
+        public void EventsAreGroupedByTheirFirstBracketedName()
+        {
+            // GroupedByCategory's rule; the tree nodes it makes hold WPF views.
+            var group = typeof(HardwareDeviceEventExtensions).GetMethod("ExtractEventGroupName", BindingFlags.NonPublic | BindingFlags.Static);
+            string Of(string name) => (string)group.Invoke(null, new object[] { name });
+            Assert.Equal("Video", Of("Motion [Video] started [Alarm]"));
+            Assert.Equal("SD Card", Of("sd card failure"));
+            Assert.Equal("Other events", Of("Input 1"));
+        }
+
+        [Fact]
         public void EachWebPageTabNeedsTheRightOfItsPages()
         {
             var site = new CameraConfigurationSite();
