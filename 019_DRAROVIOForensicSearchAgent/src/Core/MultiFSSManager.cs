@@ -76,7 +76,7 @@ namespace DRAROVIO.ForensicSearchAgent.Core
         }
 
         /// <summary>
-        /// Guid.Empty matches any worker; either way only the first match is cancelled.
+        /// Guid.Empty cancels every worker; any other id cancels the worker with that id.
         /// </summary>
         public void CancelSearch(Guid transactionId)
         {
@@ -86,7 +86,8 @@ namespace DRAROVIO.ForensicSearchAgent.Core
                 {
                     searchWorker.CancelSearch = true;
                     searchWorker.CancelAsync();
-                    return;
+                    if (transactionId != Guid.Empty)
+                        return;
                 }
             }
         }

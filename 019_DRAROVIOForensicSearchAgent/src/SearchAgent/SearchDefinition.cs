@@ -412,6 +412,8 @@ namespace DRAROVIO.ForensicSearchAgent.SearchAgent
                 case SearchCriteriaChangeType.ScopeChanged:
                     CancelCurrentSearch(Guid.Empty);
                 UpdateListOfActivateCameras(false);
+                    if (SearchCriteria.GetFilterValues(IVASearchFilter).FirstOrDefault() is FilterValueIVA scopedFilter)
+                        scopedFilter.ScopeChanged = true;
                     UpdateInlineFilter();
                     break;
                 case SearchCriteriaChangeType.SearchFilterValueChanged:
@@ -718,7 +720,7 @@ namespace DRAROVIO.ForensicSearchAgent.SearchAgent
             // the result end.
             DateTime utcStart = e.VcdDateTime.ToUniversalTime();
             EnvironmentManager.Instance.Log(true, PluginDefinition.StaticName + ": SearchDefinition", "OnSearchHandlerResultNotification - StartTime from Milestone: " + utcStart.ToString() + " duration: " + e.SearchObjectEvent.DurationInMs.ToString());
-            DateTime startTime = utcStart.AddMilliseconds((long)(UInt64.MaxValue * e.SearchObjectEvent.DurationInMs));
+            DateTime startTime = utcStart.AddMilliseconds(-(double)e.SearchObjectEvent.DurationInMs);
             var detailedTitle = "# " + e.SearchObjectEvent.RuleId.ToString() + ": " + e.RuleName;
 
             // Events whose computed start lies before the scope start are dropped without a

@@ -2,7 +2,6 @@ using System.Windows.Controls;
 
 using DRAROVIO.ForensicSearchAgent.SearchAgent;
 using DRAROVIO.ForensicSearchAgent.SearchAgent.StatusContainer;
-using DRAROVIO.ForensicSearchAgent.Extensions;
 
 namespace DRAROVIO.ForensicSearchAgent.SearchUserControl
 {

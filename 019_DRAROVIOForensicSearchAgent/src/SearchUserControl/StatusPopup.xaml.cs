@@ -8,7 +8,6 @@ using System.Windows.Controls;
 using System.Windows.Threading;
 
 using DRAROVIO.ForensicSearchAgent.SearchAgent;
-using DRAROVIO.ForensicSearchAgent.Extensions;
 using DRAROVIO.ForensicSearchAgent.Core;
 using System.Windows.Forms.Integration;
 using DRAROVIO.ForensicSearchAgent.SearchAgent.StatusContainer;

@@ -61,17 +61,13 @@ internal sealed class FilterWindowPosition : ConfigurationItemBase
         {
             EnvironmentManager.Instance.Log(false, $"{PluginDefinition.StaticName}: WindowPos", $"Config file: {GetConfigName()}");
 
-            // A missing file is created empty and the stored position is treated as unknown, so
-            // the caller falls back to the computed position.
+            // A missing file leaves the stored position unknown, so the caller falls back to the
+            // computed position; only Close writes the file.
             if (!File.Exists(GetConfigName()))
             {
-                Directory.CreateDirectory(System.IO.Path.GetDirectoryName(GetConfigName()));
-                using (var fs = File.CreateText(GetConfigName()))
-                {
                     this.IsInit = false;
                     EnvironmentManager.Instance.Log(false, $"{PluginDefinition.StaticName}: WindowPos", $"Config file: did not exist");
                     return;
-                }
             }
 
             var filtertxt = File.ReadAllText(GetConfigName());
