@@ -50,5 +50,11 @@ namespace VideoOS.Platform
             doc.AppendChild(e);
             return e;
         }
+
+        /// <summary>The address as XML, so two FQIDs of one item give the same string.</summary>
+        public override string ToString()
+        {
+            return ToXmlNode().OuterXml;
+        }
     }
 }

@@ -22,5 +22,32 @@ namespace VideoOS.Platform
         {
             return Configuration.Instance.Items.Where(i => i.FQID.ParentId == FQID.ObjectId).ToList();
         }
+
+        /// <summary>The other devices of this item's hardware (same parent), e.g. a camera's metadata device.</summary>
+        public HasRelated HasRelated => GetRelated().Count > 0 ? HasRelated.Yes : HasRelated.No;
+
+        public List<Item> GetRelated()
+        {
+            return Configuration.Instance.Items.Where(i => i.FQID.ParentId == FQID.ParentId && !i.FQID.EqualGuids(FQID)).ToList();
+        }
+
+        /// <summary>The item's name and address as XML, which <see cref="Deserialize"/> reads.</summary>
+        public string Serialize()
+        {
+            var doc = new System.Xml.XmlDocument();
+            var e = doc.CreateElement("Item");
+            e.SetAttribute("Name", Name);
+            e.AppendChild(doc.ImportNode(FQID.ToXmlNode(), true));
+            return e.OuterXml;
+        }
+
+        /// <summary>The site's item at the serialized address, or a new item with its name.</summary>
+        public static Item Deserialize(string xml)
+        {
+            var doc = new System.Xml.XmlDocument();
+            doc.LoadXml(xml);
+            var fqid = new FQID(doc.DocumentElement.FirstChild.OuterXml);
+            return Configuration.Instance.GetItem(fqid) ?? new Item(fqid, doc.DocumentElement.GetAttribute("Name"));
+        }
     }
 }

@@ -39,5 +39,9 @@ namespace VideoOS.Platform
         public virtual void Close()
         {
         }
+
+        public virtual IEnumerable<VideoOS.Platform.Search.SearchUserControlsPlugin> SearchUserControlsPlugins => new List<VideoOS.Platform.Search.SearchUserControlsPlugin>();
+        public virtual System.Collections.ObjectModel.Collection<SettingsPanelPlugin> SettingsPanelPlugins => new System.Collections.ObjectModel.Collection<SettingsPanelPlugin>();
+        public virtual IEnumerable<VideoOS.Platform.Search.SearchAgentPlugin> SearchAgentPlugins => new List<VideoOS.Platform.Search.SearchAgentPlugin>();
     }
 }

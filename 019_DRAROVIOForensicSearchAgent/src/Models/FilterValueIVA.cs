@@ -84,12 +84,12 @@ namespace DRAROVIO.ForensicSearchAgent.Models
         /// </summary>
         public void ApplyConfiguration(IEnumerable<Item> selectedCameras, byte[] config)
         {
-            var selected = new HashSet<string>(selectedCameras.Select(item => item.FQID.ToString()));
+            var selected = new HashSet<Guid>(selectedCameras.Select(item => item.FQID.ObjectId));
             foreach (KeyValuePair<Item, SearchToupleContainer> camera in AvailableCameras)
             {
                 if (camera.Value.IvaSearch != null)
                 {
-                    camera.Value.IvaSearch.InSearchQueue = selected.Contains(camera.Key.FQID.ToString());
+                    camera.Value.IvaSearch.InSearchQueue = selected.Contains(camera.Key.FQID.ObjectId);
                 }
             }
             SetSingleConfig(config);

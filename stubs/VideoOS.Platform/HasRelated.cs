@@ -1,0 +1,9 @@
+// Stand-in for the host SDK (VideoOS.Platform): whether an item has related items.
+namespace VideoOS.Platform
+{
+    public enum HasRelated
+    {
+        No,
+        Yes
+    }
+}
