@@ -35,6 +35,17 @@ namespace Vcs.VidosLite
 
         public VcaScriptTag GetScriptTag() => scriptTag;
 
-        public byte[] ToArray() => Encoding.UTF8.GetBytes(new XElement("VcaConfiguration", new XElement("Script", scriptTag.Text)).ToString(SaveOptions.DisableFormatting));
+        /// <summary>
+        /// Line breaks are written as character references, so the script reads back unchanged.
+        /// </summary>
+        public byte[] ToArray()
+        {
+            var text = new StringBuilder();
+            using (var writer = XmlWriter.Create(text, new XmlWriterSettings { OmitXmlDeclaration = true, NewLineHandling = NewLineHandling.Entitize }))
+            {
+                new XElement("VcaConfiguration", new XElement("Script", scriptTag.Text)).WriteTo(writer);
+            }
+            return Encoding.UTF8.GetBytes(text.ToString());
+        }
     }
 }
