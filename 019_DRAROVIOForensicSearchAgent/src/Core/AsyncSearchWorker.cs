@@ -89,8 +89,8 @@ namespace DRAROVIO.ForensicSearchAgent.Core
                 }
             }
 
-            // Handlers are attached on every run and detached only in Cleanup; a path that skips
-            // Cleanup leaves them attached.
+            // Handlers are attached on every run and detached in Cleanup, which every exit of the
+            // loop runs.
             RuleEngineFSS.OnObject += FssClient_OnObject;
             RuleEngineFSS.OnError += FssClient_OnError;
             ushort sequenceNumber = 0;
@@ -166,6 +166,10 @@ namespace DRAROVIO.ForensicSearchAgent.Core
                         });
                     }
                 }
+
+                // Cancelled through CancelAsync: the rule engine is let go as on the other exits.
+                Cleanup();
+                e.Cancel = true;
             }
             catch (AggregateException aggregateException)
             {

@@ -108,6 +108,7 @@ namespace DRAROVIO.ForensicSearchAgent.SearchAgent
             {
                 searchCount = 0;
                 multiFssManager = new MultiFSSManager();
+                multiFssManager.RaiseError += OnFSSError;
             }
             else
             {

@@ -45,6 +45,32 @@ namespace Ixdalin.Dralevo.Tests.ForensicSearch
         }
 
         [Fact]
+        public void Search_AfterACancelledRunReportsEachObjectOnce()
+        {
+            using var site = new ForensicSearchSite(1);
+            DateTime from = DateTime.UtcNow;
+            DateTime to = site.Record(0, 1, 2, 3);
+            site.Filter.ApplyConfiguration(site.Cameras, RuleConfiguration);
+            var results = new List<uint>();
+            using var done = new AutoResetEvent(false);
+            bool cancel = true;
+            // The first run is cancelled at its first progress report, after its first packet.
+            site.Worker(0).RaiseStatusUpdate += (sender, e) => { if (cancel) site.Manager.CancelSearch(Guid.Empty); };
+            site.Worker(0).RaiseSearchResult += (sender, e) => results.Add(e.SearchObjectEvent.ObjectId);
+            site.Worker(0).RaiseSearchWorkDone += (sender, e) => done.Set();
+            Assert.True(site.Start(0, from, to));
+            Assert.True(done.WaitOne(10000));
+            Assert.Equal(new uint[] { 1 }, results);
+            results.Clear();
+            cancel = false;
+
+            Assert.True(site.Start(0, from, to));
+
+            Assert.True(done.WaitOne(10000));
+            Assert.Equal(new uint[] { 1, 2, 3 }, results);
+        }
+
+        [Fact]
         public void ConfigurationWindow_QueuesTheChosenCamerasWithTheRuleAndStartsTheSearch()
         {
             using var site = new ForensicSearchSite(2);
