@@ -1,6 +1,4 @@
-// Stand-in for a camera (a device): starts its RTSP server on 127.0.0.1 only. The RCP+
-// driver-command part (RcpCameraStandIn) is a class that a test or example starts on the host
-// SDK stand-in.
+// Stand-in for a camera (a device): starts its RTSP server on 127.0.0.1 only.
 // Usage: CameraStandIn.exe <port> <user> <password>
 using System;
 using System.Threading;
