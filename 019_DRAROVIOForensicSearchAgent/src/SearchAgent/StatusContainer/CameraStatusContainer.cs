@@ -7,7 +7,8 @@ using DRAROVIO.ForensicSearchAgent.Core;
 namespace DRAROVIO.ForensicSearchAgent.SearchAgent.StatusContainer
 {
     /// <summary>
-    /// Per-camera progress of the running search, keyed by camera name; workers report 0 to 1.
+    /// Per-camera progress of the running search, keyed by camera name; workers report 0 to 1 (the
+    /// position they report is not shown).
     /// </summary>
     public class CameraStatusContainer
     {
@@ -40,7 +41,6 @@ namespace DRAROVIO.ForensicSearchAgent.SearchAgent.StatusContainer
                 {
                     container.WrapperGuid = transactionId;
                 }
-                container.Position = position;
                 container.Progress = Math.Max(0, Math.Min(100, progress * 100));
 
                 int done = ProgressLookup.Values.Count(c => c.Progress >= 100);

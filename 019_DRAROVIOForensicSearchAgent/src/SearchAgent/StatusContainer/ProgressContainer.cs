@@ -24,8 +24,6 @@ namespace DRAROVIO.ForensicSearchAgent.SearchAgent.StatusContainer
         /// </summary>
         public Guid WrapperGuid { get; set; }
 
-        public DateTime Position { get; set; }
-
         /// <summary>
         /// 0 to 100, as the popup's progress bar expects.
         /// </summary>
