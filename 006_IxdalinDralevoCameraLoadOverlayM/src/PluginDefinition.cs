@@ -67,8 +67,9 @@ public sealed class PluginDefinition : VideoOS.Platform.PluginDefinition
     /// </summary>
     public override Image Icon
     {
-        // A zero-sized bitmap is returned, so no icon is shown; a new one is created on each read.
-        get { return new Bitmap(0, 0); }
+        // A blank 1x1 bitmap (GDI+ refuses a zero-sized one), so no icon is shown; a new one is
+        // created on each read.
+        get { return new Bitmap(1, 1); }
     }
 
     /// <summary>

@@ -36,5 +36,35 @@ namespace VideoOS.Platform
         {
             return Items.Where(i => i.FQID.Kind == kind).ToList();
         }
+
+        private readonly Dictionary<string, string> _options = new Dictionary<string, string>();
+
+        /// <summary>The item with this object id and kind, or null.</summary>
+        public Item GetItem(System.Guid objectId, System.Guid kind)
+        {
+            return Items.FirstOrDefault(i => i.FQID.ObjectId == objectId && i.FQID.Kind == kind);
+        }
+
+        /// <summary>
+        /// A copy of the options configuration last saved under this id (for this user, or for all
+        /// users), or null when none was saved.
+        /// </summary>
+        public System.Xml.XmlNode GetOptionsConfiguration(System.Guid id, bool userPrivate)
+        {
+            string xml;
+            lock (_options)
+            {
+                if (!_options.TryGetValue(id.ToString() + userPrivate, out xml))
+                    return null;
+            }
+            var document = new System.Xml.XmlDocument();
+            document.LoadXml(xml);
+            return document.DocumentElement;
+        }
+
+        public void SaveOptionsConfiguration(System.Guid id, bool userPrivate, System.Xml.XmlNode configuration)
+        {
+            lock (_options) { _options[id.ToString() + userPrivate] = configuration.OuterXml; }
+        }
     }
 }

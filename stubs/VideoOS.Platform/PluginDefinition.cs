@@ -39,5 +39,7 @@ namespace VideoOS.Platform
         public virtual void Close()
         {
         }
+
+        public virtual System.Collections.ObjectModel.Collection<SettingsPanelPlugin> SettingsPanelPlugins => new System.Collections.ObjectModel.Collection<SettingsPanelPlugin>();
     }
 }

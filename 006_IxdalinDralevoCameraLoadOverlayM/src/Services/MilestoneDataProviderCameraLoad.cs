@@ -62,8 +62,8 @@ public class MilestoneDataProviderCameraLoad: IDataProvider<CameraLoadData>, IDi
         }
 
         // Builds a single read request for the load register, which goes through the camera
-        // driver's rcp.xml command.
-        string cgiQueryString = RcpHelper.GetCgiQueryString(0x0CB5U, RcpPlusCommandBuilder.PayloadTypes.T_OCTET, RcpPlusCommandBuilder.Direction.READ, 1);
+        // driver's rcp.xml command; its reply is the byte string of loads that ParseResponse reads.
+        string cgiQueryString = RcpHelper.GetCgiQueryString(0x0CB5U, RcpPlusCommandBuilder.PayloadTypes.P_OCTET, RcpPlusCommandBuilder.Direction.READ, 1);
 
         DriverCommandData driverCommandData = new()
         {
@@ -72,11 +72,11 @@ public class MilestoneDataProviderCameraLoad: IDataProvider<CameraLoadData>, IDi
             SyncObject = this,
         };
 
-        EnvironmentManager.Instance.SendMessage(new Message("Control.DriverCommand", driverCommandData), camera);
-
-        // The completion source is created after the message is sent; a response arriving in
-        // between finds the previous source or none and is dropped.
+        // The completion source is created before the message is sent, so a response that
+        // arrives at once finds it.
         dataReceived = new TaskCompletionSource<CameraLoadData>();
+
+        EnvironmentManager.Instance.SendMessage(new Message("Control.DriverCommand", driverCommandData), camera);
 
         // Failed responses are ignored in OnReceive, so this await completes only when a
         // successful response arrives.

@@ -10,5 +10,8 @@ namespace VideoOS.Platform.Background
         public abstract string Name { get; }
         public abstract void Init();
         public abstract void Close();
+
+        /// <summary>The host programs that run the plug-in; null means all.</summary>
+        public virtual System.Collections.Generic.List<EnvironmentType> TargetEnvironments => null;
     }
 }

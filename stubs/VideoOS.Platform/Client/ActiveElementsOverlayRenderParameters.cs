@@ -3,5 +3,8 @@ namespace VideoOS.Platform.Client
 {
     public class ActiveElementsOverlayRenderParameters
     {
+        public OverlayPlacement Placement { get; set; }
+        public bool ShowAlways { get; set; }
+        public int ZOrder { get; set; }
     }
 }

@@ -10,8 +10,8 @@ namespace Ixdalin.Dralevo.Tests.CameraLoadOverlay
         [Fact]
         public void LoadRequestIsTheQueryStringOfTheRcpCommand()
         {
-            Assert.Equal("command=0x0cb5&type=T_OCTET&direction=READ&num=1",
-                RcpHelper.GetCgiQueryString(0x0CB5U, PayloadTypes.T_OCTET, Direction.READ, 1));
+            Assert.Equal("command=0x0cb5&type=P_OCTET&direction=READ&num=1",
+                RcpHelper.GetCgiQueryString(0x0CB5U, PayloadTypes.P_OCTET, Direction.READ, 1));
         }
 
         [Fact]
