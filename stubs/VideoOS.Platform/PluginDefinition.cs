@@ -41,6 +41,9 @@ namespace VideoOS.Platform
         {
         }
 
+        public virtual IEnumerable<VideoOS.Platform.Search.SearchUserControlsPlugin> SearchUserControlsPlugins => new List<VideoOS.Platform.Search.SearchUserControlsPlugin>();
+        public virtual System.Collections.ObjectModel.Collection<SettingsPanelPlugin> SettingsPanelPlugins => new System.Collections.ObjectModel.Collection<SettingsPanelPlugin>();
+        public virtual IEnumerable<VideoOS.Platform.Search.SearchAgentPlugin> SearchAgentPlugins => new List<VideoOS.Platform.Search.SearchAgentPlugin>();
         public virtual string SharedNodeName => "";
         public virtual List<ItemNode> ItemNodes => new List<ItemNode>();
         public virtual ICollection<TabPlugin> TabPlugins => new List<TabPlugin>();
