@@ -36,5 +36,29 @@ namespace VideoOS.Platform
         {
             return Items.Where(i => i.FQID.Kind == kind).ToList();
         }
+
+        public void RemoveItem(Item item)
+        {
+            lock (_items) { _items.Remove(item); }
+        }
+
+        /// <summary>The host reloads its items of this kind; the stand-in's items are always current.</summary>
+        public void RefreshConfiguration(System.Guid kind)
+        {
+        }
+
+        private readonly Dictionary<System.Guid, System.Xml.XmlNode> _options = new Dictionary<System.Guid, System.Xml.XmlNode>();
+
+        /// <summary>Keeps a copy of a plug-in's options (per plug-in id; one user here).</summary>
+        public void SaveOptionsConfiguration(System.Guid id, bool userPrivate, System.Xml.XmlNode node)
+        {
+            lock (_options) { _options[id] = node?.CloneNode(true); }
+        }
+
+        /// <summary>A copy of the options kept for the plug-in, or null.</summary>
+        public System.Xml.XmlNode GetOptionsConfiguration(System.Guid id, bool userPrivate)
+        {
+            lock (_options) { return _options.TryGetValue(id, out var node) ? node?.CloneNode(true) : null; }
+        }
     }
 }

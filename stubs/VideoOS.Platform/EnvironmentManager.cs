@@ -66,6 +66,12 @@ namespace VideoOS.Platform
             SendMessage(message, destination, sender);
         }
 
+        /// <summary>Whether the host writes the plug-ins' debug messages to its log.</summary>
+        public bool DebugLoggingEnabled { get; set; }
+
+        /// <summary>The site that holds the site-wide configuration (device groups).</summary>
+        public FQID MasterSite { get; set; }
+
         public class ItemFindResult
         {
         }

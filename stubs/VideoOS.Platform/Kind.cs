@@ -9,5 +9,12 @@ namespace VideoOS.Platform
         public static readonly Guid Hardware = new Guid("aa5d9a2b-9f3c-4ad0-8e0b-0c0f3b4c1a02");
         public static readonly Guid Camera = new Guid("aa5d9a2b-9f3c-4ad0-8e0b-0c0f3b4c1a03");
         public static readonly Guid Metadata = new Guid("aa5d9a2b-9f3c-4ad0-8e0b-0c0f3b4c1a04");
+        public static readonly Guid InputEvent = new Guid("aa5d9a2b-9f3c-4ad0-8e0b-0c0f3b4c1a05");
+        public static readonly Guid Output = new Guid("aa5d9a2b-9f3c-4ad0-8e0b-0c0f3b4c1a06");
+        public static readonly Guid Microphone = new Guid("aa5d9a2b-9f3c-4ad0-8e0b-0c0f3b4c1a07");
+        public static readonly Guid Speaker = new Guid("aa5d9a2b-9f3c-4ad0-8e0b-0c0f3b4c1a08");
+        public static readonly Guid CameraGroup = new Guid("aa5d9a2b-9f3c-4ad0-8e0b-0c0f3b4c1a09");
+        public static readonly Guid MetadataGroup = new Guid("aa5d9a2b-9f3c-4ad0-8e0b-0c0f3b4c1a0a");
+        public static readonly Guid HardwareDriver = new Guid("aa5d9a2b-9f3c-4ad0-8e0b-0c0f3b4c1a0b");
     }
 }

@@ -39,5 +39,10 @@ namespace VideoOS.Platform
         public virtual void Close()
         {
         }
+
+        /// <summary>The plug-in's nodes in the host's item tree.</summary>
+        public virtual List<ItemNode> ItemNodes => new List<ItemNode>();
+
+        public virtual Admin.AdminPlacementHint AdminPlacementHint => Admin.AdminPlacementHint.Root;
     }
 }

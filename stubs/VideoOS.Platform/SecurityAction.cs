@@ -3,5 +3,17 @@ namespace VideoOS.Platform
 {
     public class SecurityAction
     {
+        public SecurityAction()
+        {
+        }
+
+        public SecurityAction(string key, string name)
+        {
+            Key = key;
+            Name = name;
+        }
+
+        public string Key { get; }
+        public string Name { get; }
     }
 }

@@ -7,13 +7,27 @@ namespace VideoOS.Platform.ConfigurationItems
         public Camera(FQID fqid)
         {
             var item = Configuration.Instance.GetItem(fqid) ?? throw new System.ArgumentException("No such camera");
+            _edit = new ItemEdit(item);
             Name = item.Name;
             ParentItemPath = "Hardware[" + item.FQID.ParentId + "]";
         }
 
-        public string Name { get; }
+        public string Name { get; set; }
 
         /// <summary>Path of the hardware the camera belongs to.</summary>
         public string ParentItemPath { get; }
+
+        private readonly ItemEdit _edit;
+
+        public string Path => "Camera[" + _edit.SiteItem.FQID.ObjectId + "]";
+        public bool Enabled { get => _edit["Enabled"] == "True"; set => _edit["Enabled"] = value.ToString(); }
+        /// <summary>Position as "POINT (longitude latitude [elevation])" in degrees, or "POINT EMPTY".</summary>
+        public string GisPoint { get => _edit["GisPoint"] ?? "POINT EMPTY"; set => _edit["GisPoint"] = value; }
+
+        public void Save()
+        {
+            _edit["Name"] = Name;
+            _edit.Save();
+        }
     }
 }

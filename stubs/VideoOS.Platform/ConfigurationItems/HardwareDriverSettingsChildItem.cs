@@ -23,5 +23,7 @@ namespace VideoOS.Platform.ConfigurationItems
         {
             return _hardware.Properties.TryGetValue(key, out var value) ? value : null;
         }
+
+        public HardwareDriverSettingsProperties Properties => new HardwareDriverSettingsProperties(GetPropertyKeys());
     }
 }

@@ -1,5 +1,3 @@
-using Ixdalin.Dralevo.CommonMilestone.Interfaces.Admin;
-using Ixdalin.Dralevo.CommonMilestone.Interfaces.Core;
 using Ixdalin.Dralevo.ProjectAssistantImporter.Common;
 using Ixdalin.Dralevo.ProjectAssistantImporter.Common.Services;
 using Ixdalin.Dralevo.ProjectAssistantImporter.Common.ViewModels;

@@ -556,7 +556,9 @@ internal sealed class MilestoneAccessLayer : ISystemAccessService
                         var err = string.Format(
                             CultureInfo.CurrentCulture,
                             Strings.MilestoneAccessLayer_Error_ValidateMacMismatch,
-                            res.ScannedCamera.IP);
+                            res.ScannedCamera.IP,
+                            res.ScannedCamera.MAC,
+                            res.Mac);
 
                         this.logger.LogError(
                             "Failed to validate data for camera {IP}. MAC address of given IP does not match! Expected {MacSource} but got {MacDest}",
@@ -628,7 +630,13 @@ internal sealed class MilestoneAccessLayer : ISystemAccessService
                 // [Ixdalin FLEXIDOME (820) 03 (820)] Duplicates --> CHILDREN (only those are leaf nodes, there is no chance to access the unit mac a different way)
                 var settingsValues = hwSettingsHeader.HardwareDriverSettingsChildItems.First();
                 // There are 2 items: GmsCamId and GmsCamMac
-                var cMacName = settingsValues.Properties.KeysFullName.First(x => x.Contains("Mac"));
+                var cMacName = settingsValues.Properties.KeysFullName.FirstOrDefault(x => x.Contains("Mac"));
+                // Hardware of another maker has no MAC setting: no camera of the file can match it.
+                if (cMacName == null)
+                {
+                    continue;
+                }
+
                 var cMac = settingsValues.GetProperty(cMacName);
                 cMac = ConfigParsingHelper.NormalizeMacString(cMac!);
 
