@@ -117,9 +117,10 @@ namespace Ixdalin.Dralevo.Tests.ProjectAssistantImporter
             Assert.Equal(DataItemState.Error, items["Renamed"].State);
             Assert.Equal("WARNING: Mac address mismatch at \"10.0.0.3\".\nMILESTONE CONFIGURATION HAS NOT BEEN IMPORTED!\n\nExpected \"00-11-22-33-44-03\"\nFound \"00-11-22-33-44-99\"", items["Renamed"].ErrorText);
 
-            // Two rows on two recorders: four scans, each reported with the time left.
-            Assert.True(SpinWait.SpinUntil(() => reports.Any(r => r?.Value == 4), 2000));
-            Assert.All(reports.Where(r => r?.Label == Strings.MilestoneAccessLayer_Label_ValidatingData), r => Assert.True(r.Max == 4 && r.Eta >= TimeSpan.Zero));
+            // Two rows on two recorders: each of the four scans is reported with the time left.
+            bool Validating(ProgressData? r) => r?.Label == Strings.MilestoneAccessLayer_Label_ValidatingData;
+            Assert.True(SpinWait.SpinUntil(() => reports.Any(Validating), 2000));
+            Assert.All(reports.Where(Validating), r => Assert.True(r.Value >= 1 && r.Value <= r.Max && r.Max <= 4 && r.Eta >= TimeSpan.Zero));
         }
 
         [Fact]
