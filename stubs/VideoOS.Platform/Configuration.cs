@@ -64,7 +64,23 @@ namespace VideoOS.Platform
 
         public void SaveOptionsConfiguration(System.Guid id, bool userPrivate, System.Xml.XmlNode configuration)
         {
-            lock (_options) { _options[id.ToString() + userPrivate] = configuration.OuterXml; }
+            lock (_options)
+            {
+                if (configuration == null)
+                    _options.Remove(id.ToString() + userPrivate);
+                else
+                    _options[id.ToString() + userPrivate] = configuration.OuterXml;
+            }
+        }
+
+        public void RemoveItem(Item item)
+        {
+            lock (_items) { _items.Remove(item); }
+        }
+
+        /// <summary>The host reloads its items of this kind; the stand-in's items are always current.</summary>
+        public void RefreshConfiguration(System.Guid kind)
+        {
         }
     }
 }

@@ -47,5 +47,7 @@ namespace VideoOS.Platform
         public virtual string SharedNodeName => "";
         public virtual List<ItemNode> ItemNodes => new List<ItemNode>();
         public virtual ICollection<TabPlugin> TabPlugins => new List<TabPlugin>();
+
+        public virtual Admin.AdminPlacementHint AdminPlacementHint => Admin.AdminPlacementHint.Root;
     }
 }

@@ -4,6 +4,7 @@ namespace VideoOS.Platform.Admin
     public enum ItemsAllowed
     {
         None,
-        One
+        One,
+        Many
     }
 }

@@ -3,6 +3,7 @@ namespace VideoOS.Platform.Admin
 {
     public enum PlacementHint
     {
+        Devices,
         Advanced,
         Options
     }

@@ -1,5 +1,4 @@
-// Stand-in for the host SDK (VideoOS.Platform.ConfigurationItems): the cameras of a hardware.
-using System;
+// Stand-in for the host SDK (VideoOS.Platform.ConfigurationItems): the Camera devices of a hardware, or the members of a group.
 using System.Collections.Generic;
 using System.Linq;
 
@@ -7,12 +6,18 @@ namespace VideoOS.Platform.ConfigurationItems
 {
     public class CameraFolder
     {
-        internal CameraFolder(Guid hardwareId)
+        private readonly Item _owner;
+
+        internal CameraFolder(Item owner)
         {
-            Cameras = Configuration.Instance.Items.Where(i => i.FQID.Kind == Kind.Camera && i.FQID.ParentId == hardwareId)
-                .Select(i => new Camera(i.FQID)).ToList();
+            _owner = owner;
         }
 
-        public List<Camera> Cameras { get; }
+        public List<Camera> Cameras => ItemEdit.Members(_owner, Kind.Camera).Select(i => new Camera(i.FQID)).ToList();
+
+        public void AddDeviceGroupMember(string path)
+        {
+            ItemEdit.AddMember(_owner, path);
+        }
     }
 }

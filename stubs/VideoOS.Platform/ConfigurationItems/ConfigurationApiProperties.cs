@@ -1,6 +1,7 @@
-// Stand-in for the host SDK (VideoOS.Platform.ConfigurationItems): the values of a configuration
-// item's settings, by key.
+// Stand-in for the host SDK (VideoOS.Platform.ConfigurationItems): the keys of a configuration
+// item's settings and their values.
 using System;
+using System.Collections.Generic;
 
 namespace VideoOS.Platform.ConfigurationItems
 {
@@ -8,10 +9,13 @@ namespace VideoOS.Platform.ConfigurationItems
     {
         private readonly Func<string, string> _read;
 
-        internal ConfigurationApiProperties(Func<string, string> read)
+        internal ConfigurationApiProperties(Func<string, string> read, List<string> keys)
         {
             _read = read;
+            KeysFullName = keys;
         }
+
+        public List<string> KeysFullName { get; }
 
         /// <summary>The setting's value, or null when it has none.</summary>
         public string GetValue(string key)

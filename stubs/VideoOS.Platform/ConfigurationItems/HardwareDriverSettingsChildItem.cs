@@ -24,6 +24,6 @@ namespace VideoOS.Platform.ConfigurationItems
             return _hardware.Properties.TryGetValue(key, out var value) ? value : null;
         }
 
-        public ConfigurationApiProperties Properties => new ConfigurationApiProperties(GetProperty);
+        public ConfigurationApiProperties Properties => new ConfigurationApiProperties(GetProperty, GetPropertyKeys());
     }
 }

@@ -1,5 +1,4 @@
-// Stand-in for the host SDK (VideoOS.Platform.ConfigurationItems): the hardware of a recording
-// server, the site's hardware items whose parent is the server.
+// Stand-in for the host SDK (VideoOS.Platform.ConfigurationItems): a recording server's hardware.
 using System.Collections.Generic;
 using System.Linq;
 
@@ -7,12 +6,18 @@ namespace VideoOS.Platform.ConfigurationItems
 {
     public class HardwareFolder
     {
-        internal HardwareFolder(Item server)
+        private readonly Item _recorder;
+
+        internal HardwareFolder(Item recorder)
         {
-            Hardwares = Configuration.Instance.GetItemsByKind(Kind.Hardware).Where(i => i.FQID.ParentId == server.FQID.ObjectId)
-                .Select(i => new Hardware(i.FQID.ServerId, "Hardware[" + i.FQID.ObjectId + "]")).ToList();
+            _recorder = recorder;
         }
 
-        public List<Hardware> Hardwares { get; }
+        public List<Hardware> Hardwares => ItemEdit.Members(_recorder, Kind.Hardware).Select(i => new Hardware(i.FQID.ServerId, "Hardware[" + i.FQID.ObjectId + "]")).ToList();
+
+        public DeleteHardwareServerTask DeleteHardware()
+        {
+            return new DeleteHardwareServerTask(_recorder);
+        }
     }
 }

@@ -1,5 +1,4 @@
-// Stand-in for the host SDK (VideoOS.Platform.ConfigurationItems): the site's recording servers,
-// its server items.
+// Stand-in for the host SDK (VideoOS.Platform.ConfigurationItems): the recording servers of the site (its server items).
 using System.Collections.Generic;
 using System.Linq;
 
@@ -7,7 +6,6 @@ namespace VideoOS.Platform.ConfigurationItems
 {
     public class RecordingServerFolder
     {
-        public List<RecordingServer> RecordingServers =>
-            Configuration.Instance.GetItemsByKind(Kind.Server).Select(i => new RecordingServer(i)).ToList();
+        public List<RecordingServer> RecordingServers => Configuration.Instance.GetItemsByKind(Kind.Server).Select(i => new RecordingServer(i)).ToList();
     }
 }

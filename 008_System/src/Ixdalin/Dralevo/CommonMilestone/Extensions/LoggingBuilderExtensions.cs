@@ -1,4 +1,4 @@
-using Ixdalin.Dralevo.CommonMilestone.Logging;
+using Ixdalin.Dralevo.CommonMilestone.Services;
 using Microsoft.Extensions.Logging;
 
 namespace Ixdalin.Dralevo.CommonMilestone.Extensions

@@ -2,11 +2,11 @@ using System;
 using Microsoft.Extensions.Logging;
 using VideoOS.Platform;
 
-namespace Ixdalin.Dralevo.CommonMilestone.Logging
+namespace Ixdalin.Dralevo.CommonMilestone.Services
 {
     /// <summary>
-    /// Loggers that write to the host's log, with the category as the source; entries of level
-    /// Error and above are logged as errors.
+    /// Loggers that write to the host's log (EnvironmentManager.Log): warnings and worse as errors,
+    /// debug and trace entries only while the host's debug logging is on.
     /// </summary>
     public sealed class MilestoneLoggerProvider : ILoggerProvider
     {
@@ -16,19 +16,32 @@ namespace Ixdalin.Dralevo.CommonMilestone.Logging
         {
         }
 
-        private sealed class MilestoneLogger(string category) : ILogger
+        private sealed class MilestoneLogger : ILogger
         {
-            public IDisposable? BeginScope<TState>(TState state) where TState : notnull => null;
+            private readonly string category;
 
-            public bool IsEnabled(LogLevel logLevel) => logLevel != LogLevel.None;
+            public MilestoneLogger(string category) => this.category = category;
+
+            public IDisposable? BeginScope<TState>(TState state)
+                where TState : notnull => null;
+
+            public bool IsEnabled(LogLevel logLevel) =>
+                logLevel != LogLevel.None && (logLevel > LogLevel.Debug || EnvironmentManager.Instance.DebugLoggingEnabled);
 
             public void Log<TState>(LogLevel logLevel, EventId eventId, TState state, Exception? exception, Func<TState, Exception?, string> formatter)
             {
-                if (IsEnabled(logLevel))
+                if (!this.IsEnabled(logLevel))
                 {
-                    string message = formatter(state, exception) + (exception is null ? "" : Environment.NewLine + exception);
-                    EnvironmentManager.Instance.Log(logLevel >= LogLevel.Error, category, message);
+                    return;
                 }
+
+                var message = formatter(state, exception);
+                if (exception != null)
+                {
+                    message += Environment.NewLine + exception;
+                }
+
+                EnvironmentManager.Instance.Log(logLevel >= LogLevel.Warning, this.category, message);
             }
         }
     }
