@@ -14,6 +14,8 @@ namespace WelriZa.Client
         public bool saving;
     }
 
+    public delegate void DialogClosedHandler(object sender, DialogClosedArgs e);
+
     /// <summary>
     /// Inline prompt for a preset name. When saving is false, the name is shown in a disabled box.
     /// </summary>

@@ -64,7 +64,7 @@ namespace WelriZa.Client
             _cameraList = new ArrayList();
 
             // The loop runs up to and including the maximum, so there are 17 preset slots (0 to
-            // 16). Loading fills only slots 0 to 15.
+            // 16): 0 is the working view, 1 to 16 are the named presets.
             for (int i = 0; i <= _maxNofPresets; ++i)
                 _presets.Add(new Preset());
 
@@ -115,7 +115,7 @@ namespace WelriZa.Client
                 _selectedCameraString = selectedCameraFQID;
                 _selectedCamera = Configuration.Instance.GetItem(fqid);
                 //Loads all the presets & string from the properties xml
-                for (int i = 0; i < _maxNofPresets; ++i)
+                for (int i = 0; i <= _maxNofPresets; ++i)
                 {
                     Preset preset =_presets[i] as Preset;
                     // Config is copied as it is, even when it is null. Only a missing Name is

@@ -1104,7 +1104,7 @@ namespace WelriZa.Client
                 byte[] bytes = new byte[planeYBytes.Length + planeUBytes.Length + planeVBytes.Length];
                 System.Array.Copy(planeYBytes, 0, bytes, 0, planeYBytes.Length);
                 System.Array.Copy(planeUBytes, 0, bytes, planeYBytes.Length, planeUBytes.Length);
-                System.Array.Copy(planeVBytes, 0, bytes, planeYBytes.Length + planeVBytes.Length, planeVBytes.Length);
+                System.Array.Copy(planeVBytes, 0, bytes, planeYBytes.Length + planeUBytes.Length, planeVBytes.Length);
                 // The buffer stays pinned only for the doProcessing call, which hands its address
                 // to native code.
                 System.Runtime.InteropServices.GCHandle bytesHandle = System.Runtime.InteropServices.GCHandle.Alloc(bytes, System.Runtime.InteropServices.GCHandleType.Pinned);
@@ -1569,14 +1569,14 @@ namespace WelriZa.Client
 
         }
         /// <summary>
-        /// This records the size the source currently reports. The fetch thread applies it, because
-        /// the source belongs to that thread.
+        /// This records the new size of the picture box. The fetch thread applies it to the source,
+        /// because the source belongs to that thread.
         /// </summary>
         private void OnResizePictureBox(object sender, EventArgs e)
         {
             if (_bitmapVideoSource != null)
             {
-                _newWidth = _bitmapVideoSource.Width; _newHeight = _bitmapVideoSource.Height;
+                _newWidth = pictureBox.Width; _newHeight = pictureBox.Height;
                 _setResolution = true;
             }
         }
