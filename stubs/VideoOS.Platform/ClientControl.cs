@@ -22,5 +22,26 @@ namespace VideoOS.Platform
             NewImageViewerControlEvent?.Invoke(addOn);
             return addOn;
         }
+
+        /// <summary>The view item property that holds the camera shown in it.</summary>
+        public const string EmbeddedCameraFQIDProperty = "EmbeddedCameraFQID";
+
+        /// <summary>What the client's printer got last: the image, its title and its text.</summary>
+        public (System.Drawing.Image Image, string Title, string Text) LastPrinted { get; private set; }
+
+        public void Print(System.Drawing.Image image, string title, string text)
+        {
+            LastPrinted = ((System.Drawing.Image)image.Clone(), title, text);
+        }
+
+        /// <summary>Gives a control the theme's colours.</summary>
+        public void RegisterUIControlForAutoTheming(object control)
+        {
+            if (control is System.Windows.Forms.Control c)
+            {
+                c.BackColor = Theme.BackgroundColor;
+                c.ForeColor = Theme.TextColor;
+            }
+        }
     }
 }

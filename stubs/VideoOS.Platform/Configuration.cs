@@ -36,5 +36,10 @@ namespace VideoOS.Platform
         {
             return Items.Where(i => i.FQID.Kind == kind).ToList();
         }
+
+        public List<Item> GetItems()
+        {
+            return Items.ToList();
+        }
     }
 }

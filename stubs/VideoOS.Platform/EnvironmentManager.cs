@@ -75,5 +75,14 @@ namespace VideoOS.Platform
             public MessageReceiver Receiver;
             public MessageIdFilter Filter;
         }
+
+        /// <summary>The host program's product name.</summary>
+        public string EnvironmentProduct { get; set; } = "Smart Client";
+
+        /// <summary>Shows an unexpected error to the user; the stand-in logs it.</summary>
+        public void ExceptionDialog(string source, Exception exception)
+        {
+            Log(true, source, exception.ToString());
+        }
     }
 }

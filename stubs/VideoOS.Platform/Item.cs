@@ -22,5 +22,20 @@ namespace VideoOS.Platform
         {
             return Configuration.Instance.Items.Where(i => i.FQID.ParentId == FQID.ObjectId).ToList();
         }
+
+        /// <summary>The item's address and name as XML, which <see cref="Deserialize"/> reads.</summary>
+        public string Serialize()
+        {
+            var node = (System.Xml.XmlElement)FQID.ToXmlNode();
+            node.SetAttribute("Name", Name);
+            return node.OuterXml;
+        }
+
+        public static Item Deserialize(string xml)
+        {
+            var doc = new System.Xml.XmlDocument();
+            doc.LoadXml(xml);
+            return new Item(new FQID(xml), doc.DocumentElement.GetAttribute("Name"));
+        }
     }
 }

@@ -39,5 +39,10 @@ namespace VideoOS.Platform
         public virtual void Close()
         {
         }
+
+        /// <summary>The control shown for the plug-in's node in the tree; none by default.</summary>
+        public virtual System.Windows.Forms.UserControl GenerateUserControl() => null;
+
+        public virtual bool UserControlFillEntirePanel => false;
     }
 }

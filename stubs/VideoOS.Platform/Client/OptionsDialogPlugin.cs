@@ -3,6 +3,7 @@
 // user, and LoadProperties reads the kept ones back (for this page's Id).
 using System;
 using System.Collections.Generic;
+using System.Xml;
 
 namespace VideoOS.Platform.Client
 {
@@ -39,6 +40,30 @@ namespace VideoOS.Platform.Client
         public void SaveProperties(bool userProperties)
         {
             lock (_kept) { _kept[Id] = new Dictionary<string, string>(_properties); }
+        }
+
+        /// <summary>The page's properties as XML, which <see cref="Deserialize"/> reads back.</summary>
+        public XmlNode SerializeToXmlNode()
+        {
+            var doc = new XmlDocument();
+            var root = doc.CreateElement("Properties");
+            foreach (var property in _properties)
+            {
+                var element = doc.CreateElement("Property");
+                element.SetAttribute("Key", property.Key);
+                element.SetAttribute("Value", property.Value);
+                root.AppendChild(element);
+            }
+            doc.AppendChild(root);
+            return root;
+        }
+
+        /// <summary>Takes the page's properties from what <see cref="SerializeToXmlNode"/> wrote.</summary>
+        public void Deserialize(XmlNode node)
+        {
+            _properties = new Dictionary<string, string>();
+            foreach (XmlElement element in node.SelectNodes("Property"))
+                _properties[element.GetAttribute("Key")] = element.GetAttribute("Value");
         }
     }
 }

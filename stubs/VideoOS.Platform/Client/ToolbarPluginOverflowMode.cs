@@ -5,6 +5,7 @@ namespace VideoOS.Platform.Client
     {
         AsNeeded,
         AlwaysInOverflow,
-        InOverflowOnly
+        InOverflowOnly,
+        InDropdown
     }
 }

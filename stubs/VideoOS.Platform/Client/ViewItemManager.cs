@@ -1,5 +1,6 @@
 // Stand-in for the host SDK (VideoOS.Platform.Client): a view item's manager with its kept
 // properties (kept per view item manager name).
+using System;
 using System.Collections.Generic;
 
 namespace VideoOS.Platform.Client
@@ -39,6 +40,18 @@ namespace VideoOS.Platform.Client
         {
         }
 
-        public abstract ViewItemWpfUserControl GenerateViewItemWpfUserControl();
+        public virtual ViewItemWpfUserControl GenerateViewItemWpfUserControl() => null;
+
+        /// <summary>The view item's address, which the host sets.</summary>
+        public FQID FQID { get; set; }
+
+        /// <summary>Raised by the host when the view item's properties change outside its controls.</summary>
+        public event EventHandler PropertyChangedEvent;
+
+        public virtual ViewItemUserControl GenerateViewItemUserControl() => null;
+
+        public virtual PropertiesUserControl GeneratePropertiesUserControl() => null;
+
+        public virtual PropertiesWpfUserControl GeneratePropertiesWpfUserControl() => null;
     }
 }

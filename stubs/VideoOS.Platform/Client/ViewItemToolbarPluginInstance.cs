@@ -14,5 +14,7 @@ namespace VideoOS.Platform.Client
         public abstract void Init(Item viewItemInstance, Item window);
         public abstract void Activate();
         public abstract void Close();
+
+        public System.Drawing.Image Icon { get; set; }
     }
 }

@@ -9,5 +9,17 @@ namespace VideoOS.Platform.Messaging
             public const string DriverResponse = "Control.DriverResponse";
             public const string PTZAUXCommand = "Control.PTZAUXCommand";
         }
+
+        public static class System
+        {
+            public const string ModeChangedIndication = "System.ModeChangedIndication";
+        }
+
+        public static class SmartClient
+        {
+            public const string ThemeChangedIndication = "SmartClient.ThemeChangedIndication";
+            public const string SelectedCameraChangedIndication = "SmartClient.SelectedCameraChangedIndication";
+            public const string SetCameraInViewCommand = "SmartClient.SetCameraInViewCommand";
+        }
     }
 }

@@ -1,0 +1,18 @@
+// Stand-in for the host SDK (VideoOS.Platform.Live): one live frame of a source, or the error that
+// took its place.
+using System;
+
+namespace VideoOS.Platform.Live
+{
+    public class LiveContentEventArgs : EventArgs
+    {
+        public LiveContentEventArgs(object liveContent, Exception exception = null)
+        {
+            LiveContent = liveContent;
+            Exception = exception;
+        }
+
+        public object LiveContent { get; }
+        public Exception Exception { get; }
+    }
+}
