@@ -255,9 +255,11 @@ namespace WelriZa.Client
         }
       }
 
-      if (cb != null)
+      // A stored camera is listed as its name or item, not as a ComboBoxItem: only the picker entry
+      // is one.
+      if (cb != null || cameraListItemProperties != null)
       {
-        if (cb.Content.ToString() == "Select Camera List")
+        if (cb?.Content.ToString() == "Select Camera List")
         {
           ItemPickerWpfWindow window = new ItemPickerWpfWindow();
 

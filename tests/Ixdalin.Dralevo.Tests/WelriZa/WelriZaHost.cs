@@ -1,7 +1,6 @@
 #pragma warning disable CS0612 // the view item control is marked obsolete
 using System;
 using System.Drawing;
-using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Threading;
@@ -142,7 +141,7 @@ namespace Ixdalin.Dralevo.Tests.WelriZa
                 view.Close();
                 return;
             }
-            catch (Exception e) when (e is FileNotFoundException || e is TypeLoadException)
+            catch (Exception)
             {
             }
             foreach (var flag in new[] { "_stop", "_stopLive", "_stopPlayback" })
