@@ -42,8 +42,11 @@ namespace FenmeFen.Background
 
             _ResponseMessageParser = EnvironmentManager.Instance.RegisterReceiver(_ResponseHandler, new MessageIdFilter(MessageId.Control.DriverResponse));
             IsIxdalinHW();
+            // A camera whose driver names it gets no query from CheckIxdalinPTZ, whose reply
+            // would bring the capabilities: ask for them here.
+            bool driverSaysIxdalin = IsIxdalin == IXDALINCam.IS_IXDALIN;
             CheckIxdalinPTZ();
-            if (IsPTZ == PTZmode.IS_PTZ && IsIxdalin == IXDALINCam.IS_IXDALIN)
+            if (driverSaysIxdalin && IsPTZ == PTZmode.IS_PTZ)
             {
                 BIT_Background.Instance.SendRcppDriverCommand(_CameraFQID, null, PayloadTypes.T_OCTET, (ushort)Commands.Capabilities, Direction.READ);
             }
@@ -58,9 +61,9 @@ namespace FenmeFen.Background
         /// Decodes one metadata document and keeps its objects' trajectories and attributes, the
         /// counters and the tracker state; a document that does not decode is counted and skipped.
         /// </summary>
-        private void OnLiveContent(object sender, MetadataLiveContent content)
+        private void OnLiveContent(MetadataLiveSource sender, MetadataLiveContent content)
         {
-            if (_decoder_ruleEngine == null || !BIT_Background.DecodeMetadata(_decoder_ruleEngine, content.Content))
+            if (_decoder_ruleEngine == null || !BIT_Background.DecodeMetadata(_decoder_ruleEngine, content.Content.GetMetadataString()))
             {
                 _vcdDecoderetries++;
                 return;
