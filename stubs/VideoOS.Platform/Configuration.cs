@@ -82,5 +82,10 @@ namespace VideoOS.Platform
         public void RefreshConfiguration(System.Guid kind)
         {
         }
+
+        public List<Item> GetItems()
+        {
+            return Items.ToList();
+        }
     }
 }

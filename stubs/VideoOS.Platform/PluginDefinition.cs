@@ -49,5 +49,10 @@ namespace VideoOS.Platform
         public virtual ICollection<TabPlugin> TabPlugins => new List<TabPlugin>();
 
         public virtual Admin.AdminPlacementHint AdminPlacementHint => Admin.AdminPlacementHint.Root;
+
+        /// <summary>The control shown for the plug-in's node in the tree; none by default.</summary>
+        public virtual System.Windows.Forms.UserControl GenerateUserControl() => null;
+
+        public virtual bool UserControlFillEntirePanel => false;
     }
 }

@@ -1,15 +1,18 @@
-// Stand-in for the host SDK (VideoOS.Platform.Live): what a live source's LiveContentEvent carries.
+// Stand-in for the host SDK (VideoOS.Platform.Live): one live frame of a source, or the error that
+// took its place.
 using System;
 
 namespace VideoOS.Platform.Live
 {
     public class LiveContentEventArgs : EventArgs
     {
-        public LiveContentEventArgs(LiveSourceContent liveContent)
+        public LiveContentEventArgs(LiveSourceContent liveContent, Exception exception = null)
         {
             LiveContent = liveContent;
+            Exception = exception;
         }
 
         public LiveSourceContent LiveContent { get; }
+        public Exception Exception { get; }
     }
 }
