@@ -42,7 +42,7 @@ namespace CameraStandIn
 
         public TimeSpan SessionTimeout { get; set; } = TimeSpan.FromSeconds(60);
 
-        public TimeSpan PacketInterval { get; set; } = TimeSpan.FromMilliseconds(40);
+        private static readonly TimeSpan PacketInterval = TimeSpan.FromMilliseconds(40);
 
         public Action<string>? Log { get; set; }
 

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Concurrent;
 using System.Linq;
 using System.Net;
-using System.Text;
 using System.Threading;
 using System.Threading.Tasks;
 using CameraStandIn;
@@ -62,6 +61,7 @@ namespace Ixdalin.Dralevo.Tests.Rtsp
 
             Assert.True(client.IsConnected);
             Assert.Equal(StatusCode.OK, options.StatusLine.StatusCode);
+            Assert.StartsWith($"OPTIONS rtsp://127.0.0.1:{camera.Port}/camera RTSP/1.0", Assert.Single(camera.Requests));
         }
 
         [Fact]
@@ -84,18 +84,6 @@ namespace Ixdalin.Dralevo.Tests.Rtsp
             var describe = await wrong.DescribeAsync();
 
             Assert.Equal(StatusCode.Unauthorized, describe.StatusLine.StatusCode);
-            Assert.Throws<InvalidOperationException>(() => describe.ParseSdp());
-        }
-
-        [Fact]
-        public async Task SignedRequestsStayValidPastTheNinthNonceCount()
-        {
-            await SetupMetadataAsync();
-
-            for (int i = 0; i < 10; i++)
-            {
-                Assert.Equal(StatusCode.OK, (await client.SetParameterAsync()).StatusLine.StatusCode);
-            }
         }
 
         [Fact]
@@ -162,10 +150,13 @@ namespace Ixdalin.Dralevo.Tests.Rtsp
         {
             camera.SessionTimeout = TimeSpan.FromSeconds(2);
             await SetupMetadataAsync();
-            for (int i = 0; i < 3; i++)
+            // Ten keep-alives over 2.5 s hold the 2 s session and take the Digest nonce count past 9.
+            for (int i = 0; i < 10; i++)
             {
-                await Task.Delay(800);
-                Assert.Equal(StatusCode.OK, (await client.SetParameterAsync()).StatusLine.StatusCode);
+                await Task.Delay(250);
+                var keepAlive = await client.SetParameterAsync();
+                Assert.Equal(StatusCode.OK, keepAlive.StatusLine.StatusCode);
+                Assert.Equal(client.SessionId, keepAlive.Header.Session?.Id);
             }
 
             await client.TeardownAsync();

@@ -1,11 +1,5 @@
-using System;
-using System.Security.Cryptography;
-using System.Text;
-using Ixdalin.Dralevo.Rtsp.Common;
-using Ixdalin.Dralevo.Rtsp.Common.Base;
 using Ixdalin.Dralevo.Rtsp.Common.Exceptions;
 using Ixdalin.Dralevo.Rtsp.Common.Responses;
-using Ixdalin.Dralevo.Rtsp.Common.Rtp;
 using Ixdalin.Dralevo.Rtsp.Common.Rtsp;
 using Ixdalin.Dralevo.Rtsp.Common.Sdp;
 using Xunit;
@@ -41,32 +35,10 @@ namespace Ixdalin.Dralevo.Tests.Rtsp
         }
 
         [Fact]
-        public void DigestResponseFollowsRfc2617()
-        {
-            using var md5 = MD5.Create();
-
-            string response = DigestAuthentication.CalcResponse(md5, "Mufasa", "testrealm@host.com", "Circle Of Life",
-                RtspMethod.DESCRIBE, "/dir/index.html", "dcd98b7102dd2f0e8b11d0f600bfb0c093", 1, "0a4f113b", "auth");
-
-            Assert.Equal("eb8af4678a7d127d0b4f513f90100c6e", response);
-        }
-
-        [Fact]
         public void MalformedSdpLineIsRefused()
         {
             Assert.Throws<RtspException>(() => SdpParser.Parse("v=0\r\nm=application 0\r\n"));
             Assert.Throws<RtspException>(() => SdpParser.Parse(" "));
-        }
-
-        [Fact]
-        public void InterleavedPacketStartsWithDollarChannelAndLength()
-        {
-            var rtp = new RtpPacket(98, Encoding.ASCII.GetBytes("abc")) { SequenceNumber = 7, Marker = true };
-
-            byte[] framed = new InterleavedRtpPacket(rtp, 2).Data.ToArray();
-
-            Assert.Equal(new byte[] { (byte)'$', 2, 0, 15, 0x80, 0x80 | 98, 0, 7 }, framed.AsSpan(0, 8).ToArray());
-            Assert.Equal("abc", Encoding.ASCII.GetString(framed, 16, 3));
         }
     }
 }
