@@ -502,7 +502,7 @@ namespace Ixdalin.Dralevo.Rtsp.Client
                                 // Use DigestClientAuthentication to re-sign the request
                                 auth.Initialize(response.Header.WwwAuthenticate);
                                 // Re-send the request with authentication
-                                tcs = pendingResponses[request.Header.CSeq] = new TaskCompletionSource<string>(TaskCreationOptions.RunContinuationsAsynchronously);
+                                tcs = pendingResponses[request.Header.CSeq] = new TaskCompletionSource<string>();
                                 await SendAsync(request, cancellationToken).ConfigureAwait(false);
                                 
                                 using (var cts2 = CancellationTokenSource.CreateLinkedTokenSource(cancellationToken))

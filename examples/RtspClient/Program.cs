@@ -1,7 +1,7 @@
 // Example of the RTSP client library (013/014): connects to a camera, asks OPTIONS, DESCRIBE,
 // SETUP of the metadata stream, PLAY, prints the packets it receives, sends one SET_PARAMETER
 // keep-alive, then TEARDOWN and disconnects.
-// Usage: RtspClient.exe <rtsp-url> <user> <password> [packet count, default 10]
+// Usage: RtspClient.exe <rtsp-url> <user> <password>
 using System;
 using System.Collections.Concurrent;
 using System.IO;
@@ -21,13 +21,12 @@ namespace RtspClientExample
     {
         private static async Task<int> Main(string[] args)
         {
-            if (args.Length < 3 || !Uri.TryCreate(args[0], UriKind.Absolute, out var uri))
+            if (args.Length != 3 || !Uri.TryCreate(args[0], UriKind.Absolute, out var uri))
             {
-                Console.Error.WriteLine("Usage: RtspClient.exe <rtsp-url> <user> <password> [packet count]");
+                Console.Error.WriteLine("Usage: RtspClient.exe <rtsp-url> <user> <password>");
                 return 2;
             }
 
-            int count = args.Length > 3 ? int.Parse(args[3]) : 10;
             var options = new RtspClientOptions(uri) { ServerUri = uri, Credential = new NetworkCredential(args[1], args[2]) };
             using var client = new RtspClient(options);
             var packets = new BlockingCollection<InterleavedDataEventArgs>();
@@ -42,7 +41,7 @@ namespace RtspClientExample
                 Check(await client.SetupAsyncForVcd(describe), "SETUP");
                 Console.WriteLine($"SETUP metadata stream: session {client.SessionId}");
                 Check(await client.PlayAsync(), "PLAY");
-                for (int i = 0; i < count; i++)
+                for (int i = 0; i < 10; i++)
                 {
                     if (!packets.TryTake(out var packet, TimeSpan.FromSeconds(10)))
                     {
