@@ -24,7 +24,9 @@ namespace Ixdalin.Dralevo.CameraLoadOverlay.Common.Helpers
         /// Reads the camera load from an RCP+ reply whose payload is a byte string of loads in
         /// percent: the number of CPUs, then the base, encoder and VCA load of each CPU, then the
         /// load of each SD card. Returns null when the reply holds no such byte string; an RCP+
-        /// error reply throws <see cref="RcpErrorException"/>.
+        /// error reply throws <see cref="RcpErrorException"/>. No source gives the tag's layout:
+        /// the order is that of <see cref="CameraLoadData"/> and <see cref="CpuLoadData"/>, the
+        /// count and the percent scale are this project's own.
         /// </summary>
         public static CameraLoadData? ParseResponse(string response)
         {

@@ -62,7 +62,8 @@ public class MilestoneDataProviderCameraLoad: IDataProvider<CameraLoadData>, IDi
         }
 
         // Builds a single read request for the load register, which goes through the camera
-        // driver's rcp.xml command; its reply is the byte string of loads that ParseResponse reads.
+        // driver's rcp.xml command; read as a byte block (P_OCTET), since one octet (T_OCTET) cannot
+        // hold the CPU and SD loads that ParseResponse reads.
         string cgiQueryString = RcpHelper.GetCgiQueryString(0x0CB5U, RcpPlusCommandBuilder.PayloadTypes.P_OCTET, RcpPlusCommandBuilder.Direction.READ, 1);
 
         DriverCommandData driverCommandData = new()

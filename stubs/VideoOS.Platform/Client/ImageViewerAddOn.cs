@@ -36,23 +36,5 @@ namespace VideoOS.Platform.Client
         public event PassRequestEventHandler StartLiveEvent;
         public event PassRequestEventHandler StopLiveEvent;
         public event EventHandler CloseEvent;
-
-        /// <summary>Plays the client starting live video in the view.</summary>
-        public void StartLive()
-        {
-            StartLiveEvent?.Invoke(this, new PassRequestEventArgs());
-        }
-
-        /// <summary>Plays the client stopping live video in the view.</summary>
-        public void StopLive()
-        {
-            StopLiveEvent?.Invoke(this, new PassRequestEventArgs());
-        }
-
-        /// <summary>Plays the client closing the view.</summary>
-        public void Close()
-        {
-            CloseEvent?.Invoke(this, EventArgs.Empty);
-        }
     }
 }

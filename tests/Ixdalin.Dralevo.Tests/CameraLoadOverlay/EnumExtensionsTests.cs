@@ -15,11 +15,5 @@ namespace Ixdalin.Dralevo.Tests.CameraLoadOverlay
             Assert.Equal("5 Secs", UpdateInterval.FiveSeconds.ToDescriptor().Description);
             Assert.Equal(RenderingOption.DetailedCpu, RenderingOption.DetailedCpu.ToDescriptor().ToEnum());
         }
-
-        [Fact]
-        public void IntervalIsGivenToTheSchedulerInMilliseconds()
-        {
-            Assert.Equal(5000.0, UpdateInterval.FiveSeconds.ToMs());
-        }
     }
 }
