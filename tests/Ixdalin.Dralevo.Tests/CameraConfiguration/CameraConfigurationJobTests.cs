@@ -35,7 +35,8 @@ namespace Ixdalin.Dralevo.Tests.CameraConfiguration
             Assert.True(site.Tab<WebPageTabs.HardwarePlugin>().IsVisible(site.Hardware));
             var pages = site.Services.GetRequiredService<IFirmwareWebpageHostConfigService>()
                 .GetFirmwarePageSetup(AdminTabUserControlFactory.ItemKindToSection(site.Hardware));
-            Assert.Equal("LensWizard", pages[0].PageIdentifier);
+            Assert.Equal(new[] { "LensWizard", "Position", "NetworkServices", "Overview", "Licenses" }, pages.Select(p => p.PageIdentifier));
+            Assert.All(pages, p => Assert.False(string.IsNullOrEmpty(p.PageLabel)));
 
             // OnLoad: the login; NavigateToPage: the certificate policy and the address.
             var login = site.Services.GetRequiredService<ICredentialService>().GetCredential(site.Hardware.FQID.ObjectId, Kind.Hardware);
@@ -92,8 +93,13 @@ namespace Ixdalin.Dralevo.Tests.CameraConfiguration
         }
 
         [Fact]
-        public void EachWebPageTabNeedsTheRightOfItsPages()
+        public void RolesGetTheThreeSecurityActionsAndEachWebPageTabNeedsTheRightOfItsPages()
         {
+            // The node's actions (CreateDummyNodeToEnableSecurityActions also takes the plug-in's WPF icon).
+            var actions = (List<SecurityAction>)typeof(DummyItemManager).GetField("SecurityActionsValue", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+            Assert.Equal(Enum.GetNames(typeof(UserRights)), actions.Select(a => a.Id));
+            Assert.Equal(new[] { "Allow full configuration", "Allow video configuration", "Allow hardware configuration" }, actions.Select(a => a.Name));
+
             var site = new CameraConfigurationSite();
             var cameraTab = site.Tab<WebPageTabs.CameraPlugin>();
             var hardwareTab = site.Tab<WebPageTabs.HardwarePlugin>();
@@ -110,15 +116,6 @@ namespace Ixdalin.Dralevo.Tests.CameraConfiguration
             // Only the maker's devices get the tab.
             site.Camera.Properties["ProductID"] = "Other camera";
             Assert.False(cameraTab.IsVisible(site.Camera));
-        }
-
-        [Fact]
-        public void RolesGetTheThreeSecurityActionsNamedAfterTheRights()
-        {
-            // The node's actions (CreateDummyNodeToEnableSecurityActions also takes the plug-in's WPF icon).
-            var actions = (List<SecurityAction>)typeof(DummyItemManager).GetField("SecurityActionsValue", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
-            Assert.Equal(Enum.GetNames(typeof(UserRights)), actions.Select(a => a.Id));
-            Assert.Equal(new[] { "Allow full configuration", "Allow video configuration", "Allow hardware configuration" }, actions.Select(a => a.Name));
         }
     }
 }

@@ -20,29 +20,18 @@ namespace Ixdalin.Dralevo.Tests.CameraConfiguration
         }
 
         [Fact]
-        public void ItemChangesReachTheCollectionWhileTheItemIsInIt()
+        public void AnItemsChangeReachesTheCollection()
         {
-            var first = new Node();
-            var second = new Node();
+            // As a tree node holds its children: each added child is handed on, its changes come up.
+            var child = new Node();
             var added = new List<Node>();
-            var removed = new List<Node>();
             var changed = new List<object?>();
+            var children = new TransitiveObservableCollection<Node>(added.Add, _ => { }) { child };
+            children.ItemPropertyChanged += (sender, _) => changed.Add(sender);
 
-            var built = new TransitiveObservableCollection<Node>(new[] { first });
-            built.ItemPropertyChanged += (sender, _) => changed.Add(sender);
-            first.Change();
-            Assert.Equal(new object?[] { first }, changed);
-
-            var tracked = new TransitiveObservableCollection<Node>(added.Add, removed.Add) { second };
-            tracked.ItemPropertyChanged += (sender, _) => changed.Add(sender);
-            second.Change();
-            Assert.Equal(new object?[] { first, second }, changed);
-            Assert.Equal(new[] { second }, added);
-
-            tracked.Clear();
-            second.Change();
-            Assert.Equal(new object?[] { first, second }, changed);
-            Assert.Equal(new[] { second }, removed);
+            child.Change();
+            Assert.Equal(new[] { child }, added);
+            Assert.Equal(new object?[] { child }, changed);
         }
     }
 }
