@@ -27,7 +27,7 @@ namespace Ixdalin.Dralevo.Tests.CameraConfiguration
     /// </summary>
     internal sealed class CameraConfigurationSite
     {
-        public CameraConfigurationSite(string productId = "Ixdalin FLEXIDOME 5100i", bool https = true)
+        public CameraConfigurationSite(bool https = true)
         {
             var server = new ServerId(Guid.NewGuid());
             Configuration.Instance.Clear();
@@ -43,7 +43,7 @@ namespace Ixdalin.Dralevo.Tests.CameraConfiguration
             Camera.Properties["Password"] = "secret";
             foreach (var item in new[] { Hardware, Camera })
             {
-                item.Properties["ProductID"] = productId;
+                item.Properties["ProductID"] = "Ixdalin FLEXIDOME 5100i";
                 Configuration.Instance.AddItem(item);
             }
 
