@@ -100,6 +100,20 @@ namespace Ixdalin.Dralevo.Tests.ProjectAssistantImporter
         }
 
         [Fact]
+        public async Task AWrongPasswordLoadsNothingAndItsErrorGoesWithTheNextPath()
+        {
+            var files = ImporterSite.OpenScreen(this.site.ProjectPath, "wrong");
+
+            await files.LoadDataCommand.ExecuteAsync(null);
+
+            Assert.False(files.ProjectLoaded);
+            Assert.Empty(files.CamerasToImport);
+            Assert.Equal(new[] { Strings.DefaultReaderService_Label_ErrorDecryption }, files.ProgressAndStatusViewModel.ErrorMessages);
+            files.ProjectPath = this.site.ProjectPath + ".other";
+            Assert.Empty(files.ProgressAndStatusViewModel.ErrorMessages);
+        }
+
+        [Fact]
         public async Task ValidationScansEachRowOnEachRecorderWithProgressAndTimeLeft()
         {
             NetworkDevice.All.RemoveAll(d => d.Address == "10.0.0.1");
@@ -115,6 +129,7 @@ namespace Ixdalin.Dralevo.Tests.ProjectAssistantImporter
             Assert.Equal(new[] { this.site.Recorder1.FQID.ObjectId }, items["New"].AvailableRecordingServer);
             Assert.Equal("No hardware answered at 10.0.0.1", items["New"].FaultyRecordingServer[this.site.Recorder2.FQID.ObjectId]);
             Assert.Equal(DataItemState.New, items["New"].State);
+            Assert.Equal((0, 0), (items["Same"].AvailableRecordingServer.Count, items["Same"].FaultyRecordingServer.Count));
             Assert.Equal(DataItemState.Error, items["Renamed"].State);
             Assert.Equal("WARNING: Mac address mismatch at \"10.0.0.3\".\nMILESTONE CONFIGURATION HAS NOT BEEN IMPORTED!\n\nExpected \"00-11-22-33-44-03\"\nFound \"00-11-22-33-44-99\"", items["Renamed"].ErrorText);
 
@@ -142,7 +157,7 @@ namespace Ixdalin.Dralevo.Tests.ProjectAssistantImporter
         }
 
         [Fact]
-        public async Task TheGridComparesFiltersAndGroupsTheRows()
+        public async Task TheGridComparesAndFiltersTheRows()
         {
             await ImporterSite.OpenScreen(this.site.ProjectPath, "s3cret").LoadDataCommand.ExecuteAsync(null);
             var grid = (ImportDataTableViewModel)ImporterPlugin.ServiceProvider.GetRequiredService<IImportDataTableViewModel>();
