@@ -3,9 +3,11 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Threading;
+using System.Threading.Tasks;
 using DRAROVIO.ForensicSearchAgent.Core;
 using DRAROVIO.ForensicSearchAgent.Models;
 using DRAROVIO.ForensicSearchAgent.SearchAgent;
+using DRAROVIO.ForensicSearchAgent.SearchAgent.StatusContainer;
 using DRAROVIO.ForensicSearchAgent.SearchUserControl;
 using Vcs.VidosLite;
 using VideoOS.Platform.Search;
@@ -19,29 +21,25 @@ namespace Ixdalin.Dralevo.Tests.ForensicSearch
         private static readonly byte[] RuleConfiguration = new VcaConfiguration(ForensicSearchSite.Script).ToArray();
 
         [Fact]
-        public void Search_ReportsTheObjectsTheCameraRecordedInTheTimeRange()
+        public void Search_ReturnsTheObjectsTheCameraRecordedInTheTimeRange()
         {
             using var site = new ForensicSearchSite(1);
             DateTime from = site.Record(0, 1);
             DateTime to = site.Record(0, 2, 3, 2);
             site.Record(0, 4);
             site.Filter.ApplyConfiguration(site.Cameras, RuleConfiguration);
-            var results = new List<ForensicSearchResultEventArgs>();
-            using var done = new ManualResetEventSlim();
-            site.Worker(0).RaiseSearchResult += (sender, e) => results.Add(e);
-            site.Worker(0).RaiseSearchWorkDone += (sender, e) => done.Set();
 
-            Assert.True(site.Start(0, from, to));
+            site.Search(from, to);
 
-            Assert.True(done.Wait(10000));
-            Assert.Equal(new uint[] { 2, 3 }, results.Select(r => r.SearchObjectEvent.ObjectId));
-            ForensicSearchResultEventArgs result = results[0];
-            Assert.Equal(site.Worker(0).TransactionId, result.Id);
-            Assert.Equal(1u, result.SearchObjectEvent.RuleId);
-            Assert.Equal("Object in field 1", result.RuleName);
-            Assert.Equal("Object in field", result.RuleType);
-            Assert.Equal(new[] { 0.2, 0.4, 0.6, 0.8 }, new[] { result.SearchObjectEvent.ObjectBoundingBox.Left, result.SearchObjectEvent.ObjectBoundingBox.Top, result.SearchObjectEvent.ObjectBoundingBox.Right, result.SearchObjectEvent.ObjectBoundingBox.Bottom });
-            Assert.InRange(result.VcdDateTime, from, to);
+            Assert.Empty(site.Errors);
+            Assert.Equal(new uint[] { 2, 3 }, site.Results.Select(r => r.RObjectID));
+            ResultData result = site.Results[0];
+            Assert.Same(site.Cameras[0], result.Item);
+            Assert.Equal(1u, result.RNumber);
+            Assert.Equal("# 1: Object in field 1 | Object in field", result.Title);
+            Assert.Equal("Object in field", result.RType);
+            Assert.Equal(new[] { 0.2, 0.4, 0.4, 0.4 }, new[] { result.RBoundingShape.X, result.RBoundingShape.Y, result.RBoundingShape.Width, result.RBoundingShape.Height }.Select(v => Math.Round(v, 6)));
+            Assert.InRange(result.TriggerTime, from, to);
         }
 
         [Fact]
@@ -51,23 +49,34 @@ namespace Ixdalin.Dralevo.Tests.ForensicSearch
             DateTime from = DateTime.UtcNow;
             DateTime to = site.Record(0, 1, 2, 3);
             site.Filter.ApplyConfiguration(site.Cameras, RuleConfiguration);
-            var results = new List<uint>();
-            using var done = new AutoResetEvent(false);
             bool cancel = true;
-            // The first run is cancelled at its first progress report, after its first packet.
-            site.Worker(0).RaiseStatusUpdate += (sender, e) => { if (cancel) site.Manager.CancelSearch(Guid.Empty); };
-            site.Worker(0).RaiseSearchResult += (sender, e) => results.Add(e.SearchObjectEvent.ObjectId);
-            site.Worker(0).RaiseSearchWorkDone += (sender, e) => done.Set();
-            Assert.True(site.Start(0, from, to));
-            Assert.True(done.WaitOne(10000));
-            Assert.Equal(new uint[] { 1 }, results);
-            results.Clear();
+            // The first run is cancelled from the status popup ("Cancel all") at its first progress report.
+            site.Worker(0).RaiseStatusUpdate += (sender, e) => { if (cancel) site.Filter.CancelSearchRequested(Guid.Empty); };
+            site.Search(from, to);
+            Assert.True(SpinWait.SpinUntil(() => site.Definition.NofFinishedCams == 1, 10000));
+            Assert.Equal(new uint[] { 1 }, site.Results.Select(r => r.RObjectID));
+            site.Results.Clear();
             cancel = false;
 
-            Assert.True(site.Start(0, from, to));
+            // The inline control's Reload.
+            site.Filter.Value = true;
+            site.Search(from, to);
 
-            Assert.True(done.WaitOne(10000));
-            Assert.Equal(new uint[] { 1, 2, 3 }, results);
+            Assert.Equal(new uint[] { 1, 2, 3 }, site.Results.Select(r => r.RObjectID));
+        }
+
+        [Fact]
+        public void Search_WithARuleScriptTheEngineRefusesReportsTheWorkersError()
+        {
+            using var site = new ForensicSearchSite(1);
+            DateTime from = DateTime.UtcNow;
+            DateTime to = site.Record(0, 1, 2);
+            site.Filter.ApplyConfiguration(site.Cameras, new VcaConfiguration("// a rule script without any task").ToArray());
+
+            site.Search(from, to);
+
+            Assert.Equal("Error Search can't be configured", Assert.Single(site.Errors).Message);
+            Assert.Empty(site.Results);
         }
 
         [Fact]
@@ -75,7 +84,7 @@ namespace Ixdalin.Dralevo.Tests.ForensicSearch
         {
             using var site = new ForensicSearchSite(2);
             var changes = new List<SearchCriteriaChangeType>();
-            site.Criteria.Changed += (sender, e) => changes.Add(e.ChangeType);
+            site.Definition.SearchCriteria.Changed += (sender, e) => changes.Add(e.ChangeType);
 
             site.Filter.ApplyConfiguration(new[] { site.Cameras[1] }, RuleConfiguration);
 
@@ -93,85 +102,73 @@ namespace Ixdalin.Dralevo.Tests.ForensicSearch
         public void StatusPopup_ShowsEachCameraAndCancelsOneOrAll()
         {
             using var site = new ForensicSearchSite(2);
-            DateTime from = site.Record(0, 1, 2);
-            site.Record(1, 1, 2);
-            DateTime to = DateTime.UtcNow;
+            DateTime from = DateTime.UtcNow;
+            site.Record(0, 1, 2);
+            DateTime to = site.Record(1, 1, 2);
             site.Filter.ApplyConfiguration(site.Cameras, RuleConfiguration);
-            // Stands in for SearchDefinition.OnSearchCancellation, which hands the popup's request to the manager.
-            site.Filter.CancelSearchRequest += (sender, e) => site.Manager.CancelSearch(e.TransactionId);
-            using var reported = new CountdownEvent(2);
+            using var held = new CountdownEvent(2);
             using var release = new ManualResetEventSlim();
             using var done = new CountdownEvent(2);
             for (int i = 0; i < 2; i++)
             {
-                string name = site.Cameras[i].Name;
-                // As SearchDefinition's status handler; the first report holds the worker until released.
-                site.Worker(i).RaiseStatusUpdate += (sender, e) =>
-                {
-                    site.Filter.StatusContainer.SetCameraStatus(e.TransactionId, e.Progress, e.Position, name);
-                    reported.Signal();
-                    release.Wait(10000);
-                };
+                // The second object's result holds each worker, after its first progress report.
+                site.Worker(i).RaiseSearchResult += (sender, e) => { if (e.SearchObjectEvent.ObjectId == 2) { held.Signal(); release.Wait(10000); } };
                 site.Worker(i).RaiseSearchWorkDone += (sender, e) => done.Signal();
-                Assert.True(site.Start(i, from, to));
             }
-            Assert.True(reported.Wait(10000));
+            Task search = Task.Run(() => site.Search(from, to));
+            Assert.True(held.Wait(10000));
 
-            Assert.Equal(new[] { "Camera 1", "Camera 2" }, site.Filter.StatusContainer.ProgressLookup.Keys.OrderBy(k => k));
-            Assert.Equal(site.Worker(1).TransactionId, site.Filter.StatusContainer.ProgressLookup["Camera 2"].WrapperGuid);
-            Assert.InRange(site.Filter.StatusContainer.ProgressLookup["Camera 2"].Progress, 0, 100);
+            Dictionary<string, ProgressContainer> rows = site.Filter.StatusContainer.ProgressLookup;
+            Assert.Equal(new[] { "Camera 1", "Camera 2" }, rows.Keys.OrderBy(k => k));
+            Assert.Equal(site.Worker(1).TransactionId, rows["Camera 2"].WrapperGuid);
+            Assert.InRange(rows["Camera 2"].Progress, 0, 100);
 
-            site.Filter.CancelSearchRequested(site.Worker(0).TransactionId);
+            // A row's cancel button sends its worker's id, "Cancel all" Guid.Empty.
+            site.Filter.CancelSearchRequested(rows["Camera 1"].WrapperGuid);
             Assert.True(site.Worker(0).CancellationPending);
             Assert.False(site.Worker(1).CancellationPending);
-
             site.Filter.CancelSearchRequested(Guid.Empty);
             Assert.True(site.Worker(1).CancellationPending);
+            Assert.True(search.Wait(10000));
             release.Set();
             Assert.True(done.Wait(10000));
         }
 
         [Fact]
-        public void FilterBar_StatusTextFollowsTheCamerasAndUpdatesReachTheInlineControl()
+        public void FilterBar_ShowsTheSearchStatusAndOffersReloadAfterAScopeChange()
         {
-            using var site = new ForensicSearchSite(2);
-            var status = (FilterValueStatus)site.Criteria.GetFilterValues(site.Agent.SearchFilters.Last()).Single();
-            // What CreateSearchDefinition sets up on the definition's criteria; the next change links the status.
-            FSASearchAgentPlugin.FollowStatus(site.Criteria);
-            site.Filter.Value = true;
+            using var site = new ForensicSearchSite(1);
+            DateTime from = DateTime.UtcNow;
+            DateTime to = site.Record(0, 1, 2);
+            var status = (FilterValueStatus)site.Definition.SearchCriteria.GetFilterValues(FSASearchAgentPlugin.StatusSearchFilter).Single();
+            site.Filter.ApplyConfiguration(site.Cameras, RuleConfiguration);
             var updates = 0;
+            // What the inline control's OnFilterUpdate follows: on ScopeChanged it offers Reload.
             site.Filter.Updated += (sender, e) => updates++;
 
-            site.Filter.StatusContainer.SetCameraStatus(Guid.NewGuid(), 0.5, DateTime.UtcNow, "Camera 1");
-            site.Filter.StatusContainer.SetCameraStatus(Guid.Empty, 0.0, DateTime.UtcNow, "Camera 2");
-            Assert.Equal("Searching: 0 of 2 camera(s) done, 25%", status.Status);
-            site.Filter.StatusContainer.SetCameraStatus(Guid.Empty, 1.0, DateTime.UtcNow, "Camera 1");
-            site.Filter.StatusContainer.SetCameraStatus(Guid.Empty, 1.0, DateTime.UtcNow, "Camera 2");
-            Assert.Equal("Search finished: 2 camera(s)", status.Status);
+            site.Search(from, to);
 
-            site.Filter.UpdateFilter("2 Cameras selected");
+            Assert.True(site.Filter.ScopeChanged);
             Assert.Equal(1, updates);
-            Assert.Equal("2 Cameras selected", site.Filter.DisplayValue);
+            Assert.Equal("1 Camera selected", site.Filter.DisplayValue);
+            Assert.Equal("Search finished: 1 camera(s)", status.Status);
         }
 
         [Fact]
         public void UseLatestConfiguration_SearchesToTheEndOfTheScopeInsteadOfTheLastRecord()
         {
-            using var site = new ForensicSearchSite(2);
+            using var site = new ForensicSearchSite(2, useLatestConfig: true);
             DateTime from = DateTime.UtcNow;
-            site.Record(0, 1);
-            DateTime last = site.Record(0, 2);
-            DateTime to = last.AddMinutes(1);
+            DateTime to = site.Record(0, 1).AddMinutes(1);
+            site.Filter.ApplyConfiguration(site.Cameras, RuleConfiguration);
 
-            FSASearchFilterIVA.GetMetadataConfig(site.Cameras[0], from, to, out DateTime start, out DateTime end, false, false);
-            Assert.InRange(start, from, last);
-            Assert.InRange(end, start, last);
-            FSASearchFilterIVA.GetMetadataConfig(site.Cameras[0], from, to, out _, out end, false, true);
-            Assert.Equal(to, end);
-            // A camera without metadata in the scope gets no window, so the search leaves it out.
-            FSASearchFilterIVA.GetMetadataConfig(site.Cameras[1], from, to, out start, out end, false, true);
-            Assert.Equal(DateTime.MinValue, start);
-            Assert.Equal(DateTime.MaxValue, end);
+            site.Search(from, to);
+
+            Assert.True(site.Filter.UseLatestConfig);
+            Assert.Equal(to, site.Worker(0).EndTime);
+            // A camera without metadata in the scope is left out, with a note.
+            Assert.Contains("Camera 2;", Assert.Single(site.Errors).Message);
+            Assert.Equal(new uint[] { 1 }, site.Results.Select(r => r.RObjectID));
         }
 
         [Fact]
