@@ -4,7 +4,6 @@ using System.IO;
 using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
-using DRAROVIO.ForensicSearchAgent.Core;
 using DRAROVIO.ForensicSearchAgent.Models;
 using DRAROVIO.ForensicSearchAgent.SearchAgent;
 using DRAROVIO.ForensicSearchAgent.SearchAgent.StatusContainer;
