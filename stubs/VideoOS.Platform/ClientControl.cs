@@ -15,12 +15,6 @@ namespace VideoOS.Platform
 
         public event NewImageViewerControlHandler NewImageViewerControlEvent;
 
-        /// <summary>Runs the action on the client's UI thread; this stand-in has none and runs it at once.</summary>
-        public void CallOnUiThread(Action action)
-        {
-            action();
-        }
-
         /// <summary>Plays the Smart Client opening a view of the camera.</summary>
         public ImageViewerAddOn OpenImageViewer(FQID cameraFqid)
         {

@@ -115,7 +115,7 @@ namespace FenmeFen.Background
             {
                 _cameraCapaLookUptable.TryGetValue(cameraFqid, out var choices);
                 // WPF shapes are made and changed on the client's UI thread.
-                ClientControl.Instance.CallOnUiThread(() =>
+                System.Windows.Application.Current.Dispatcher.Invoke(() =>
                 {
                     foreach (var view in views)
                     {

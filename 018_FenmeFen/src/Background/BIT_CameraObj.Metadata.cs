@@ -1,7 +1,6 @@
 using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.Linq;
-using Ixdalin.Dralevo.RcpPlusCommandBuilder;
 using Ixdalin.Dralevo.RuleEngineWrapper.Vcd;
 using VideoOS.Platform;
 using VideoOS.Platform.Live;
@@ -19,9 +18,9 @@ namespace FenmeFen.Background
         private Decoder _decoder_ruleEngine;
 
         /// <summary>
-        /// Starts following the camera: detects whether it is an Ixdalin and a PTZ camera, asks an
-        /// Ixdalin PTZ camera for its capabilities, and decodes the live metadata of its metadata
-        /// device. The overlay shapes are made on the first drawing.
+        /// Starts following the camera: detects whether it is a PTZ and an Ixdalin camera (a PTZ
+        /// camera's RCP+ reply brings its capabilities), and decodes the live metadata of its
+        /// metadata device. The overlay shapes are made on the first drawing.
         /// </summary>
         public BIT_CameraObj(Item camera, Item metadata)
         {
@@ -41,15 +40,10 @@ namespace FenmeFen.Background
             _decoder_ruleEngine = new Decoder();
 
             _ResponseMessageParser = EnvironmentManager.Instance.RegisterReceiver(_ResponseHandler, new MessageIdFilter(MessageId.Control.DriverResponse));
-            IsIxdalinHW();
-            // A camera whose driver names it gets no query from CheckIxdalinPTZ, whose reply
-            // would bring the capabilities: ask for them here.
-            bool driverSaysIxdalin = IsIxdalin == IXDALINCam.IS_IXDALIN;
+            // The PTZ query goes while the vendor is still unknown; its reply brings the
+            // capabilities (parseResponse). The driver setting is read after it.
             CheckIxdalinPTZ();
-            if (driverSaysIxdalin && IsPTZ == PTZmode.IS_PTZ)
-            {
-                BIT_Background.Instance.SendRcppDriverCommand(_CameraFQID, null, PayloadTypes.T_OCTET, (ushort)Commands.Capabilities, Direction.READ);
-            }
+            IsIxdalinHW();
 
             _metadataSource = new MetadataLiveSource(metadata);
             _metadataSource.LiveContentEvent += OnLiveContent;

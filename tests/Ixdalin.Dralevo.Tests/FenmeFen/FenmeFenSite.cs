@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using CameraStandIn;
 using FenmeFen.Background;
 using FenmeFen.Client;
-using Ixdalin.Dralevo.RcpPlusCommandBuilder;
 using VideoOS.Platform;
 using VideoOS.Platform.Messaging;
 using Xunit;
@@ -67,8 +66,8 @@ namespace Ixdalin.Dralevo.Tests.FenmeFen
         }
 
         /// <summary>
-        /// What a camera object does at its start: ask the camera for its capabilities, and hand
-        /// the camera's reply to the background (its _ResponseHandler).
+        /// What a camera object does at its start: the RCP+ query of its CheckIxdalinPTZ, whose
+        /// reply its _ResponseHandler hands to the background.
         /// </summary>
         public void ReadCapabilities(BIT_Background background)
         {
@@ -80,7 +79,12 @@ namespace Ixdalin.Dralevo.Tests.FenmeFen
                     background.parseResponse(reply.Response, camera);
                 return null;
             }, new MessageIdFilter(MessageId.Control.DriverResponse));
-            background.SendRcppDriverCommand(camera, null, PayloadTypes.T_OCTET, (ushort)Commands.Capabilities, Direction.READ);
+            EnvironmentManager.Instance.PostMessage(new Message(MessageId.Control.DriverCommand, new DriverCommandData
+            {
+                Command = "GET:rcp.xml",
+                Parameter = "command=0x0b2b&type=T_OCTET&direction=READ&num=1",
+                SyncObject = camera
+            }), camera);
             EnvironmentManager.Instance.UnRegisterReceiver(receiver);
         }
 
