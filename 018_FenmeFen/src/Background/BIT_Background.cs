@@ -173,7 +173,14 @@ namespace FenmeFen.Background
         {
             if (cameraFqid != null && data != null)
             {
-                _cameraCapaLookUptable.AddOrUpdate(cameraFqid, data, (key, existing) => data);
+                // A camera's entry keeps what its RCP+ reply brought; a toolbar adds what it read
+                // from the site.
+                _cameraCapaLookUptable.AddOrUpdate(cameraFqid, data, (key, existing) =>
+                {
+                    existing.hasPtz = data.hasPtz;
+                    existing.hasPanoramic |= data.hasPanoramic;
+                    return existing;
+                });
             }
         }
 

@@ -139,6 +139,8 @@ namespace Ixdalin.Dralevo.Tests.FenmeFen
             var background = site.Start();
 
             site.ReadCapabilities(background);
+            // A view of the camera opens after the background's start; its toolbars keep the reply.
+            site.OpenToolbar<AutoTrackerToolbarInstance>(new ToolbarPluginTracker());
 
             Assert.Equal(ixdalinDriver, CameraHelper.IsIxdalinCamera(site.Camera.FQID));
             Assert.Equal(isPtz, BIT_Background.Get_PTZStatusFQID(site.Camera.FQID));
