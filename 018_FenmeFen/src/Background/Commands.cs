@@ -2,7 +2,9 @@ namespace FenmeFen.Background
 {
     /// <summary>
     /// RCP+ tags of the commands the plug-in sends to its cameras. Each is sent as one octet
-    /// (the state enum's value) unless said otherwise.
+    /// (the state enum's value) unless said otherwise. Only 0x0b2b is named by the code
+    /// (CheckIxdalinPTZ's query); the other tags are this build's own, which the camera stand-in
+    /// keeps.
     /// </summary>
     public enum Commands : ushort
     {
