@@ -115,7 +115,7 @@ namespace FenmeFen.Background
             {
                 _cameraCapaLookUptable.TryGetValue(cameraFqid, out var choices);
                 // WPF shapes are made and changed on the client's UI thread.
-                ClientControl.Instance.CallOnUiThread(() =>
+                System.Windows.Application.Current.Dispatcher.Invoke(() =>
                 {
                     foreach (var view in views)
                     {
@@ -173,7 +173,14 @@ namespace FenmeFen.Background
         {
             if (cameraFqid != null && data != null)
             {
-                _cameraCapaLookUptable.AddOrUpdate(cameraFqid, data, (key, existing) => data);
+                // A camera's entry keeps what its RCP+ reply brought; a toolbar adds what it read
+                // from the site.
+                _cameraCapaLookUptable.AddOrUpdate(cameraFqid, data, (key, existing) =>
+                {
+                    existing.hasPtz = data.hasPtz;
+                    existing.hasPanoramic |= data.hasPanoramic;
+                    return existing;
+                });
             }
         }
 
