@@ -141,7 +141,7 @@ namespace Ixdalin.Dralevo.Tests.WelriZa
                 view.Close();
                 return;
             }
-            catch (Exception)
+            catch (System.IO.FileNotFoundException e) when (e.FileName.StartsWith("PresentationFramework"))
             {
             }
             foreach (var flag in new[] { "_stop", "_stopLive", "_stopPlayback" })
