@@ -76,8 +76,9 @@ namespace FenmeFen.Client
                         }
                     }
 
+                    _toolBarReceiver = null;
                     //save toolbar message for later
-                    _received = tbm;
+                    _toolBarReceiver = tbm;
 
                 }
             }

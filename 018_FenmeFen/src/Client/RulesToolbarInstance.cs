@@ -61,15 +61,16 @@ namespace FenmeFen.Client
                         if (data.isEnabled == true && data.rulesDisplay == RULES_MODE.DISABLE)
                         {
                             // this toggles whether to show ui tools or not
-                            Visible = false;
-                            Enabled = false;
+                            Visible = true;
+                            Enabled = true;
                             Tooltip = "Click to Enable Rules Display";
 
                         }
                         else
                         {
-                            // This branch leaves Visible and Enabled as they were, so a button
-                            // hidden earlier stays hidden.
+                            // Shown while the plug-in is enabled, hidden when it is not.
+                            Visible = data.isEnabled;
+                            Enabled = data.isEnabled;
                             Tooltip = "Click to Disable Rules Display";
                         }
                     }

@@ -84,6 +84,7 @@ namespace DRAROVIO.ForensicSearchAgent.Core
                 if (!RuleEngineFSS.Configure())
                 {
                     RaiseError?.Invoke(this, new ErrorEventArgs("Error", "Search can't be configured"));
+                    Cleanup();
                     e.Cancel = true;
                     return;
                 }

@@ -58,8 +58,9 @@ namespace DRAROVIO.ForensicSearchAgent.Core
             {
                 Error = false;
                 searchWorker.MetadataItem = metadataItem;
-                // These subscriptions are never removed, so reusing a worker here adds a second
-                // handler.
+                // Unsubscribing first keeps a reused worker with one subscription per handler.
+                searchWorker.RunWorkerCompleted -= WorkDone;
+                searchWorker.RaiseError -= RaiseError;
                 searchWorker.RunWorkerCompleted += WorkDone;
                 searchWorker.RaiseError += RaiseError;
                 searchPool.Add(searchWorker);

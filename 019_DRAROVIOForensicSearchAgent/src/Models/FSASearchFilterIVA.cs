@@ -24,8 +24,8 @@ namespace DRAROVIO.ForensicSearchAgent.Models
         /// <summary>
         /// Finds the part of [from, to] for which the camera recorded metadata. start is the first
         /// recorded packet at or after from (MinValue if none lies in the range); end is the last
-        /// packet at or before to, or to itself when the latest configuration is used, so packets
-        /// recorded while the search runs are searched too (MaxValue if there is no start).
+        /// packet at or before to (MaxValue if there is no start). useLatestConfig does not change
+        /// the window.
         /// </summary>
         public static void GetMetadataConfig(Item camera, DateTime from, DateTime to, out DateTime start, out DateTime end, bool verbose, bool useLatestConfig)
         {
@@ -63,7 +63,7 @@ namespace DRAROVIO.ForensicSearchAgent.Models
 
                 if (start != DateTime.MinValue)
                 {
-                    end = useLatestConfig ? to : last;
+                    end = last;
                 }
             }
             finally

@@ -6,8 +6,10 @@ using FenmeFen.Client;
 using Ixdalin.Dralevo.CommonMilestone.Camera;
 using Ixdalin.Dralevo.RcpPlusCommandBuilder;
 using Ixdalin.Dralevo.RuleEngineWrapper.Vcd;
+using VideoOS.Platform;
 using VideoOS.Platform.Client;
 using VideoOS.Platform.Live;
+using VideoOS.Platform.Messaging;
 using Xunit;
 
 namespace Ixdalin.Dralevo.Tests.FenmeFen
@@ -119,6 +121,9 @@ namespace Ixdalin.Dralevo.Tests.FenmeFen
 
             site.ReadCapabilities(background);
             properties.Activate();
+            // Another camera's message arrives while the menu is open on this view's camera.
+            var other = new BCA_Definition.ToolBarMessageData { CameraFQID = new FQID(site.Camera.FQID.ServerId, Guid.Empty, Guid.NewGuid(), Kind.Camera), isEnabled = true };
+            EnvironmentManager.Instance.SendMessage(new Message("BIT.ToolBar", other));
             properties.objectALL_Click(null, EventArgs.Empty);
             properties.objectAttributes_Click(null, EventArgs.Empty);
             properties.objectAttributes_Click(null, EventArgs.Empty);
@@ -127,6 +132,7 @@ namespace Ixdalin.Dralevo.Tests.FenmeFen
             Assert.True(properties.Visible);
             Assert.True(choices.hasObjects);
             Assert.False(choices.hasAttributes);
+            Assert.False(other.hasObjects);
         }
 
         [Theory]
@@ -164,11 +170,17 @@ namespace Ixdalin.Dralevo.Tests.FenmeFen
         public void RulesToolbarTogglesTheRulesDisplay()
         {
             var site = new FenmeFenSite();
-            site.Start();
+            var background = site.Start();
             var rules = site.OpenToolbar<RulesToolbarInstance>(new ToolbarPluginDrawRules());
 
+            // The camera's message with rules off, then with rules on after the click.
+            site.ReadCapabilities(background);
+            Assert.True(rules.Visible && rules.Enabled);
             rules.Activate();
             Assert.Equal(DrawRulesState.ON, BIT_Background._cameraCapaLookUptable[site.Camera.FQID].rulesDisplay);
+            site.ReadCapabilities(background);
+            Assert.True(rules.Visible && rules.Enabled);
+            Assert.Equal("Click to Disable Rules Display", rules.Tooltip);
             rules.Activate();
             Assert.Equal(DrawRulesState.OFF, BIT_Background._cameraCapaLookUptable[site.Camera.FQID].rulesDisplay);
         }

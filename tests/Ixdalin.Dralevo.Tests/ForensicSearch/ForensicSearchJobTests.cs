@@ -65,7 +65,7 @@ namespace Ixdalin.Dralevo.Tests.ForensicSearch
         }
 
         [Fact]
-        public void Search_WithARuleScriptTheEngineRefusesReportsTheWorkersError()
+        public void Search_ARefusedRuleReportsTheWorkersErrorOnceAndTheCorrectedRuleSearches()
         {
             using var site = new ForensicSearchSite(1);
             DateTime from = DateTime.UtcNow;
@@ -73,9 +73,23 @@ namespace Ixdalin.Dralevo.Tests.ForensicSearch
             site.Filter.ApplyConfiguration(site.Cameras, new VcaConfiguration("// a rule script without any task").ToArray());
 
             site.Search(from, to);
-
             Assert.Equal("Error Search can't be configured", Assert.Single(site.Errors).Message);
             Assert.Empty(site.Results);
+
+            // The same camera's worker searches again: its error comes once.
+            Assert.True(SpinWait.SpinUntil(() => !site.Worker(0).IsBusy, 10000));
+            site.Errors.Clear();
+            site.Filter.Value = true;
+            site.Search(from, to);
+            Assert.Equal("Error Search can't be configured", Assert.Single(site.Errors).Message);
+
+            // The user corrects the rule in the configuration window.
+            Assert.True(SpinWait.SpinUntil(() => !site.Worker(0).IsBusy, 10000));
+            site.Errors.Clear();
+            site.Filter.ApplyConfiguration(site.Cameras, RuleConfiguration);
+            site.Search(from, to);
+            Assert.Empty(site.Errors);
+            Assert.Equal(new uint[] { 1, 2 }, site.Results.Select(r => r.RObjectID));
         }
 
         [Fact]
@@ -154,20 +168,20 @@ namespace Ixdalin.Dralevo.Tests.ForensicSearch
         }
 
         [Fact]
-        public void UseLatestConfiguration_SearchesToTheEndOfTheScopeInsteadOfTheLastRecord()
+        public void UseLatestConfiguration_SearchesNoObjectRecordedAfterTheScope()
         {
             using var site = new ForensicSearchSite(2, useLatestConfig: true);
             DateTime from = DateTime.UtcNow;
-            DateTime to = site.Record(0, 1).AddMinutes(1);
+            DateTime to = site.Record(0, 1, 2);
+            site.Record(0, 5);
             site.Filter.ApplyConfiguration(site.Cameras, RuleConfiguration);
 
             site.Search(from, to);
 
             Assert.True(site.Filter.UseLatestConfig);
-            Assert.Equal(to, site.Worker(0).EndTime);
             // A camera without metadata in the scope is left out, with a note.
             Assert.Contains("Camera 2;", Assert.Single(site.Errors).Message);
-            Assert.Equal(new uint[] { 1 }, site.Results.Select(r => r.RObjectID));
+            Assert.Equal(new uint[] { 1, 2 }, site.Results.Select(r => r.RObjectID));
         }
 
         [Fact]
