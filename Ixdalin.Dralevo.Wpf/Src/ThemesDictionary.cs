@@ -4,7 +4,7 @@ using System.Windows;
 namespace Ixdalin.Dralevo.Wpf;
 
 /// <summary>
-/// Holds the brushes of a <see cref="Wpf.Theme"/> (BackgroundBrush, ForegroundBrush), which the
+/// Holds the brushes of a <see cref="Wpf.Theme"/> (ForegroundBrush), which the
 /// styles of <see cref="ControlsDictionary"/> look up.
 /// </summary>
 public class ThemesDictionary : ResourceDictionary

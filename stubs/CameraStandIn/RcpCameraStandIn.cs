@@ -112,10 +112,6 @@ namespace CameraStandIn
             {
                 return head + "<str>" + hex + "</str></result></rcp>";
             }
-            if (type == PayloadTypes.P_STRING)
-            {
-                return head + "<str>" + System.Text.Encoding.ASCII.GetString(value) + "</str></result></rcp>";
-            }
             ulong number = value.Aggregate(0UL, (n, b) => (n << 8) | b);
             return head + "<dec>" + number.ToString(CultureInfo.InvariantCulture) + "</dec><hex>0x" + hex + "</hex></result></rcp>";
         }

@@ -209,7 +209,7 @@ namespace CameraStandIn
             switch (method)
             {
                 case "OPTIONS":
-                    reply.Header("Public", "OPTIONS, DESCRIBE, SETUP, PLAY, SET_PARAMETER, GET_PARAMETER, TEARDOWN");
+                    reply.Header("Public", "OPTIONS, DESCRIBE, SETUP, PLAY, SET_PARAMETER, TEARDOWN");
                     return reply.Status(200, "OK");
                 case "DESCRIBE":
                     uri = uri.TrimEnd('/');
@@ -235,7 +235,6 @@ namespace CameraStandIn
                     reply.Play = session;
                     return reply.Status(200, "OK");
                 case "SET_PARAMETER":
-                case "GET_PARAMETER":
                     return reply.Status(200, "OK");
                 case "TEARDOWN":
                     session!.Playing = false;

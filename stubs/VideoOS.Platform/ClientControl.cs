@@ -15,14 +15,6 @@ namespace VideoOS.Platform
 
         public event NewImageViewerControlHandler NewImageViewerControlEvent;
 
-        /// <summary>Plays the Smart Client opening a view of the camera.</summary>
-        public ImageViewerAddOn OpenImageViewer(FQID cameraFqid)
-        {
-            var addOn = new ImageViewerAddOn(cameraFqid);
-            NewImageViewerControlEvent?.Invoke(addOn);
-            return addOn;
-        }
-
         /// <summary>The view item property that holds the camera shown in it.</summary>
         public const string EmbeddedCameraFQIDProperty = "EmbeddedCameraFQID";
 

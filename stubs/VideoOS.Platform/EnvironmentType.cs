@@ -4,7 +4,6 @@ namespace VideoOS.Platform
     public enum EnvironmentType
     {
         SmartClient,
-        Administration,
-        Service
+        Administration
     }
 }

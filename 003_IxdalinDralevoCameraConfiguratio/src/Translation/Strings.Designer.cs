@@ -48,6 +48,15 @@ namespace Ixdalin.Dralevo.CameraConfiguration.Common.Translation {
         }
 
         /// <summary>
+        ///   Looks up a localized string similar to Settings changed on these pages apply to the camera directly.
+        /// </summary>
+        public static string CameraWebPageHostingViewModel_OpMode_Warning {
+            get {
+                return ResourceManager.GetString("CameraWebPageHostingViewModel_OpMode_Warning", resourceCulture);
+            }
+        }
+
+        /// <summary>
         ///   Looks up a localized string similar to Lens Wizard.
         /// </summary>
         public static string FwWebpage_PageName_Hardware_LensWizard {

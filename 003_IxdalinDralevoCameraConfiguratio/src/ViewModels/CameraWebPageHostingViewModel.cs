@@ -14,6 +14,8 @@ namespace Ixdalin.Dralevo.CameraConfiguration.Common.ViewModels
     {
         private readonly Guid cameraID;
 
+        private readonly Guid typeIdentity;
+
         private readonly Uri baseUri;
 
         private readonly ICredentialService credentialService;
@@ -44,12 +46,14 @@ namespace Ixdalin.Dralevo.CameraConfiguration.Common.ViewModels
 
         public CameraWebPageHostingViewModel(
             Guid cameraID,
+            Guid typeIdentity,
             Uri baseUri,
             ReadOnlyCollection<FirmwarePageSetup> firmwarePages,
             ICredentialService credentialService,
             WebViewHostViewModel webViewHostViewModel)
         {
             this.cameraID = cameraID;
+            this.typeIdentity = typeIdentity;
             this.baseUri = baseUri;
 
             FirmwarePages = firmwarePages;
@@ -81,7 +85,7 @@ namespace Ixdalin.Dralevo.CameraConfiguration.Common.ViewModels
 
             // Credentials are read on every page change rather than cached, so a stored credential
             // that changed in the meantime is still picked up.
-            var credential = this.credentialService.GetCredential(this.cameraID);
+            var credential = this.credentialService.GetCredential(this.cameraID, this.typeIdentity);
             this.WebViewHostViewModel.Credentials = credential;
 
             var webPage = new Uri(this.baseUri, value.PageExtension);

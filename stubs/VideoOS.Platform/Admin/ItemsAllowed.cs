@@ -4,7 +4,6 @@ namespace VideoOS.Platform.Admin
     public enum ItemsAllowed
     {
         None,
-        One,
-        Many
+        One
     }
 }

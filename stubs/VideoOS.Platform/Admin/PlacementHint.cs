@@ -3,7 +3,6 @@ namespace VideoOS.Platform.Admin
 {
     public enum PlacementHint
     {
-        Devices,
         Advanced,
         Options
     }

@@ -3,8 +3,6 @@ namespace VideoOS.Platform.Client
 {
     public class ExportParameters
     {
-        public string DestinationPath { get; set; }
-
         /// <summary>The folder the export writes to.</summary>
         public string DestinationDirectory { get; set; }
     }

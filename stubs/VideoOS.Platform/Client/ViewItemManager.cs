@@ -1,5 +1,5 @@
 // Stand-in for the host SDK (VideoOS.Platform.Client): a view item's manager with its kept
-// properties (kept per view item manager name).
+// properties (kept per view item, by the FQID that the host sets).
 using System;
 using System.Collections.Generic;
 
@@ -7,18 +7,12 @@ namespace VideoOS.Platform.Client
 {
     public abstract class ViewItemManager
     {
-        private static readonly Dictionary<string, Dictionary<string, string>> _kept = new Dictionary<string, Dictionary<string, string>>();
-        private readonly string _name;
-        private readonly Dictionary<string, string> _properties = new Dictionary<string, string>();
+        private static readonly Dictionary<Guid, Dictionary<string, string>> _kept = new Dictionary<Guid, Dictionary<string, string>>();
+        private Dictionary<string, string> _properties = new Dictionary<string, string>();
+        private FQID _fqid;
 
         protected ViewItemManager(string name)
         {
-            _name = name;
-            lock (_kept)
-            {
-                if (_kept.TryGetValue(name, out var kept))
-                    _properties = new Dictionary<string, string>(kept);
-            }
         }
 
         public string GetProperty(string key)
@@ -33,7 +27,7 @@ namespace VideoOS.Platform.Client
 
         public void SaveProperties()
         {
-            lock (_kept) { _kept[_name] = new Dictionary<string, string>(_properties); }
+            lock (_kept) { _kept[FQID.ObjectId] = new Dictionary<string, string>(_properties); }
         }
 
         public virtual void PropertiesLoaded()
@@ -42,8 +36,19 @@ namespace VideoOS.Platform.Client
 
         public virtual ViewItemWpfUserControl GenerateViewItemWpfUserControl() => null;
 
-        /// <summary>The view item's address, which the host sets.</summary>
-        public FQID FQID { get; set; }
+        /// <summary>The view item's address, which the host sets; its kept properties are loaded with it.</summary>
+        public FQID FQID
+        {
+            get => _fqid;
+            set
+            {
+                _fqid = value;
+                lock (_kept)
+                {
+                    _properties = _kept.TryGetValue(value.ObjectId, out var kept) ? new Dictionary<string, string>(kept) : new Dictionary<string, string>();
+                }
+            }
+        }
 
         /// <summary>Raised by the host when the view item's properties change outside its controls.</summary>
         public event EventHandler PropertyChangedEvent;

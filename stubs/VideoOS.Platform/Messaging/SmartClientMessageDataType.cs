@@ -3,8 +3,6 @@ namespace VideoOS.Platform.Messaging
 {
     public enum SmartClientMessageDataType
     {
-        Info,
-        Warning,
-        Error
+        Warning
     }
 }

@@ -39,15 +39,6 @@ namespace VideoOS.Platform.Search
             return value;
         }
 
-        public void RemoveFilter(SearchFilter searchFilter)
-        {
-            lock (filters)
-            {
-                filters.RemoveAll(f => f.Key.Id == searchFilter.Id);
-            }
-            OnChanged(SearchCriteriaChangeType.SearchFilterRemoved, searchFilter);
-        }
-
         internal void OnChanged(SearchCriteriaChangeType changeType, SearchFilter searchFilter) =>
             Changed?.Invoke(this, new SearchCriteriaChangedEventArgs(changeType, searchFilter));
     }

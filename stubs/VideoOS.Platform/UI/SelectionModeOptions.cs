@@ -3,7 +3,6 @@ namespace VideoOS.Platform.UI
 {
     public enum SelectionModeOptions
     {
-        SingleSelect,
         MultiSelect
     }
 }

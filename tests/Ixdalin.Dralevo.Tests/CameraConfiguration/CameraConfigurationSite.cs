@@ -43,7 +43,7 @@ namespace Ixdalin.Dralevo.Tests.CameraConfiguration
             Camera.Properties["Password"] = "secret";
             foreach (var item in new[] { Hardware, Camera })
             {
-                item.Properties["ProductID"] = "Ixdalin FLEXIDOME 5100i";
+                item.Properties["ProductID"] = "Ixdalin camera";
                 Configuration.Instance.AddItem(item);
             }
 

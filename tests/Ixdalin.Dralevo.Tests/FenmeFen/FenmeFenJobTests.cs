@@ -136,7 +136,7 @@ namespace Ixdalin.Dralevo.Tests.FenmeFen
         }
 
         [Theory]
-        [InlineData("Ixdalin FLEXIDOME", false, null, true, false, false)]
+        [InlineData("Ixdalin camera", false, null, true, false, false)]
         [InlineData("Generic ONVIF", true, FenmeFenSite.AllCapabilities, false, true, true)]
         [InlineData("Generic ONVIF", true, null, false, true, false)]
         public void CamerasAreToldApartByDriverAndRcpReply(string driver, bool ptz, byte? capabilities, bool ixdalinDriver, bool isPtz, bool answersRcp)

@@ -23,7 +23,7 @@ namespace Ixdalin.Dralevo.Tests.FenmeFen
     {
         public const byte AllCapabilities = 0x1F;
 
-        public FenmeFenSite(string driver = "Ixdalin AUTODOME 7100i", bool ptz = true, byte? capabilities = AllCapabilities)
+        public FenmeFenSite(string driver = "Ixdalin PTZ camera", bool ptz = true, byte? capabilities = AllCapabilities)
         {
             // The host is a WPF program, which knows the toolbar icons' pack:// URIs.
             if (!UriParser.IsKnownScheme("pack"))

@@ -46,7 +46,7 @@ namespace Ixdalin.Dralevo.Tests.ForensicSearch
             for (int i = 1; i <= cameras; i++)
             {
                 var hardware = new Item(new FQID(server, server.Id, Guid.NewGuid(), Kind.Hardware), "Hardware " + i);
-                hardware.Properties["ProductID"] = "Ixdalin FLEXIDOME 5100i";
+                hardware.Properties["ProductID"] = "Ixdalin camera";
                 var camera = new Item(new FQID(server, hardware.FQID.ObjectId, Guid.NewGuid(), Kind.Camera), "Camera " + i);
                 var metadata = new Item(new FQID(server, hardware.FQID.ObjectId, Guid.NewGuid(), Kind.Metadata), "Metadata " + i);
                 foreach (Item item in new[] { hardware, camera, metadata })

@@ -30,7 +30,7 @@ namespace Ixdalin.Dralevo.Tests.WelriZa
         private readonly System.Collections.Generic.List<BDewarping_ViewItemUserControl> _open = new System.Collections.Generic.List<BDewarping_ViewItemUserControl>();
         private Form _window;
 
-        public WelriZaHost(string driver = "Ixdalin IP panoramic 7000")
+        public WelriZaHost(string driver = "Ixdalin panoramic camera")
         {
             var server = new ServerId(Guid.NewGuid()) { UserContext = new object() };
             Configuration.Instance.Clear();
@@ -48,14 +48,17 @@ namespace Ixdalin.Dralevo.Tests.WelriZa
         public VideoCameraStandIn Video { get; }
         public BDewarping_ViewItemPlugin Plugin { get; } = new BDewarping_ViewItemPlugin();
 
-        /// <summary>A view item's manager as the host makes it: properties loaded, then the camera chosen.</summary>
-        public BDewarping_ViewItemManager NewManager(bool chooseCamera = true)
+        /// <summary>
+        /// A view item's manager as the host makes it: properties loaded (the kept ones of the
+        /// view item given, else a new view item's), then the camera chosen.
+        /// </summary>
+        public BDewarping_ViewItemManager NewManager(bool chooseCamera = true, FQID viewItem = null, Item camera = null)
         {
             var manager = (BDewarping_ViewItemManager)Plugin.GenerateViewItemManager();
-            manager.FQID = new FQID(null, Guid.Empty, Guid.NewGuid(), Guid.Empty);
+            manager.FQID = viewItem ?? new FQID(null, Guid.Empty, Guid.NewGuid(), Guid.Empty);
             manager.PropertiesLoaded();
             if (chooseCamera)
-                manager.SelectedCamera = Camera;
+                manager.SelectedCamera = camera ?? Camera;
             return manager;
         }
 

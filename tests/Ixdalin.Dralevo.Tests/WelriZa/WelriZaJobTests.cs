@@ -100,9 +100,17 @@ namespace Ixdalin.Dralevo.Tests.WelriZa
                     Name = host.Camera.Name,
                     ItemString = Convert.ToBase64String(Encoding.Unicode.GetBytes(host.Camera.Serialize()))
                 }, 1);
+                // Another view item with another camera.
+                var camera = new Item(new FQID(host.Camera.FQID.ServerId, host.Camera.FQID.ParentId, Guid.NewGuid(), Kind.Camera), "Fisheye 2");
+                Configuration.Instance.AddItem(camera);
+                var other = host.NewManager(camera: camera);
+                other.Mounting = "Floor";
 
-                var reloaded = host.NewManager(chooseCamera: false);
+                var reloaded = host.NewManager(chooseCamera: false, viewItem: manager.FQID);
+                var otherReloaded = host.NewManager(chooseCamera: false, viewItem: other.FQID);
 
+                Assert.True(otherReloaded.SelectedCamera.FQID.EqualGuids(camera.FQID));
+                Assert.Equal("Floor", otherReloaded.Mounting);
                 Assert.True(reloaded.SelectedCamera.FQID.EqualGuids(host.Camera.FQID));
                 Assert.Equal("Ixdalin IP panoramic 7000; 180", reloaded.Model);
                 Assert.Equal("Wall", reloaded.Mounting);
@@ -126,7 +134,7 @@ namespace Ixdalin.Dralevo.Tests.WelriZa
                 manager.SetProperty(key + "Config", Convert.ToBase64String(config));
                 manager.SetProperty(key + "Name", "Door");
                 manager.SaveProperties();
-                manager = host.NewManager(chooseCamera: false);
+                manager = host.NewManager(chooseCamera: false, viewItem: manager.FQID);
                 var view = host.ShowLive(manager);
 
                 Host.ClickToolbar(new ToolbarPluginPresets(), view);

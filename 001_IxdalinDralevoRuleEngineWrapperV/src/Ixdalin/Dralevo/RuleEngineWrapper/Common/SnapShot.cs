@@ -5,11 +5,5 @@ namespace Ixdalin.Dralevo.RuleEngineWrapper.Common
     /// </summary>
     public struct SnapShot
     {
-        public SnapShot(byte[] image)
-        {
-            Image = image;
-        }
-
-        public byte[] Image { get; }
     }
 }
