@@ -21,7 +21,7 @@ namespace VideoOS.Platform.UI
         public new bool? ShowDialog()
         {
             var search = new TextBox { Visibility = SearchEnabled ? Visibility.Visible : Visibility.Collapsed, ToolTip = SearchPlaceholderText };
-            var list = new ListBox { Height = 300, SelectionMode = SelectionMode == SelectionModeOptions.MultiSelect ? System.Windows.Controls.SelectionMode.Multiple : System.Windows.Controls.SelectionMode.Single };
+            var list = new ListBox { Height = 300, SelectionMode = System.Windows.Controls.SelectionMode.Multiple };
             var ok = new Button { Content = "OK", IsDefault = true };
             void Fill()
             {
