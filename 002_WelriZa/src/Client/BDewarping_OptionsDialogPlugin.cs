@@ -35,7 +35,8 @@ namespace WelriZa.Client
 
 
         /// <summary>
-        /// The finalizer also saves, and it runs on the finalizer thread.
+        /// The finalizer also saves, on the finalizer thread, for an instance that was never closed:
+        /// Close has saved already and suppresses it.
         /// </summary>
         ~BDewarping_OptionsDialogPlugin()
         {
@@ -169,6 +170,7 @@ namespace WelriZa.Client
         {
             DumpProperties();
             _userControl = null;
+            GC.SuppressFinalize(this);
         }
 
         /// <summary>

@@ -114,6 +114,8 @@ namespace WelriZa.Client
       {
         _viewItemManager = viewItemManager;
         InitializeComponent();
+        // InitializeComponent loads the XAML only once, so the list box that Close let go is found again.
+        _listBoxPresets = (ListBox)LogicalTreeHelper.FindLogicalNode((DependencyObject)Content, "_listBoxPresets");
 
         for (uint i = 1; i <= _viewItemManager.NofPresets; i++)
         {
@@ -349,7 +351,7 @@ namespace WelriZa.Client
 
                 if (!_buttonSelect.Items.Contains(combo.Name))
                 {
-                  _buttonSelect.Items.Add(combo);
+                  _buttonSelect.Items.Add(combo.Name);
 
                   byte[] toEncodeAsBytes = System.Text.Encoding.Unicode.GetBytes(combo.Serialize());
                   cameraListProperties.ItemString = System.Convert.ToBase64String(toEncodeAsBytes);

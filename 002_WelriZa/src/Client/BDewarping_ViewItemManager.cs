@@ -96,8 +96,8 @@ namespace WelriZa.Client
         /// </summary>
         public override void PropertiesLoaded()
         {
-            // The camera FQID is the key for every per-camera property. Without it nothing is
-            // loaded and the defaults set in the constructor stay in place.
+            // The camera FQID is the key for every per-camera property. Without it no per-camera
+            // value is loaded and the defaults set in the constructor stay in place.
             string selectedCameraFQID = GetProperty(ClientControl.EmbeddedCameraFQIDProperty);
             if (!string.IsNullOrEmpty(selectedCameraFQID))
             {
@@ -127,20 +127,20 @@ namespace WelriZa.Client
                         preset.Name = emptyPresetString;
                     preset = null;
                 }
-                
-                //Loads the camera list items
-                for (int i = 0; i < _maxNofCameraList; ++i)
-                {
-                    // The camera list keys are 1-based, which is why both the slot and the key use
-                    // i + 1. For example, i = 0 reads "...CameraList1Config" into slot 1.
-                    CameraListItemProperties cameraListItemProperties = _cameraList[i + 1] as CameraListItemProperties;
-                    cameraListItemProperties.ItemString = GetProperty(propCameraList + Convert.ToString(i + 1) + "Config");
-                    if (GetProperty(propCameraList + Convert.ToString(i + 1) + "Name") != null)
-                        cameraListItemProperties.Name = GetProperty(propCameraList + Convert.ToString(i + 1) + "Name");
-                    else
-                        cameraListItemProperties.Name = emptyPresetString;
-                    cameraListItemProperties = null;
-                }
+            }
+
+            //Loads the camera list items
+            for (int i = 0; i < _maxNofCameraList; ++i)
+            {
+                // The camera list keys are 1-based, which is why both the slot and the key use
+                // i + 1. For example, i = 0 reads "...CameraList1Config" into slot 1.
+                CameraListItemProperties cameraListItemProperties = _cameraList[i + 1] as CameraListItemProperties;
+                cameraListItemProperties.ItemString = GetProperty(propCameraList + Convert.ToString(i + 1) + "Config");
+                if (GetProperty(propCameraList + Convert.ToString(i + 1) + "Name") != null)
+                    cameraListItemProperties.Name = GetProperty(propCameraList + Convert.ToString(i + 1) + "Name");
+                else
+                    cameraListItemProperties.Name = emptyPresetString;
+                cameraListItemProperties = null;
             }
         }
 

@@ -1341,7 +1341,7 @@ namespace WelriZa.Client
                                 // exists.
                                 if(_yuvDebug==true)
                                 {
-                                    string yuvFilename = _viewItemManager.SelectedCamera.Name + "_" + DateTime.Now.ToString("yyyy-MM-dd HH-mm-ss.fff" + ".yuv");
+                                    string yuvFilename = _viewItemManager.SelectedCamera.Name + "_" + DateTime.Now.ToString("yyyy-MM-dd HH-mm-ss.fff") + ".yuv";
                                     if (Directory.Exists(BDewarping_OptionsDialogPlugin.SnapshotPath))
                                     {
                                         FileStream fs = new FileStream(BDewarping_OptionsDialogPlugin.SnapshotPath + "\\" + yuvFilename, FileMode.Create, FileAccess.Write);
@@ -1415,11 +1415,14 @@ namespace WelriZa.Client
         {
             if (_transform != null)
             {
-                if (_transformMutex.WaitOne(1000) == true && _transform.IsInit() == true)
+                if (_transformMutex.WaitOne(1000) == true)
                 {
-                    _transform.StageChange();
+                    if (_transform.IsInit() == true)
+                    {
+                        _transform.StageChange();
+                    }
+                    _transformMutex.ReleaseMutex();
                 }
-                _transformMutex.ReleaseMutex();
             }
 
             if (_mode == "Stop")
@@ -1443,38 +1446,41 @@ namespace WelriZa.Client
             {
                 if (_transform != null)
                 {
-                    if (_transformMutex.WaitOne(1000) && _transform.IsInit() == true)
+                    if (_transformMutex.WaitOne(1000))
                     {
-                        Bitmap bitmap = GetImage();
-                        // Milliseconds in the file name keep quick repeated snapshots from
-                        // overwriting each other.
-                        string filename = _viewItemManager.SelectedCamera.Name + " " + DateTime.Now.ToString("yyyy-MM-dd HH-mm-ss.fff");
+                        if (_transform.IsInit() == true)
+                        {
+                            Bitmap bitmap = GetImage();
+                            // Milliseconds in the file name keep quick repeated snapshots from
+                            // overwriting each other.
+                            string filename = _viewItemManager.SelectedCamera.Name + " " + DateTime.Now.ToString("yyyy-MM-dd HH-mm-ss.fff");
 
-                        if (!Directory.Exists(BDewarping_OptionsDialogPlugin.SnapshotPath))
-                        {
-                            MessageBox.Show("Snapshot path not available (" + BDewarping_OptionsDialogPlugin.SnapshotPath + "). Please make sure that the path exists.", "Snapshot request", MessageBoxButtons.OK, MessageBoxIcon.Information);
-                        }
-                        else
-                        {
-                            try
+                            if (!Directory.Exists(BDewarping_OptionsDialogPlugin.SnapshotPath))
                             {
-                                if (BDewarping_OptionsDialogPlugin.UsePNG == true)
+                                MessageBox.Show("Snapshot path not available (" + BDewarping_OptionsDialogPlugin.SnapshotPath + "). Please make sure that the path exists.", "Snapshot request", MessageBoxButtons.OK, MessageBoxIcon.Information);
+                            }
+                            else
+                            {
+                                try
                                 {
-                                    bitmap.Save(BDewarping_OptionsDialogPlugin.SnapshotPath + "\\" + filename + ".png", ImageFormat.Png);
+                                    if (BDewarping_OptionsDialogPlugin.UsePNG == true)
+                                    {
+                                        bitmap.Save(BDewarping_OptionsDialogPlugin.SnapshotPath + "\\" + filename + ".png", ImageFormat.Png);
+                                    }
+                                    else
+                                    {
+                                        bitmap.Save(BDewarping_OptionsDialogPlugin.SnapshotPath + "\\" + filename + ".jpg", ImageFormat.Jpeg);
+                                    }
                                 }
-                                else
+                                catch (Exception e)
                                 {
-                                    bitmap.Save(BDewarping_OptionsDialogPlugin.SnapshotPath + "\\" + filename + ".jpg", ImageFormat.Jpeg);
+                                    MessageBox.Show(this, "Can't open file: " + filename + " for writing. " + e.Message, "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
                                 }
                             }
-                            catch (Exception e)
-                            {
-                                MessageBox.Show(this, "Can't open file: " + filename + " for writing. " + e.Message, "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
-                            }
+                            bitmap.Dispose();
                         }
-                        bitmap.Dispose();
+                        _transformMutex.ReleaseMutex();
                     }
-                    _transformMutex.ReleaseMutex();
                 }
             }
 
@@ -1843,9 +1849,18 @@ namespace WelriZa.Client
             {
                 byte[] imageBuffer = new byte[imageSize];
                 var bitmap = System.Runtime.InteropServices.Marshal.AllocHGlobal(imageBuffer.Length);
-                _transform.GetImageData(bitmap, ref width, ref height, ref stride, ref imageSize);
+                try
+                {
+                    _transform.GetImageData(bitmap, ref width, ref height, ref stride, ref imageSize);
 
-                return new Bitmap((int)width, (int)height, (int)stride, System.Drawing.Imaging.PixelFormat.Format32bppArgb, bitmap);
+                    // A Bitmap made on the buffer does not own it: the image is copied and the buffer freed.
+                    using (var image = new Bitmap((int)width, (int)height, (int)stride, System.Drawing.Imaging.PixelFormat.Format32bppArgb, bitmap))
+                        return new Bitmap(image);
+                }
+                finally
+                {
+                    System.Runtime.InteropServices.Marshal.FreeHGlobal(bitmap);
+                }
             }
             else
             {

@@ -1,10 +1,12 @@
 #pragma warning disable CS0612 // the view item control is marked obsolete
 using System;
+using System.Diagnostics;
 using System.Drawing;
 using System.Drawing.Imaging;
 using System.IO;
 using System.Linq;
 using System.Text;
+using System.Threading;
 using System.Windows.Forms;
 using CameraStandIn;
 using global::WelriZa;
@@ -175,6 +177,66 @@ namespace Ixdalin.Dralevo.Tests.WelriZa
                 Assert.Equal(new Size(320, 240), image.Size);
             }
             Directory.Delete(folder, true);
+        }
+
+        [Fact]
+        public void ResizeAndSnapshotWhileTheDewarperIsBusyElsewhereGoOnQuietly()
+        {
+            using (var host = new Host())
+            {
+                var view = host.ShowLive(host.NewManager());
+                var mutex = Host.Private<Mutex>(view, "_transformMutex");
+                var log = new StringWriter();
+                var listener = new TextWriterTraceListener(log);
+                var held = new ManualResetEvent(false);
+                var done = new ManualResetEvent(false);
+                // Another thread holds the dewarper over the one second that the view waits.
+                var busy = new Thread(() => { mutex.WaitOne(); held.Set(); done.WaitOne(); mutex.ReleaseMutex(); }) { IsBackground = true };
+                busy.Start();
+                held.WaitOne();
+                Trace.Listeners.Add(listener);
+                try
+                {
+                    view.Parent.ClientSize = new Size(500, 400);
+                    Host.ClickToolbar(new ToolbarPluginSnapshot(), view);
+                }
+                finally
+                {
+                    Trace.Listeners.Remove(listener);
+                    done.Set();
+                    busy.Join();
+                }
+                host.Close(view);
+
+                Assert.DoesNotContain("ERROR EnvironmentManager: WelriZa.Client.BDewarping_Toolbar.snapshot", log.ToString());
+            }
+        }
+
+        [Fact]
+        public void PrintingKeepsNoFrameBehind()
+        {
+            using (var host = new Host())
+            {
+                var view = host.ShowLive(host.NewManager());
+                host.Video.Stop();
+                Func<long> memory = () =>
+                {
+                    GC.Collect();
+                    GC.WaitForPendingFinalizers();
+                    GC.Collect();
+                    using (var process = Process.GetCurrentProcess())
+                        return process.WorkingSet64;
+                };
+
+                long before = memory();
+                for (int i = 0; i < 200; i++)
+                    view.Print();
+                long grown = memory() - before;
+                host.Close(view);
+
+                // 200 frames of 320 x 240 ARGB are 61 MB.
+                Assert.True(grown < 20000000, grown + " bytes more");
+            }
         }
 
         [Fact]
