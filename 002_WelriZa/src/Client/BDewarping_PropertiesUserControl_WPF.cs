@@ -257,7 +257,7 @@ namespace WelriZa.Client
         }
       }
 
-      // A stored camera is listed as its name or item, not as a ComboBoxItem: only the picker entry
+      // A stored camera is listed as its name, not as a ComboBoxItem: only the picker entry
       // is one.
       if (cb != null || cameraListItemProperties != null)
       {
