@@ -119,12 +119,12 @@ public sealed class PluginDefinition : VideoOS.Platform.PluginDefinition
     {
         // The theme dictionary is merged before the controls dictionary, so the controls can
         // resolve theme resources; the theme follows the client's dark or light setting as read at
-        // load time.
-        Application.Current.Resources.MergedDictionaries.Add(new ThemesDictionary
+        // load time. A host without a WPF application object (no Smart Client) merges nothing.
+        Application.Current?.Resources.MergedDictionaries.Add(new ThemesDictionary
         {
             Theme = new Dralevo.Wpf.Theme(ClientControl.Instance.Theme.ThemeType is VideoOS.Platform.Client.ThemeType.Dark ? Dralevo.Wpf.ThemeType.Dark : Dralevo.Wpf.ThemeType.Light)
         });
-        Application.Current.Resources.MergedDictionaries.Add(new ControlsDictionary());
+        Application.Current?.Resources.MergedDictionaries.Add(new ControlsDictionary());
 
         // The container must exist before the plugins are resolved below and before any overlay or
         // settings view asks for a view model.

@@ -1,9 +1,9 @@
 // Stand-in for a camera behind the host's driver: answers the "Control.DriverCommand" RCP+
 // requests sent to its camera item ("GET:rcp.xml" with the query "command=0x....&type=...&
 // direction=READ|WRITE[&payload=0x...]") from a table of tag values that writes change, with a
-// "Control.DriverResponse" that carries the request's SyncObject; keeps the state of its PTZ AUX
-// outputs; and sends live metadata to its metadata item as ONVIF XML whose tt:data holds a
-// 12-byte RTP header and the stand-ins' own payload (see stubs/VcdDecoder).
+// "Control.DriverResponse" that carries the request's SyncObject (a failed one while offline);
+// keeps the state of its PTZ AUX outputs; and sends live metadata to its metadata item as ONVIF
+// XML whose tt:data holds a 12-byte RTP header and the stand-ins' own payload (see stubs/VcdDecoder).
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -33,6 +33,9 @@ namespace CameraStandIn
 
         /// <summary>The tag values, by tag; a tag not in the table answers "invalid command".</summary>
         public Dictionary<ushort, byte[]> Tags { get; } = new Dictionary<ushort, byte[]>();
+
+        /// <summary>While true, the driver answers every command with a failed response, as for a camera it cannot reach.</summary>
+        public bool Offline { get; set; }
 
         /// <summary>The state of each AUX output that a command switched.</summary>
         public Dictionary<int, bool> AuxOutputs { get; } = new Dictionary<int, bool>();
@@ -83,7 +86,7 @@ namespace CameraStandIn
             if (command == null)
                 return null;
             var response = new DriverResponseData { SyncObject = command.SyncObject };
-            if (command.Command == "GET:rcp.xml")
+            if (command.Command == "GET:rcp.xml" && !Offline)
             {
                 response.Success = true;
                 response.Response = Answer(command.Parameter);

@@ -166,16 +166,31 @@ public sealed class TcpConnectionOverRequestsTunnel : IDisposable
     {
         while (!ct.IsCancellationRequested)
         {
-            var dataToPush = CollectDataForPushing(out var archiverId, out int totalBytesPushed, out int totalPacketsPushed);
+            var dataToPushPerArchiver = CollectDataForPushing(out int totalBytesPushed, out int totalPacketsPushed);
 
             Stopwatch sw = new();
             sw.Start();
-            // Blocks this dedicated thread on the async call. A faulted call throws out of the
-            // loop and ends the thread.
-            var pulledData = communicationService.PushAndPullTcpPacketsAsync(archiverId, dataToPush).Result;
-            sw.Stop();
+            int totalBytesPulled = 0, totalPacketsPulled = 0;
+            // One call per recorder, with its own connections' packets.
+            foreach (var archiverData in dataToPushPerArchiver)
+            {
+                try
+                {
+                    // Blocks this dedicated thread on the async call.
+                    var pulledData = communicationService.PushAndPullTcpPacketsAsync(archiverData.Key, archiverData.Value).Result;
 
-            EnqueuePulledData(pulledData, out var totalBytesPulled, out var totalPacketsPulled);
+                    EnqueuePulledData(pulledData, out var bytesPulled, out var packetsPulled);
+                    totalBytesPulled += bytesPulled;
+                    totalPacketsPulled += packetsPulled;
+                }
+                catch (Exception ex)
+                {
+                    // A failed call loses the packets it pushed; the loop goes on, and its next
+                    // round pushes and pulls again.
+                    logger.LogError(ex, "PushAndPullTcpPacketsAsync failed");
+                }
+            }
+            sw.Stop();
 
             if (totalPacketsPulled > 0 || totalPacketsPushed > 0)
             {
@@ -196,14 +211,15 @@ public sealed class TcpConnectionOverRequestsTunnel : IDisposable
         }
     }
 
-    // collect all TCP packets that have to be pushed to the camera via PushAndPullTcpPacketsAsync()
-    private static Dictionary<int, Queue<byte[]>> CollectDataForPushing(out Guid archiverID,
+    // collect all TCP packets that have to be pushed to the camera via PushAndPullTcpPacketsAsync(), by
+    // recorder (archiver id); a recorder with connections but nothing to push gets an empty entry, so it is
+    // still pulled
+    private static Dictionary<Guid, Dictionary<int, Queue<byte[]>>> CollectDataForPushing(
         out int totalBytesPushed, out int totalPacketsPushed)
     {
         totalBytesPushed = 0;
         totalPacketsPushed = 0;
-        archiverID = Guid.Empty;
-        var result = new Dictionary<int, Queue<byte[]>>();
+        var result = new Dictionary<Guid, Dictionary<int, Queue<byte[]>>>();
         lock (MConnectionData)
         {
             if (MConnectionData.Count == 0)
@@ -214,9 +230,12 @@ public sealed class TcpConnectionOverRequestsTunnel : IDisposable
 
             foreach (var con in MConnectionData)
             {
-                // Only the archiver id of the last connection enumerated is kept, so one push call
-                // carries every connection's packets under that single id.
-                archiverID = con.Value.ArchiverId;
+                if (!result.TryGetValue(con.Value.ArchiverId, out var archiverData))
+                {
+                    archiverData = new Dictionary<int, Queue<byte[]>>();
+                    result.Add(con.Value.ArchiverId, archiverData);
+                }
+
                 lock (con.Value.SendToCameraQueue)
                 {
                     if (con.Value.SendToCameraQueue.Count > 0)
@@ -224,7 +243,7 @@ public sealed class TcpConnectionOverRequestsTunnel : IDisposable
                         // The queue is copied and then cleared while its lock is held, so the
                         // receiving thread can keep enqueuing without any packet being sent twice
                         // or lost.
-                        result.Add(con.Key, new Queue<byte[]>(con.Value.SendToCameraQueue));
+                        archiverData.Add(con.Key, new Queue<byte[]>(con.Value.SendToCameraQueue));
                         totalPacketsPushed += con.Value.SendToCameraQueue.Count;
                         totalBytesPushed += con.Value.SendToCameraQueue.Sum(x => x.Length);
 
@@ -309,6 +328,9 @@ public sealed class TcpConnectionOverRequestsTunnel : IDisposable
         lock (MConnectionData)
         {
             MConnectionData.Add(connectionInfo.ConnectionId, connectionData);
+            // Starts the loop again if the last other connection stopped it while this one was
+            // being created.
+            StartPushPullThread(_communicationService, _logger);
             // Wakes the push/pull loop if it is sleeping because the table was empty.
             Monitor.PulseAll(MConnectionData);
             sw.Stop();
@@ -334,9 +356,9 @@ public sealed class TcpConnectionOverRequestsTunnel : IDisposable
         {
             try
             {
-                // The queue lock is held for the whole loop and released only inside Monitor.Wait.
-                // The pull side can enqueue only while this thread is waiting, and Send runs while
-                // the lock is held.
+                // The queue lock is held for the whole loop and released inside Monitor.Wait and
+                // around Send, so a local client that stops reading blocks only this thread, not the
+                // pull side that enqueues.
                 lock (connectionData.SendToCmLibQueue)
                 {
                     while (handler.Connected && !ct.IsCancellationRequested)
@@ -346,15 +368,27 @@ public sealed class TcpConnectionOverRequestsTunnel : IDisposable
                         {
                             var bytesRecived = connectionData.SendToCmLibQueue.Dequeue();
                             totalBytesSent += bytesRecived.Length;
-                            handler.Send(bytesRecived, SocketFlags.None);
+                            Monitor.Exit(connectionData.SendToCmLibQueue);
+                            try
+                            {
+                                handler.Send(bytesRecived, SocketFlags.None);
+                            }
+                            finally
+                            {
+                                Monitor.Enter(connectionData.SendToCmLibQueue);
+                            }
                         }
 
                         _logger.LogDebug("[{ConId}] send {Len} bytes to CmLib", connectionInfo.ConnectionId,
                             totalBytesSent);
 
                         // Waits with no timeout, so this thread depends on a pulse from pulled
-                        // data, from local shutdown, or from cancellation.
-                        Monitor.Wait(connectionData.SendToCmLibQueue);
+                        // data, from local shutdown, or from cancellation; one that came during Send
+                        // is seen here.
+                        if (connectionData.SendToCmLibQueue.Count == 0 && handler.Connected && !ct.IsCancellationRequested)
+                        {
+                            Monitor.Wait(connectionData.SendToCmLibQueue);
+                        }
                     }
                 }
             }

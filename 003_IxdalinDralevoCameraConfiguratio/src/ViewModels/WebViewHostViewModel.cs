@@ -239,6 +239,11 @@ public sealed partial class WebViewHostViewModel
         {
             // Occurs when the WebView2 control is removed from the UI before the initialization is complete.
             logger.LogError("WebView2 initialization was aborted. Exception: {Exception}", ex);
+            // Lets the next Loaded, when the control is shown again, run the initialization anew.
+            lock (WebViewControl)
+            {
+                webViewInitializing = false;
+            }
         }
     }
 
@@ -325,7 +330,9 @@ public sealed partial class WebViewHostViewModel
 
     private void OnNavigationCompleted(object? sender, CoreWebView2NavigationCompletedEventArgs e)
     {
-        if (e.HttpStatusCode == 401 && e.WebErrorStatus == CoreWebView2WebErrorStatus.ValidAuthenticationCredentialsRequired)
+        // Only with credentials is the login answered and the navigation tried again; without them
+        // the 401 ends it as a failed navigation.
+        if (e.HttpStatusCode == 401 && e.WebErrorStatus == CoreWebView2WebErrorStatus.ValidAuthenticationCredentialsRequired && Credentials is not null)
         {
             logger.LogDebug("First navigation attempt failed with {Error} , Status Code: {Code}", e.WebErrorStatus, e.HttpStatusCode);
             return;

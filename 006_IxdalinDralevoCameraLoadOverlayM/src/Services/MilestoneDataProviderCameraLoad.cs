@@ -79,18 +79,18 @@ public class MilestoneDataProviderCameraLoad: IDataProvider<CameraLoadData>, IDi
 
         EnvironmentManager.Instance.SendMessage(new Message("Control.DriverCommand", driverCommandData), camera);
 
-        // Failed responses are ignored in OnReceive, so this await completes only when a
-        // successful response arrives.
+        // A failed response completes this with null, as a reply without load data does.
         return await dataReceived.Task;
     }
 
     private object? OnReceive(Message message, FQID destination, FQID sender)
     {
         // Responses meant for other providers carry a different sync object and are skipped.
-        if (message.Data is DriverResponseData { Success: true } driverResponseData &&
+        if (message.Data is DriverResponseData driverResponseData &&
             driverResponseData.SyncObject.Equals(this))
         {
-            CameraLoadData? cameraLoadData = RcpHelper.ParseResponse(driverResponseData.Response);
+            // A failed response, e.g. of an offline camera, carries no load data.
+            CameraLoadData? cameraLoadData = driverResponseData.Success ? RcpHelper.ParseResponse(driverResponseData.Response) : null;
             // TrySetResult keeps a second response to the same request from throwing.
             dataReceived?.TrySetResult(cameraLoadData);
         }

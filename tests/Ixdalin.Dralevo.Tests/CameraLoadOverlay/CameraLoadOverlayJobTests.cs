@@ -54,6 +54,17 @@ namespace Ixdalin.Dralevo.Tests.CameraLoadOverlay
         }
 
         [Fact]
+        public void AnOfflineCameraEndsThePollWithoutLoad()
+        {
+            var site = new FenmeFenSite();
+            var provider = Start().GetRequiredService<IDataProvider<CameraLoadData>>();
+            provider.CameraId = site.Camera.FQID.ObjectId;
+            site.Device.Offline = true;
+
+            Assert.Null(Poll(provider));
+        }
+
+        [Fact]
         public void SettingsAreSentToOpenOverlaysAndReadAtTheNextStart()
         {
             IServiceProvider services = Start();

@@ -116,8 +116,6 @@ namespace Ixdalin.Dralevo.CameraConfiguration.MilestonePlugin.Client
             };
             liveSource.SetKeepAspectRatio(true, false);
 
-            liveSource.Init();
-
             EventHandler listener = (sender, e) =>
             {
                 if (e is LiveContentEventArgs eventArgs)
@@ -130,13 +128,15 @@ namespace Ixdalin.Dralevo.CameraConfiguration.MilestonePlugin.Client
                 }
             };
 
-            // The handler is attached after Init, and the await below has no timeout, so a camera
-            // that sends no frame leaves this task pending.
+            // The handler is attached before Init, so the first frame cannot arrive unheard; the
+            // await below has no timeout, so a camera that sends no frame leaves this task pending.
             liveSource.LiveContentEvent += listener;
+
+            liveSource.Init();
 
             byte[] thumbnailBytes = await tcs.Task.ConfigureAwait(true);
 
-            // The listener is never detached; closing the source ends further events.
+            liveSource.LiveContentEvent -= listener;
             liveSource.LiveModeStart = false;
             liveSource.Close();
 
@@ -158,42 +158,53 @@ namespace Ixdalin.Dralevo.CameraConfiguration.MilestonePlugin.Client
                 delegate(Message message, FQID _, FQID _)
                 {
                     // Responses are matched by SyncObject identity with this call's completion
-                    // source, so concurrent commands do not take each other's replies; failed
-                    // responses are ignored and leave the task pending.
+                    // source, so concurrent commands do not take each other's replies; a failed
+                    // response fails the task, which the caller logs.
                     if (message.Data is DriverResponseData driverResponse &&
-                        driverResponse.Success &&
                         driverResponse.SyncObject.Equals(tcs))
                     {
-                        tcs.TrySetResult(driverResponse.Response);
+                        if (driverResponse.Success)
+                        {
+                            tcs.TrySetResult(driverResponse.Response);
+                        }
+                        else
+                        {
+                            tcs.TrySetException(new InvalidOperationException($"The driver command failed: {driverResponse.Response}"));
+                        }
                     }
 
                     return null;
                 },
                 new MessageIdFilter("Control.DriverResponse"));
 
-            // The URI must contain '?'; otherwise indexing the second part throws. Only the query
-            // string is sent, as the parameter of a fixed GET command.
-            string[] parameterParts = relativeCgiUri.ToString().Split('?');
-            string parameters = parameterParts[1];
-
-            var driverCommandData = new DriverCommandData
+            try
             {
-                Command = GetCommand,
-                Parameter = parameters,
-                SyncObject = tcs
-            };
+                // The URI must contain '?'; otherwise indexing the second part throws. Only the query
+                // string is sent, as the parameter of a fixed GET command.
+                string[] parameterParts = relativeCgiUri.ToString().Split('?');
+                string parameters = parameterParts[1];
 
-            EnvironmentManager.Instance.SendMessage(
-                new Message("Control.DriverCommand", driverCommandData),
-                cameraItem.FQID);
+                var driverCommandData = new DriverCommandData
+                {
+                    Command = GetCommand,
+                    Parameter = parameters,
+                    SyncObject = tcs
+                };
 
-            string rcpReply = await tcs.Task.ConfigureAwait(true);
+                EnvironmentManager.Instance.SendMessage(
+                    new Message("Control.DriverCommand", driverCommandData),
+                    cameraItem.FQID);
 
-            // Unregistration only happens after a reply, so the receiver stays registered while
-            // the task is pending.
-            EnvironmentManager.Instance.UnRegisterReceiver(registeredReceiver);
+                string rcpReply = await tcs.Task.ConfigureAwait(true);
 
-            return rcpReply;
+                return rcpReply;
+            }
+            finally
+            {
+                // Unregistered after the reply or the failure, so the receiver stays registered only
+                // while the task is pending.
+                EnvironmentManager.Instance.UnRegisterReceiver(registeredReceiver);
+            }
         }
 
         /// <summary>

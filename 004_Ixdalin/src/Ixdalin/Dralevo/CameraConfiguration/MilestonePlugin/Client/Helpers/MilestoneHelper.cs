@@ -109,9 +109,8 @@ internal static class MilestoneHelper
 
         liveSource.SetKeepAspectRatio(keepAspectRatio: true, matchImageWidthHeight: false);
 
-        liveSource.Init();
-
-        // The first non-null frame completes the task; later frames are ignored by TrySetResult.
+        // Attached before Init, so the first frame cannot arrive unheard. The first non-null frame
+        // completes the task; later frames are ignored by TrySetResult.
         liveSource.LiveContentEvent += (object? sender, EventArgs e) =>
         {
             if (e is LiveContentEventArgs cArgs)
@@ -123,6 +122,8 @@ internal static class MilestoneHelper
                 }
             }
         };
+
+        liveSource.Init();
 
         // There is no timeout or cancellation, so this waits until a frame arrives.
         var result = await tcs.Task.ConfigureAwait(true);
@@ -148,30 +149,43 @@ internal static class MilestoneHelper
         // TaskCompletionSource as SyncObject.
         object registeredReceiver = EnvironmentManager.Instance.RegisterReceiver(new MessageReceiver((Message message, FQID destination, FQID sender) =>
         {
-            // A failed response is not matched, so the task stays pending.
-            if (message.Data is DriverResponseData answer && answer.Success && answer.SyncObject.Equals(tcs))
+            // A failed response fails the task, which the caller logs.
+            if (message.Data is DriverResponseData answer && answer.SyncObject.Equals(tcs))
             {
-                tcs.TrySetResult(answer.Response);
+                if (answer.Success)
+                {
+                    tcs.TrySetResult(answer.Response);
+                }
+                else
+                {
+                    tcs.TrySetException(new InvalidOperationException($"The driver command failed: {answer.Response}"));
+                }
             }
             return null!;
         }), new MessageIdFilter("Control.DriverResponse"));
 
-        // Takes only the query string; a URI without '?' throws IndexOutOfRangeException.
-        var parameter = relativeCgiUri.ToString().Split('?')[1];
-        var commandData = new DriverCommandData
+        try
         {
-            Command = GetCommand,
-            Parameter = parameter,
-            SyncObject = tcs
-        };
+            // Takes only the query string; a URI without '?' throws IndexOutOfRangeException.
+            var parameter = relativeCgiUri.ToString().Split('?')[1];
+            var commandData = new DriverCommandData
+            {
+                Command = GetCommand,
+                Parameter = parameter,
+                SyncObject = tcs
+            };
 
-        EnvironmentManager.Instance.SendMessage(new Message("Control.DriverCommand", commandData), cameraItem.FQID);
-        
-        var result = await tcs.Task.ConfigureAwait(true);
-        // Unregisters only after a matching response arrives.
-        EnvironmentManager.Instance.UnRegisterReceiver(registeredReceiver);
+            EnvironmentManager.Instance.SendMessage(new Message("Control.DriverCommand", commandData), cameraItem.FQID);
 
-        return result;
+            var result = await tcs.Task.ConfigureAwait(true);
+
+            return result;
+        }
+        finally
+        {
+            // Unregisters after the response, the failure or a throw.
+            EnvironmentManager.Instance.UnRegisterReceiver(registeredReceiver);
+        }
     }
 
     /// <summary>

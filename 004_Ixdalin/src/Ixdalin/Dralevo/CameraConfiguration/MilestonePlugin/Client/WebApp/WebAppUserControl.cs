@@ -50,16 +50,19 @@ public partial class WebAppUserControl : ItemNodeUserControl
 
         webViewHostViewModel.IsLoading = true;
 
+        // The token is taken now, so a later reload or handle destruction, which replaces or clears
+        // the field, cancels this wait.
+        CancellationToken token = cts.Token;
+
         // Waiting for the host process runs off the UI thread so loading the admin node does not
         // block.
         _ = Task.Run(async () =>
         {
             try
             {
-                // The lambda reads the field when it runs, so a later reload or handle destruction
-                // can replace or clear it.
-                await this.launcher.WhenReadyAsync(cts.Token).ConfigureAwait(false);
-                webViewHostViewModel.Navigate(this.launcher.Url);
+                await this.launcher.WhenReadyAsync(token).ConfigureAwait(false);
+                // WebView2 is driven from its own (UI) thread.
+                await webViewHost.Dispatcher.InvokeAsync(() => webViewHostViewModel.Navigate(this.launcher.Url));
             }
             catch (OperationCanceledException)
             {
@@ -68,8 +71,8 @@ public partial class WebAppUserControl : ItemNodeUserControl
             catch (Exception ex)
             {
                 // The view model is bound to WPF, so failure state is set on the dispatcher
-                // thread.
-                await Application.Current.Dispatcher.InvokeAsync(() =>
+                // thread: the view's own, as a host may have no WPF application object.
+                await webViewHost.Dispatcher.InvokeAsync(() =>
                 {
                     webViewHostViewModel.IsLoading = false;
                     webViewHostViewModel.ErrorMessage = ex.Message;
@@ -78,7 +81,7 @@ public partial class WebAppUserControl : ItemNodeUserControl
                 this.logger.LogError(ex, "WebHostApp failed to become ready");
             }
 
-        }, cts.Token);
+        }, token);
 
         base.OnLoad(e);
     }
