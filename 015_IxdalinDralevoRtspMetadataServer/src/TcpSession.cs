@@ -37,6 +37,7 @@ namespace Ixdalin.Dralevo.RtspMetadataServer
         private readonly Dispatcher dispatcher;
         private readonly IEnumerable<NetworkCredential> credentials;
         private readonly Task readTask;
+        private string pending = string.Empty;
 
         public TcpSession(TcpClient client, Dispatcher dispatcher, IEnumerable<NetworkCredential> credentials, X509Certificate2 certificate = null, ILogger<RtspServer> logger = null)
         {
@@ -106,7 +107,7 @@ namespace Ixdalin.Dralevo.RtspMetadataServer
                 while (IsRunning && Client.Connected)
                 {
                     // A read may hold part of a request, several requests, or a mix of frames and
-                    // text; each read is treated on its own.
+                    // text; a request not yet whole is kept and read again in front of the next text.
                     int count = stream.Read(buffer, 0, Client.ReceiveBufferSize);
                     // Zero bytes means the peer closed its side.
                     if (count == 0)
@@ -116,7 +117,8 @@ namespace Ixdalin.Dralevo.RtspMetadataServer
                     }
                     if (!IsInterleavedChannel(buffer, count))
                     {
-                        string data = Encoding.Default.GetString(buffer, 0, count);
+                        string data = pending + Encoding.Default.GetString(buffer, 0, count);
+                        pending = string.Empty;
                         HandleData(data);
                     }
                 }
@@ -165,7 +167,17 @@ namespace Ixdalin.Dralevo.RtspMetadataServer
                 match = nextMatch;
                 try
                 {
-                    Request request = RtspSerializer.Deserialize<Request>(text);
+                    Request request = RtspSerializer.TryDeserialize<Request>(text, out _, out bool needMoreData);
+                    if (needMoreData)
+                    {
+                        // The last request still lacks the rest of its header or body, which the
+                        // next read brings.
+                        if (!match.Success)
+                        {
+                            pending = text;
+                        }
+                        continue;
+                    }
                     // The first parsed request picks the application by its URI; later requests on
                     // this connection reuse that session regardless of their URI.
                     if (RtspSession == null)

@@ -162,9 +162,9 @@ public class DefaultProcessHandlerService : IProcessHandlerService
         string browserPath = this.GetDefaultBrowserPath();
 
         ProcessStartInfo processStartInfo;
-        // With no registry association found, the shell opens the URI with whatever handler it has
-        // registered.
-        if (string.IsNullOrEmpty(browserPath))
+        // With no registry association found, or a command without an ".exe" to split at, the
+        // shell opens the URI with whatever handler it has registered.
+        if (string.IsNullOrEmpty(browserPath) || browserPath.IndexOf(".exe", StringComparison.CurrentCultureIgnoreCase) < 0)
         {
             processStartInfo = new ProcessStartInfo
             {
@@ -175,20 +175,19 @@ public class DefaultProcessHandlerService : IProcessHandlerService
         else
         {
             // The command is cut just after the last ".exe", e.g. "c:\b\b.exe -x %1" gives
-            // application "c:\b\b.exe". With no ".exe" at all the index is -1 and Substring takes
-            // the first four characters.
+            // application "c:\b\b.exe".
             int exeIndex = browserPath.LastIndexOf(".exe", StringComparison.CurrentCultureIgnoreCase);
             string application = browserPath.Substring(0, exeIndex + ".exe".Length);
-            // When "%1" is present, the URI is substituted and the executable part is removed,
-            // leaving only the arguments; otherwise the URI alone is passed.
+            // When "%1" is present, the quoted URI is substituted and the executable part is
+            // removed, leaving the switches as they are; otherwise the quoted URI alone is passed.
             string parameters = browserPath.Contains("%1")
-                 ? browserPath.Replace("%1", filePath.ToString()).Replace(application, string.Empty).Trim()
-                 : filePath.ToString();
+                 ? browserPath.Replace("%1", $"\"{filePath}\"").Replace(application, string.Empty).Trim()
+                 : $"\"{filePath}\"";
 
             processStartInfo = new ProcessStartInfo
             {
                 FileName = application,
-                Arguments = $"\"{parameters}\"",
+                Arguments = parameters,
                 UseShellExecute = false,
             };
         }
@@ -210,7 +209,7 @@ public class DefaultProcessHandlerService : IProcessHandlerService
         try
         {
             this._logger.LogDebug("Get installer zip file from {DownloadUri}", downloadUri);
-            HttpResponseMessage result = await this._httpClientService.GetAsync(downloadUri, HttpCompletionOption.ResponseHeadersRead, ct).ConfigureAwait(false);
+            using HttpResponseMessage result = await this._httpClientService.GetAsync(downloadUri, HttpCompletionOption.ResponseHeadersRead, ct).ConfigureAwait(false);
             result.EnsureSuccessStatusCode();
 
             long? contentLength = result.Content.Headers.ContentLength;

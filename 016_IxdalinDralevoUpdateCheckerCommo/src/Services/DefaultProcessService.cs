@@ -21,7 +21,7 @@ namespace Ixdalin.Dralevo.UpdateChecker.Common.Services
         {
             try
             {
-                Process.Start(processStartInfo);
+                Process.Start(processStartInfo)?.Dispose();
             }
             catch (Win32Exception ex)
             {

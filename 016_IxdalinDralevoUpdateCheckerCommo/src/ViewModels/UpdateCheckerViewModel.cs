@@ -117,10 +117,11 @@ namespace Ixdalin.Dralevo.UpdateChecker.Common.ViewModels
 
         partial void OnRemindMeAfterChanged(bool value)
         {
-            // A change to the check box is saved only while the version text parses, so an
-            // unparsable skip version is never written; the flag itself still changes in the view.
+            // Checking the box is saved only while the version text parses, so an unparsable skip
+            // version is never written; the flag itself still changes in the view. Unchecking is
+            // always saved, which clears the stored skip version.
             bool isVersionValid = Version.TryParse(RemindMeAfterVersionText, out _);
-            if (!isVersionValid)
+            if (value && !isVersionValid)
             {
                 return;
             }
@@ -231,18 +232,17 @@ namespace Ixdalin.Dralevo.UpdateChecker.Common.ViewModels
                     {
                         try
                         {
-                            // Both versions must parse with Version.Parse; a malformed installer
-                            // version or skip text ends the startup check with a plain
-                            // ArgumentException.
-                            if (Version.Parse(installerInfo.Version).CompareTo(Version.Parse(
-                                RemindMeAfterVersionText)) > 0)
+                            // An installer whose version does not parse is skipped; a skip text
+                            // that does not parse still ends the startup check with an exception.
+                            if (Version.TryParse(installerInfo.Version, out Version installerVersion) &&
+                                installerVersion.CompareTo(Version.Parse(RemindMeAfterVersionText)) > 0)
                             {
                                 shouldShowSoftwareUpdateWindow = true;
                             }
                         }
-                        catch (ArgumentException)
+                        catch (ArgumentException e)
                         {
-                            throw new ArgumentException("Version type is invalid");
+                            throw new ArgumentException("Version type is invalid", e);
                         }
                     }
                 }

@@ -159,15 +159,15 @@ internal sealed class MilestoneInstallerHandler : IInstallerHandler
     }
 
     /// <summary>
-    /// Writes true when at least one package is strictly newer than the installed version. An empty
-    /// list, or only equal or older versions, writes false.
+    /// Writes true when at least one package is strictly newer than the installed version, both
+    /// without their build version. An empty list, or only equal or older versions, writes false.
     /// </summary>
     private void UpdateRegistry(NameVersionPair installedPackage, IReadOnlyCollection<InstallerPackage> availableInstallers)
     {
         var noUpdateAvailable = true;
         foreach (var installerPackage in availableInstallers)
         {
-            if (installedPackage.Version < installerPackage.Version)
+            if (installedPackage.Version < new Version(installerPackage.Version.Major, installerPackage.Version.Minor, installerPackage.Version.Build))
             {
                 noUpdateAvailable = false;
             }

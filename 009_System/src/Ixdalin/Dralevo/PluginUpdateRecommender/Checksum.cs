@@ -41,7 +41,7 @@ namespace Ixdalin.Dralevo.PluginUpdateRecommender
 			return false;
 		}
 
-		public override int GetHashCode() => HashCode.Combine(Algorithm, Value);
+		public override int GetHashCode() => HashCode.Combine(Algorithm, StringComparer.OrdinalIgnoreCase.GetHashCode(Value));
 	}
 
 

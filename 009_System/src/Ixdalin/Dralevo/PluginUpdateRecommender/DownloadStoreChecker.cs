@@ -58,8 +58,10 @@ internal sealed class DownloadStoreChecker : IDownloadStoreChecker
             var response = await m_httpClient.GetAsync(uri, HttpCompletionOption.ResponseContentRead,
                                                         cancellationToken)
                                              .ConfigureAwait(false);
-            // Only HttpRequestException is caught; cancellation exceptions propagate to the
-            // caller.
+            // A status other than success (e.g. an error page) throws HttpRequestException and
+            // counts as unreachable. Only HttpRequestException is caught; cancellation exceptions
+            // propagate to the caller.
+            response.EnsureSuccessStatusCode();
             jsonResponseString = await response.Content.ReadAsStringAsync()
                                                .ConfigureAwait(false);
 
