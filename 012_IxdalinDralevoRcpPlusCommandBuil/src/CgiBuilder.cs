@@ -84,11 +84,11 @@ namespace Ixdalin.Dralevo.RcpPlusCommandBuilder
             // zero-length string cannot be sent this way.
             if (!string.IsNullOrEmpty(PayloadString))
             {
-                builder.Append('&').AppendFormat(CultureInfo.InvariantCulture, "payload={0}", PayloadString);
+                builder.Append('&').AppendFormat(CultureInfo.InvariantCulture, "payload={0}", Uri.EscapeDataString(PayloadString));
             }
 
-            // The payload is appended without URL escaping, so a P_STRING containing '&', '=' or
-            // spaces becomes part of the query as is.
+            // The payload is URL escaped, so a P_STRING containing '&', '=', '%' or spaces stays
+            // one parameter value.
             return new Uri(builder.ToString(), UriKind.Relative);
         }
 
@@ -276,10 +276,9 @@ namespace Ixdalin.Dralevo.RcpPlusCommandBuilder
                 // A zero code unit ends the text, so anything after the first "0000" group is
                 // ignored.
                 if (enc == 0) break;
-                // Each four-digit group is taken as one code point, so surrogate pairs split
-                // across two groups are not joined and a lone surrogate value makes
-                // ConvertFromUtf32 throw.
-                result += Char.ConvertFromUtf32(enc);
+                // Each four-digit group is one UTF-16 code unit, so a surrogate pair's two groups
+                // join into one character.
+                result += (char)enc;
             }
             return result;
         }

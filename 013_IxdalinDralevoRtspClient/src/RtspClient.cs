@@ -118,9 +118,9 @@ namespace Ixdalin.Dralevo.Rtsp.Client
         /// <returns>A task that represents the disconnect operation.</returns>
         public async Task DisconnectAsync(CancellationToken cancellationToken = default)
         {
-            // When there is no live connection, the method returns here, so none of the cleanup
-            // below runs.
-            if (!IsConnected)
+            // When there is no connection, the method returns here. A connection that has dropped
+            // is still released below.
+            if (connection is null)
             {
                 // No need to do anything if we're not connected
                 return;
@@ -297,6 +297,13 @@ namespace Ixdalin.Dralevo.Rtsp.Client
                             // concurrent reads.
                             newData = connection.ReceiveAsync(cancellationToken).GetAwaiter().GetResult();
                             logger?.LogTrace("ReceiverThreadLoop received {NewDataSize} bytes", newData.Length);
+                            // Zero bytes means the server closed the connection: ours is closed as
+                            // well, and the failure below ends the pending requests and this thread.
+                            if (newData.Length == 0)
+                            {
+                                connection.Dispose();
+                                throw new System.IO.IOException("The server closed the connection.");
+                            }
                         }
 
                         // Leftover bytes go first so that a message split across two reads is put
@@ -489,7 +496,7 @@ namespace Ixdalin.Dralevo.Rtsp.Client
                     // When the timeout or the caller's token fires, the waiter is cancelled. The
                     // OperationCanceledException that follows is turned into a TimeoutException
                     // below.
-                    using (var reg = ct.Register(() => tcs.TrySetCanceled()))
+                    using (var reg = ct.Register(state => ((TaskCompletionSource<string>)state).TrySetCanceled(), tcs))
                     {
                         var responseString = await tcs.Task.ConfigureAwait(false);
                         var response = Common.Rtsp.RtspSerializer.Deserialize<TResponse>(responseString);
@@ -716,7 +723,7 @@ namespace Ixdalin.Dralevo.Rtsp.Client
         /// <summary>
         /// Sends a SETUP request to establish a session with the RTSP server.
         /// </summary>
-        /// <param name="require">The value sent in the first header slot of the request. Defaults to "onvif-replay"</param>
+        /// <param name="require">The value sent in the Require header. Defaults to "onvif-replay"</param>
         /// <param name="transportSpecifier">The transport specifier. Defaults to "RTP/AVP/TCP"</param>
         /// <param name="sessionId">Optional session ID override. If not provided, uses the active session ID</param>
         /// <param name="cancellationToken">Cancellation token to abort the operation</param>
@@ -744,8 +751,8 @@ namespace Ixdalin.Dralevo.Rtsp.Client
             var request = new SetupRequest(
                 options.ServerUri,
                 cSeq++,
-                Accept: require,
-                Require: "com.ixdalin.rcpsession",
+                Accept: null,
+                Require: require,
                 Transport: transport,
                 SessionId: sessionId ?? this.sessionId);
 

@@ -1,4 +1,5 @@
 using System;
+using System.Diagnostics.CodeAnalysis;
 using System.Net;
 
 namespace Ixdalin.Dralevo.Rtsp.Client;
@@ -12,6 +13,7 @@ public record struct RtspClientOptions
     /// Creates a new <see cref="RtspClientOptions" /> instance.
     /// </summary>
     /// <param name="serverUri">The RTSP server URI, i. e. <c>rtsp://127.0.0.0:554</c>.</param>
+    [SetsRequiredMembers]
     public RtspClientOptions(Uri serverUri)
     {
         // The constructor sets every field, so values given here are the defaults used when a

@@ -132,11 +132,10 @@ public sealed class TcpClientConnection : IDisposable
         string message,
         CancellationToken cancellationToken = default)
     {
-        // An already cancelled token makes this return silently without throwing, unlike
-        // ReceiveAsync.
+        // An already cancelled token throws before anything is sent, as ReceiveAsync does.
         if (cancellationToken.IsCancellationRequested)
         {
-            return;
+            throw new OperationCanceledException(cancellationToken);
         }
 
         // Text is encoded as ASCII, so any non-ASCII character is replaced before sending.

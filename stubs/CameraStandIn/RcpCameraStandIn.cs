@@ -94,7 +94,7 @@ namespace CameraStandIn
 
         private string Answer(string query)
         {
-            var args = query.Split('&').Select(p => p.Split(new[] { '=' }, 2)).Where(p => p.Length == 2).ToDictionary(p => p[0], p => p[1]);
+            var args = query.Split('&').Select(p => p.Split(new[] { '=' }, 2)).Where(p => p.Length == 2).ToDictionary(p => p[0], p => Uri.UnescapeDataString(p[1]));
             ushort tag = Convert.ToUInt16(args["command"], 16);
             var type = (PayloadTypes)Enum.Parse(typeof(PayloadTypes), args["type"]);
             string head = "<rcp><command><hex>0x" + tag.ToString("x4", CultureInfo.InvariantCulture) + "</hex></command><type>" + type

@@ -26,6 +26,15 @@ namespace Ixdalin.Dralevo.Tests.RcpPlusCommandBuilder
         }
 
         [Fact]
+        public void StringPayloadStaysOneEscapedQueryValue()
+        {
+            var builder = new CgiBuilder(0x0a10, PayloadTypes.P_STRING, Direction.WRITE).SetPayload("a&num=3 b%");
+
+            Assert.Equal("/rcp.xml?command=0x0a10&type=P_STRING&direction=WRITE&payload=a%26num%3D3%20b%25",
+                builder.GetRelativeCgiUri().ToString());
+        }
+
+        [Fact]
         public void PayloadOfAnotherTypeThanTheOpCodesIsRefused()
         {
             Assert.Throws<ArgumentException>(() => new CgiBuilder(OpCodes.GetConfHdSizeMb).SetPayload(5));

@@ -35,7 +35,7 @@ namespace Ixdalin.Dralevo.Tests.Rtsp
         private RtspClient Connect(string password)
         {
             var uri = new Uri($"rtsp://127.0.0.1:{camera.Port}/camera");
-            var rtsp = new RtspClient(new RtspClientOptions(uri) { ServerUri = uri, Credential = new NetworkCredential("user", password), ReceiveTimeout = 10000 });
+            var rtsp = new RtspClient(new RtspClientOptions(uri) { Credential = new NetworkCredential("user", password), ReceiveTimeout = 10000 });
             rtsp.ConnectAsync().GetAwaiter().GetResult();
             return rtsp;
         }
@@ -143,6 +143,18 @@ namespace Ixdalin.Dralevo.Tests.Rtsp
 
             Assert.Equal(StatusCode.OK, play.StatusLine.StatusCode);
             Assert.Contains("Range: clock=20260102T030405.000Z-20260102T030500.000Z\r\nScale: 2", camera.Requests.Last());
+        }
+
+        [Fact]
+        public async Task ConnectionClosedByTheServerIsReleasedAtDisconnect()
+        {
+            await SetupMetadataAsync();
+
+            camera.Dispose();
+            Assert.True(SpinWait.SpinUntil(() => !client.IsConnected, 5000));
+            await client.DisconnectAsync();
+
+            Assert.Null(client.SessionId);
         }
 
         [Fact]

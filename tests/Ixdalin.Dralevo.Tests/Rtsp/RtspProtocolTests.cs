@@ -1,4 +1,10 @@
+using System;
+using System.Net;
+using System.Security.Cryptography;
+using Ixdalin.Dralevo.Rtsp.Common;
+using Ixdalin.Dralevo.Rtsp.Common.Base;
 using Ixdalin.Dralevo.Rtsp.Common.Exceptions;
+using Ixdalin.Dralevo.Rtsp.Common.Requests;
 using Ixdalin.Dralevo.Rtsp.Common.Responses;
 using Ixdalin.Dralevo.Rtsp.Common.Rtsp;
 using Ixdalin.Dralevo.Rtsp.Common.Sdp;
@@ -32,6 +38,26 @@ namespace Ixdalin.Dralevo.Tests.Rtsp
         {
             Assert.Throws<RtspException>(() => RtspSerializer.Deserialize<Response>("RTSP/1.0 200 OK\r\nSession: 1\r\n\r\n"));
             Assert.Throws<RtspException>(() => RtspSerializer.Deserialize<Response>("RTSP/1.0 299 Odd\r\nCSeq: 1\r\n\r\n"));
+        }
+
+        [Fact]
+        public void DigestCheckCountsOnlyAcceptedRequests()
+        {
+            var digest = new DigestAuthentication(new[] { new NetworkCredential("user", "pass") }, "realm");
+            var challenge = digest.Response;
+            var uri = new Uri("rtsp://127.0.0.1/camera");
+            Request Signed(string password, uint nc, string cnonce)
+            {
+                using var md5 = MD5.Create();
+                string response = DigestAuthentication.CalcResponse(md5, "user", challenge.Realm, password, RtspMethod.DESCRIBE, uri.ToString(), challenge.Nonce, nc, cnonce, "auth");
+                var request = new DescribeRequest(uri, nc, "application/sdp", null);
+                var authorization = new DigestAuthorizationRequest("user", challenge.Realm, challenge.Nonce, uri.ToString(), "auth", nc, cnonce, response, challenge.Opaque);
+                return request with { Header = request.Header with { Authorization = authorization } };
+            }
+
+            Assert.False(digest.Check(Signed("wrong", 1, "a")));
+            Assert.True(digest.Check(Signed("pass", 1, "b")));
+            Assert.True(digest.Check(Signed("pass", 2, "c")));
         }
 
         [Fact]

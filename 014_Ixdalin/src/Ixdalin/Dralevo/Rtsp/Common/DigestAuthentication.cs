@@ -23,11 +23,10 @@ public class DigestAuthentication
     // The server nonce is created once per DigestAuthentication instance.
     private readonly MD5 md5 = MD5.Create();
 
-    // The nc (Nonce Count) increments on every checked request that
-    // passed the nonce, realm, opaque and client nonce checks.
+    // The nc (Nonce Count) increments on every request that passes the check.
     private uint nonceCount;
 
-    // The client nonce of the last checked request. A client must generate
+    // The client nonce of the last accepted request. A client must generate
     // a new cnonce per request, so a repeated cnonce is rejected.
     private string previousClientNonce = string.Empty;
 
@@ -155,13 +154,10 @@ public class DigestAuthentication
         }
 
         // Validate the nonce-count (sequential, one steps per request)
-        this.nonceCount++;
-        // The counter and the stored cnonce advance before the nc comparison, so a request with
-        // the wrong nc still consumes a step and the next request must send the following value.
-        this.previousClientNonce = auth.ClientNonce;
-        // The client's nc must equal the server count exactly: after two accepted requests the
-        // next one must carry nc 3.
-        if (auth.NonceCount != this.nonceCount)
+        // The client's nc must follow the server count exactly: after two accepted requests the
+        // next one must carry nc 3. A rejected request leaves the count and the stored cnonce as
+        // they were.
+        if (auth.NonceCount != this.nonceCount + 1)
         {
             return false;
         }
@@ -173,8 +169,8 @@ public class DigestAuthentication
             return false;
         }
 
-        // The server count, not the client's value, goes into the digest; the comparison above
-        // ensures the two are equal.
+        // The server's next count, not the client's value, goes into the digest; the comparison
+        // above ensures the two are equal.
         var response = CalcResponse(
             this.md5,
             auth.Username,
@@ -183,13 +179,20 @@ public class DigestAuthentication
             request.RequestLine.Method,
             auth.Uri,
             auth.Nonce,
-            this.nonceCount,
+            this.nonceCount + 1,
             auth.ClientNonce,
             auth.QualityOfProtection);
 
         // Ordinal string comparison; the expected value is always lowercase hex, so an uppercase
         // response from the client fails.
-        return auth.Response == response;
+        if (auth.Response != response)
+        {
+            return false;
+        }
+
+        this.nonceCount++;
+        this.previousClientNonce = auth.ClientNonce;
+        return true;
     }
 
     /// <summary>

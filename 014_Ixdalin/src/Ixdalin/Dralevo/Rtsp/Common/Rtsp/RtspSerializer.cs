@@ -162,8 +162,7 @@ namespace Ixdalin.Dralevo.Rtsp.Common.Rtsp
                 RequestLine requestLine = ParseRequestLine(line);
                 if (requestLine.Method.ToRequestType() != typeof(T))
                 {
-                    // nameof(T) gives the literal "T" here, not the type name.
-                    throw new RtspException($"Method {requestLine.Method} does not match type {nameof(T)}");
+                    throw new RtspException($"Method {requestLine.Method} does not match type {typeof(T).Name}");
                 }
 
                 return requestLine;
