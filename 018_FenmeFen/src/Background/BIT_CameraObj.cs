@@ -391,9 +391,9 @@ namespace FenmeFen.Background
 				closeVCDDecoder();
 				_CameraFQID = null;
 
-				// Both _shapes and _bb1 must be at least MaxNofObjects long here; they are made on
-				// the first drawing.
-				for (int i = 0; _shapes != null && i < Client.BIT_OptionsDialogPlugin.MaxNofObjects; i++)
+				// _shapes and _bb1 are made on the first drawing; the option may have been raised
+				// since, so the loop stops at their length.
+				for (int i = 0; _shapes != null && i < Client.BIT_OptionsDialogPlugin.MaxNofObjects && i < _shapes.Length; i++)
 				{
 					_shapes[i].MouseEnter -= BIT_CameraObj_MouseEnter;
 					_shapes[i].MouseRightButtonDown -= BIT_CameraObj_MouseRightButtonDown;
@@ -456,14 +456,15 @@ namespace FenmeFen.Background
         {
 			System.Threading.Thread.Sleep(delayMs);
 			// Checked after the sleep because Dispose may have cleared _CameraFQID in the
-			// meantime.
-			if (_CameraFQID != null)
+			// meantime; read once, so a Dispose after the check cannot clear it under the post.
+			FQID camera = _CameraFQID;
+			if (camera != null)
 			{
 				EnvironmentManager.Instance.PostMessage(new VideoOS.Platform.Messaging.Message(MessageId.Control.PTZAUXCommand, new PTZAUXCommandData
 				{
 					AuxNumber = 7,
 					On = false
-				}), _CameraFQID);
+				}), camera);
 				// Local time, set only when the command was actually posted.
 				LastKeepAlive = DateTime.Now;
 			}

@@ -127,8 +127,7 @@ namespace FenmeFen.Client
             new MessageReceiver(HandleThemeChangeDark), new MessageIdFilter("BIT.ThemeChange.Dark"));
         }
         /// <summary>
-        /// The registration handles are kept as fields, which holds the receivers alive for the
-        /// life of this instance.
+        /// The registration handles are kept as fields, so that Close can unregister the receivers.
         /// </summary>
         private object _toolBarReceiver;
         private object _themeChangeObjLight;
@@ -278,6 +277,9 @@ namespace FenmeFen.Client
 
         public override void Close()
         {
+            EnvironmentManager.Instance.UnRegisterReceiver(_toolBarReceiver);
+            EnvironmentManager.Instance.UnRegisterReceiver(_themeChangeObjLight);
+            EnvironmentManager.Instance.UnRegisterReceiver(_themeChangeObjDark);
         }
     }
 }

@@ -449,7 +449,7 @@ namespace FenmeFen.Client
         /// <summary>
         /// The finalizer also writes and saves the settings, so the values are persisted even if
         /// Close is never called. It runs on the finalizer thread at a time the garbage collector
-        /// chooses.
+        /// chooses; Close, which saves them itself, suppresses it.
         /// </summary>
         ~BIT_OptionsDialogPlugin()
         {
@@ -524,6 +524,7 @@ namespace FenmeFen.Client
         {
             DumpProperties();
             _userControl = null;
+            GC.SuppressFinalize(this);
         }
 
         /// <summary>

@@ -47,6 +47,7 @@ namespace FenmeFen.Client
                 new MessageIdFilter("BIT.ToolBar"));
         }
         private object _toolBarReceiver;
+        private ContextMenuStrip _menu;
 
         ToolBarMessageData _receivedMIC;
         /// <summary>
@@ -120,10 +121,9 @@ namespace FenmeFen.Client
             {
                 return;
             }
-            ContextMenuStrip menu = new ContextMenuStrip();
-            // One separator object is shared; a ToolStrip item has only one owner, so each Add
-            // moves it, not adds a copy.
-            ToolStripSeparator menuSeperator = new ToolStripSeparator();
+            // The menu of the previous click is closed by now; its handles are released here.
+            _menu?.Dispose();
+            ContextMenuStrip menu = _menu = new ContextMenuStrip();
             menu.ShowCheckMargin = true;
 
             if (_receivedMIC.hasIRLight == true)
@@ -135,7 +135,7 @@ namespace FenmeFen.Client
                 menuIR.DropDownItems.Add(Strings.MICAssessoriesIRAuto, Resources.click, autoMenu_ClickIR);
                 menuIR.DropDownItems.Add(Strings.MICAssessoriesIRAutoCovert, Resources.click, autoCovertMenu_ClickIR);
                 menu.Items.Add(menuIR);
-                menu.Items.Add(menuSeperator);
+                menu.Items.Add(new ToolStripSeparator());
             }
             if (_receivedMIC.hasMicLight == true)
             {
@@ -143,7 +143,7 @@ namespace FenmeFen.Client
                 menuWhiteLight.DropDownItems.Add(Strings.MICAssessoriesWhiteLightOff, Resources.off, offMenu_ClickWhiteLight);
                 menuWhiteLight.DropDownItems.Add(Strings.MICAssessoriesWhiteLightOn, Resources.auto, onMenu_ClickWhiteLight);
                 menu.Items.Add(menuWhiteLight);
-                menu.Items.Add(menuSeperator);
+                menu.Items.Add(new ToolStripSeparator());
             }
             if (_receivedMIC.hasWiper == true)
             {
@@ -153,7 +153,7 @@ namespace FenmeFen.Client
                 menuWiper.DropDownItems.Add(Strings.MICAssessoriesWiperIntermittent, Resources.auto, interMenu_ClickWiper);
                 menuWiper.DropDownItems.Add(Strings.MICAssessoriesWiperOneShot, Resources.click, OneShot_ClickWiper);
                 menu.Items.Add(menuWiper);
-                menu.Items.Add(menuSeperator);
+                menu.Items.Add(new ToolStripSeparator());
             }
             if (_receivedMIC.hasWasher == true)
             {
@@ -163,13 +163,15 @@ namespace FenmeFen.Client
                 menuWiperWasher.DropDownItems.Add(Strings.MICAssessoriesWiperWasherOffWasherOnly, Resources.off, offMenu_ClickWasher);
                 menuWiperWasher.DropDownItems.Add(Strings.MICAssessoriesWiperWasherOnWasherOnly, Resources.auto, onMenu_ClickWasher);
                 menu.Items.Add(menuWiperWasher);
-                menu.Items.Add(menuSeperator);
+                menu.Items.Add(new ToolStripSeparator());
             }
             menu.Show(Cursor.Position, ToolStripDropDownDirection.AboveRight);
         }
 
         public override void Close()
         {
+            EnvironmentManager.Instance.UnRegisterReceiver(_toolBarReceiver);
+            _menu?.Dispose();
         }
     }
 }

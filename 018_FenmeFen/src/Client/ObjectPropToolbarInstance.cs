@@ -46,7 +46,7 @@ namespace FenmeFen.Client
         }
 
         /// <summary>
-        /// Messages for other cameras are still stored below, but leave visibility unchanged.
+        /// Messages for other cameras are ignored; one for this view's camera is stored below.
         /// </summary>
         private object ToolBarObjectClassification(VideoOS.Platform.Messaging.Message message, VideoOS.Platform.FQID destination, VideoOS.Platform.FQID source)
         {
@@ -74,11 +74,11 @@ namespace FenmeFen.Client
                             Visible = false;
                             Enabled = false;
                         }
-                    }
 
-                    _toolBarReceiver = null;
-                    //save toolbar message for later
-                    _toolBarReceiver = tbm;
+                        _received = null;
+                        //save toolbar message for later
+                        _received = tbm;
+                    }
 
                 }
             }
@@ -141,7 +141,10 @@ namespace FenmeFen.Client
             PopUpPropMenu.Show(Cursor.Position, ToolStripDropDownDirection.AboveRight);
         }
 
-        public override void Close() { }
+        public override void Close()
+        {
+            VideoOS.Platform.EnvironmentManager.Instance.UnRegisterReceiver(_toolBarReceiver);
+        }
 
     }
 }

@@ -100,6 +100,7 @@ namespace FenmeFen.Client
 
         public override void Close()
         {
+            EnvironmentManager.Instance.UnRegisterReceiver(_toolBarReceiver);
         }
     }
 }

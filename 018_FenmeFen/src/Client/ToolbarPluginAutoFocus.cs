@@ -17,7 +17,7 @@ namespace FenmeFen.Client
     /// </summary>
     internal class ToolbarPluginAutoFocus : ViewItemToolbarPlugin
     {
-        private static readonly Guid PluginId = new Guid("FC698CAF-0503-4FC7-87BA-CE9D3212D7D8");
+        private static readonly Guid PluginId = new Guid("627528A8-A8E4-47CE-B843-388A8D80C0D7");
         public override Guid Id => PluginId;
         public override string Name => "Show Auto Focus toolbar plugin";
         // Shows the Analytics Plugin options in the "overflow"-menu
@@ -88,7 +88,7 @@ namespace FenmeFen.Client
             _received.hasPtz = BIT_Background.Get_PTZStatusFQID(BIT_Background.FindCurrentCamera(this._viewItemInstance, this._window));
             _received.hasPanoramic = BIT_Background.Get_PanoCamera(BIT_Background.FindCurrentCamera(this._viewItemInstance, this._window));
             BIT_Background.addorupdateCapa(BIT_Background.FindCurrentCamera(this._viewItemInstance, this._window), _received);
-            // The receiver handles returned here are kept in fields.
+            // The receiver handles returned here are kept in fields; Close unregisters them.
             _toolBarReceiver = EnvironmentManager.Instance.RegisterReceiver(
                 ToolBar,
                     new MessageIdFilter("BIT.ToolBar"));
@@ -270,6 +270,9 @@ namespace FenmeFen.Client
         }
         public override void Close()
         {
+            EnvironmentManager.Instance.UnRegisterReceiver(_toolBarReceiver);
+            EnvironmentManager.Instance.UnRegisterReceiver(_themeChangeObjLight);
+            EnvironmentManager.Instance.UnRegisterReceiver(_themeChangeObjDark);
         }
     }
 }

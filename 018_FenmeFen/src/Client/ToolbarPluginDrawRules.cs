@@ -11,9 +11,10 @@ namespace FenmeFen.Client
     class ToolbarPluginDrawRules : ViewItemToolbarPlugin
     {
         /// <summary>
-        /// This Id is the same value used by the accessories and object properties plugins.
+        /// This Id must stay distinct from the other toolbar plugins, since the client tells
+        /// plugins apart by it.
         /// </summary>
-        static readonly Guid PluginId = new Guid("FC698CAF-0503-4FC7-87BA-CE9D3212D7D8");
+        static readonly Guid PluginId = new Guid("DB1705F2-F0A3-43ED-B7DC-56856F037DE3");
 
         public override Guid Id
         {

@@ -18,9 +18,10 @@ namespace FenmeFen.Client
     class ToolbarPluginMICAcessories : ViewItemToolbarPlugin
     {
         /// <summary>
-        /// This Id is the same value used by the rules and object properties plugins.
+        /// This Id must stay distinct from the other toolbar plugins, since the client tells
+        /// plugins apart by it.
         /// </summary>
-        static readonly Guid PluginId = new Guid("FC698CAF-0503-4FC7-87BA-CE9D3212D7D8");
+        static readonly Guid PluginId = new Guid("71E56AAA-772D-46DB-A7C0-9275EB66732D");
 
         public override Guid Id
         {

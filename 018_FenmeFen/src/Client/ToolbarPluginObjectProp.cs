@@ -11,7 +11,8 @@ namespace FenmeFen.Client
     class ToolbarPluginObjectProp : ViewItemToolbarPlugin
     {
         /// <summary>
-        /// This Id is the same value used by the rules and accessories plugins.
+        /// This Id must stay distinct from the other toolbar plugins, since the client tells
+        /// plugins apart by it.
         /// </summary>
         static readonly Guid PluginId = new Guid("FC698CAF-0503-4FC7-87BA-CE9D3212D7D8");
 

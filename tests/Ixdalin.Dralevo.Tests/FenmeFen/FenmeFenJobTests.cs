@@ -185,6 +185,23 @@ namespace Ixdalin.Dralevo.Tests.FenmeFen
             Assert.Equal(DrawRulesState.OFF, BIT_Background._cameraCapaLookUptable[site.Camera.FQID].rulesDisplay);
         }
 
+        [Theory]
+        [InlineData(typeof(ToolbarPluginTracker))]
+        [InlineData(typeof(ToolbarPluginMICAcessories))]
+        [InlineData(typeof(ToolbarPluginAutoFocus))]
+        public void AClosedToolbarNoLongerFollowsItsCamera(Type toolbar)
+        {
+            var site = new FenmeFenSite();
+            var background = site.Start();
+            var instance = site.OpenToolbar<ViewItemToolbarPluginInstance>((ViewItemToolbarPlugin)Activator.CreateInstance(toolbar));
+
+            // The view is rebuilt: the host closes the tile's toolbar, then the camera reports in.
+            instance.Close();
+            site.ReadCapabilities(background);
+
+            Assert.False(instance.Visible);
+        }
+
         [Fact]
         public void FocusToolbarSendsDomeFocusCommands()
         {
