@@ -82,10 +82,11 @@ namespace DRAROVIO.ForensicSearchAgent
             get
             {
                 // The pack URI only resolves once the WPF resource system is available in the
-                // process; the stream is disposed after the image is built from it.
+                // process; the stream is disposed after a copy that needs no stream is made.
                 using (Stream stream = System.Windows.Application.GetResourceStream(new Uri("pack://application:,,,/DRAROVIO.ForensicSearchAgent;component/Resources/AgentIcon.ico")).Stream)
+                using (Image image = Image.FromStream(stream))
                 {
-                    return Image.FromStream(stream);
+                    return new Bitmap(image);
                 }
             }
         }

@@ -73,8 +73,7 @@ namespace DRAROVIO.ForensicSearchAgent.Client
                         break;
                 }
 
-                // TrySaveChanges rethrows on failure, so this message branch is reached only if it
-                // returns false.
+                // TrySaveChanges returns false on failure, with the reason in errorMessage.
                 if (!plugin.TrySaveChanges(out string errorMessage))
                 {
                     MessageBox.Show("Failed to save changes: " + errorMessage, "Error", MessageBoxButton.OK, MessageBoxImage.Error);

@@ -74,9 +74,8 @@ namespace DRAROVIO.ForensicSearchAgent.Client
             {
                 errorMessage = ex.Message;
                 EnvironmentManager.Instance.Log(true, $"{PluginDefinition.StaticName}: SettingsPanel", $"Error: {ex.Message}");
-                // Rethrows after logging, so failures reach the caller as exceptions and false is
-                // never returned.
-                throw;
+                // Logged and returned as false, so the caller shows the message.
+                return false;
             }
             errorMessage = "Properties updated.";
             return true;

@@ -24,6 +24,7 @@ namespace DRAROVIO.ForensicSearchAgent.Core
             WorkerSupportsCancellation = true;
             CancelSearch = false;
             RuleEngineFSS = null;
+            MetadataItem = metadataItem;
             StartTime = startTime;
             EndTime = endTime;
             REScript = ruleEngineScript;
@@ -95,10 +96,11 @@ namespace DRAROVIO.ForensicSearchAgent.Core
             RuleEngineFSS.OnObject += FssClient_OnObject;
             RuleEngineFSS.OnError += FssClient_OnError;
             ushort sequenceNumber = 0;
+            MetadataPlaybackSource metadataSource = null;
 
             try
             {
-                var metadataSource = new MetadataPlaybackSource(MetadataItem);
+                metadataSource = new MetadataPlaybackSource(MetadataItem);
                 metadataSource.Init();
                 metadataSource.GoTo(StartTime, "Forward");
 
@@ -185,6 +187,11 @@ namespace DRAROVIO.ForensicSearchAgent.Core
 
                 RaiseError?.Invoke(this, new ErrorEventArgs("Can not execute forensic search.\n" + exceptionMessage, "Forensic search"));
                 IsInErrorState = true;
+            }
+            finally
+            {
+                // The playback is ended on every exit, so no run leaves its connection open.
+                metadataSource?.Close();
             }
         }
 

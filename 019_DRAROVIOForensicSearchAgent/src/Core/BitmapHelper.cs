@@ -18,7 +18,11 @@ namespace DRAROVIO.ForensicSearchAgent.Core
                 enc.Save(outStream);
                 // Rewind so the Bitmap constructor reads from the start of the encoded data.
                 outStream.Seek(0, SeekOrigin.Begin);
-                return new Bitmap(outStream);
+                // GDI+ keeps reading a stream-backed bitmap, so a copy that needs no stream is returned.
+                using (var streamBitmap = new Bitmap(outStream))
+                {
+                    return new Bitmap(streamBitmap);
+                }
             }
         }
     }

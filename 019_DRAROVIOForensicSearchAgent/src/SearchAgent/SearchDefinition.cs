@@ -572,10 +572,13 @@ namespace DRAROVIO.ForensicSearchAgent.SearchAgent
 
                             if (foundMetaData)
                             {
-                                using (AsyncSearchWorker searchWorker = new AsyncSearchWorker(cam, this.SearchScope.From,
-                                           this.SearchScope.To, string.Empty))
+                                // The worker is kept for this camera's later searches; it is disposed
+                                // only when the camera already has one.
+                                AsyncSearchWorker searchWorker = new AsyncSearchWorker(cam, this.SearchScope.From,
+                                           this.SearchScope.To, string.Empty);
+                                if (!dictSources.TryAdd(cam, new SearchToupleContainer(searchWorker, foundMetaData, metaDataString)))
                                 {
-                                    dictSources.TryAdd(cam, new SearchToupleContainer(searchWorker, foundMetaData, metaDataString));
+                                    searchWorker.Dispose();
                                 }
                             }
                         }
@@ -676,7 +679,11 @@ namespace DRAROVIO.ForensicSearchAgent.SearchAgent
             }
 
             EnvironmentManager.Instance.Log(false, PluginDefinition.StaticName + ": SearchDefinition", activeSessionId.ToString() + " - Finished: " + item.Name);
-            NofFinishedCams++;
+            // Workers finish on their own threads, so the count is raised under the same lock.
+            lock (selectedCameras)
+            {
+                NofFinishedCams++;
+            }
 
             // update the progress to show that it's finished (progress = 1.0, timestamp = creation time of VMS = SearchScope.To)
             ivaFilter.StatusContainer.SetCameraStatus(e.Id, 1.0, SearchScope.To, item.Name);

@@ -38,7 +38,20 @@ public partial class StatusFilterEditControl
         // empty.
         if (FilterValue is FilterValueStatus valueIVA)
         {
+            valueIVA.StatusChanged -= OnStatusChanged;
             valueIVA.StatusChanged += OnStatusChanged;
+        }
+    }
+
+    /// <summary>
+    /// Unhooks from the filter value, which outlives this control
+    /// </summary>
+    public override void Close()
+    {
+        base.Close();
+        if (FilterValue is FilterValueStatus valueIVA)
+        {
+            valueIVA.StatusChanged -= OnStatusChanged;
         }
     }
     

@@ -61,13 +61,17 @@ internal sealed class FilterWindowPosition : ConfigurationItemBase
         {
             EnvironmentManager.Instance.Log(false, $"{PluginDefinition.StaticName}: WindowPos", $"Config file: {GetConfigName()}");
 
-            // A missing file leaves the stored position unknown, so the caller falls back to the
-            // computed position; only Close writes the file.
-            if (!File.Exists(GetConfigName()))
+            // A missing or still empty file is created empty and the stored position is treated
+            // as unknown, so the caller falls back to the computed position.
+            if (!File.Exists(GetConfigName()) || new FileInfo(GetConfigName()).Length == 0)
             {
+                Directory.CreateDirectory(System.IO.Path.GetDirectoryName(GetConfigName()));
+                using (var fs = File.CreateText(GetConfigName()))
+                {
                     this.IsInit = false;
                     EnvironmentManager.Instance.Log(false, $"{PluginDefinition.StaticName}: WindowPos", $"Config file: did not exist");
                     return;
+                }
             }
 
             var filtertxt = File.ReadAllText(GetConfigName());
@@ -324,7 +328,7 @@ public partial class VCDInlineEditControl
             
             var position = _bStatusInfo.PointToScreen(new Point(0, 0));
             // Placed just under the button; Height is the fixed 24 set in the markup.
-            wpfProgressgWindow.Top = Math.Max((position.Y + _bStatusInfo.Height) / dpiX, 0); 
+            wpfProgressgWindow.Top = Math.Max((position.Y + _bStatusInfo.Height * dpiX) / dpiX, 0); 
             wpfProgressgWindow.Left = position.X / dpiX;
             wpfProgressgWindow.Topmost = true;
             wpfProgressgWindow.Show();

@@ -6,6 +6,7 @@ namespace VideoOS.Platform.Data
     public class MetadataPlaybackSource
     {
         private int _position;
+        private bool _connected;
 
         /// <summary>Plays back what <see cref="MetadataRecorder"/> recorded for the metadata device.</summary>
         public MetadataPlaybackSource(Item item)
@@ -18,6 +19,11 @@ namespace VideoOS.Platform.Data
         public void Init()
         {
             _position = 0;
+            if (!_connected)
+            {
+                _connected = true;
+                MetadataRecorder.Connect(1);
+            }
         }
 
         /// <summary>Moves to the first record at or after the time; only "Forward" playback is known.</summary>
@@ -37,6 +43,11 @@ namespace VideoOS.Platform.Data
 
         public void Close()
         {
+            if (_connected)
+            {
+                _connected = false;
+                MetadataRecorder.Connect(-1);
+            }
         }
     }
 }

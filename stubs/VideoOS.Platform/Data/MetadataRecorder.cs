@@ -1,7 +1,7 @@
 // Stand-in for the recording server's metadata storage: once started by the host, it records
 // every live metadata document (MetadataLiveSource.LiveMetadataMessageId) sent to a metadata
 // device, such as the camera stand-in's, with the time it arrived; MetadataPlaybackSource plays
-// the recording back.
+// the recording back, over a connection that it counts while it is open.
 using System;
 using System.Collections.Generic;
 using VideoOS.Platform.Live;
@@ -14,6 +14,10 @@ namespace VideoOS.Platform.Data
     {
         private static readonly Dictionary<Guid, List<MetadataPlaybackData>> Recordings = new Dictionary<Guid, List<MetadataPlaybackData>>();
         private static object _receiver;
+        private static int _playbacks;
+
+        /// <summary>The playback connections open on the recording server: MetadataPlaybackSource.Init opens one, its Close ends it.</summary>
+        public static int Playbacks => _playbacks;
 
         public static void Start()
         {
@@ -23,6 +27,8 @@ namespace VideoOS.Platform.Data
                     _receiver = EnvironmentManager.Instance.RegisterReceiver(OnMetadata, new MessageIdFilter(MetadataLiveSource.LiveMetadataMessageId));
             }
         }
+
+        internal static void Connect(int change) => System.Threading.Interlocked.Add(ref _playbacks, change);
 
         /// <summary>The record of the device at this index of its recording, or null past its end.</summary>
         internal static MetadataPlaybackData Get(FQID device, int index)
