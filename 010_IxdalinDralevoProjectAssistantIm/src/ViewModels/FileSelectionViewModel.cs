@@ -118,9 +118,15 @@ public sealed partial class FileSelectionViewModel : ObservableRecipient, IFileS
         // before validation reports.
         var progressData = new Models.ProgressData(0, 1, Strings.FileSelectionViewModel_Label_LoadDevices, default);
         var prog = new Progress<Models.ProgressData>();
+        // The timer below ticks on a pool thread: both change ProgressData under this lock, so a
+        // tick cannot put back the data that a report has just replaced.
+        var progressLock = new object();
         prog.ProgressChanged += (o, e) =>
             {
-                this.ProgressAndStatusViewModel.ProgressData = e;
+                lock (progressLock)
+                {
+                    this.ProgressAndStatusViewModel.ProgressData = e;
+                }
             };
         ((IProgress<Models.ProgressData>)prog).Report(progressData);
         // Ticks once a second only during validation, lowering the displayed ETA so it counts down
@@ -128,15 +134,18 @@ public sealed partial class FileSelectionViewModel : ObservableRecipient, IFileS
         using var countDownTimer = new System.Timers.Timer(1000);
         countDownTimer.Elapsed += (sender, e) =>
             {
-                if (this.ProgressAndStatusViewModel.ProgressData != null)
+                lock (progressLock)
                 {
-                    // Stops at zero rather than going negative; a new report from the service
-                    // replaces the ETA anyway.
-                    if (this.ProgressAndStatusViewModel.ProgressData.Eta.TotalSeconds > 0)
+                    if (this.ProgressAndStatusViewModel.ProgressData != null)
                     {
-                        // ProgressData is a record, so a changed copy is assigned to raise change
-                        // notification instead of mutating it.
-                        this.ProgressAndStatusViewModel.ProgressData = this.ProgressAndStatusViewModel.ProgressData with { Eta = this.ProgressAndStatusViewModel.ProgressData.Eta - TimeSpan.FromSeconds(1) };
+                        // Stops at zero rather than going negative; a new report from the service
+                        // replaces the ETA anyway.
+                        if (this.ProgressAndStatusViewModel.ProgressData.Eta.TotalSeconds > 0)
+                        {
+                            // ProgressData is a record, so a changed copy is assigned to raise change
+                            // notification instead of mutating it.
+                            this.ProgressAndStatusViewModel.ProgressData = this.ProgressAndStatusViewModel.ProgressData with { Eta = this.ProgressAndStatusViewModel.ProgressData.Eta - TimeSpan.FromSeconds(1) };
+                        }
                     }
                 }
             };

@@ -154,6 +154,7 @@ public sealed partial class ImportDataTableViewModel : ObservableRecipient, IImp
         // edits.
         view.CollectionChanged += (o, e) => OnImportItemChanged();
         CamerasToImportView = view;
+        OnGroupServerChanged(GroupServer);
     }
     #endregion Public methods
 
@@ -286,7 +287,7 @@ public sealed partial class ImportDataTableViewModel : ObservableRecipient, IImp
     /// <param name="value">Indicates value of the grouping selection for gathering of information for service call.</param>
     partial void OnGroupServerChanged(bool value)
     {
-        // Before the first load there is no view, so the grouping request does nothing.
+        // Before the first load there is no view: OnItemsLoaded applies the grouping to each new view.
         CamerasToImportView?.GroupDescriptions.Clear();
 
         if (value)

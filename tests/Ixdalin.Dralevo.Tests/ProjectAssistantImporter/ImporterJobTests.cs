@@ -21,7 +21,8 @@ namespace Ixdalin.Dralevo.Tests.ProjectAssistantImporter
     /// <summary>
     /// The importer's jobs, playing the host after PluginDefinition.Init on the stand-in's site: the
     /// system has "Same" (as in the file) and "Old name" (renamed and on Recorder 2 in the file) on
-    /// Recorder 1, and another maker's hardware; the file adds "New" and one with an unusable IP.
+    /// Recorder 1, another maker's hardware and an I/O module (no camera); the file adds "New" and one
+    /// with an unusable IP.
     /// </summary>
     [Collection("Importer host")]
     public sealed class ImporterJobTests : IDisposable
@@ -34,6 +35,7 @@ namespace Ixdalin.Dralevo.Tests.ProjectAssistantImporter
             this.site.AddHardware(this.site.Recorder1, "Same", "10.0.0.2", "00-11-22-33-44-02");
             this.site.AddHardware(this.site.Recorder1, "Old name", "10.0.0.3", "00-11-22-33-44-03", "POINT (4.9 52.5 0)");
             this.site.AddHardware(this.site.Recorder1, "Other maker", "10.0.0.7", null);
+            this.site.AddIoModule(this.site.Recorder1, "I/O module", "10.0.0.8", "00-11-22-33-44-08");
             this.site.AddDevice("10.0.0.1", "00-11-22-33-44-01");
             this.site.AddDevice("10.0.0.2", "00-11-22-33-44-02");
             this.site.AddDevice("10.0.0.3", "00-11-22-33-44-03", null);
@@ -235,6 +237,8 @@ namespace Ixdalin.Dralevo.Tests.ProjectAssistantImporter
             var recreated = Configuration.Instance.Items.Single(i => i.Name == "Same");
             Assert.NotSame(same, recreated);
             Assert.Empty(same.GetChildren());
+            var module = Configuration.Instance.Items.Single(i => i.Name == "I/O module");
+            Assert.Equal((this.site.Recorder1.FQID.ObjectId, 2), (module.FQID.ParentId, module.GetChildren().Count));
         }
     }
 }

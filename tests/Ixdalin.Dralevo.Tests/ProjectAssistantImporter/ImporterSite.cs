@@ -99,6 +99,16 @@ namespace Ixdalin.Dralevo.Tests.ProjectAssistantImporter
             return hardware;
         }
 
+        /// <summary>An I/O module on the recorder: a hardware with its MAC, an input and an output, and no camera.</summary>
+        public Item AddIoModule(Item recorder, string name, string ip, string mac)
+        {
+            var module = AddHardware(recorder, name, ip, null);
+            module.Properties["GmsCamMac"] = mac;
+            Add(new Item(new FQID(recorder.FQID.ServerId, module.FQID.ObjectId, Guid.NewGuid(), Kind.InputEvent), "Input"));
+            Add(new Item(new FQID(recorder.FQID.ServerId, module.FQID.ObjectId, Guid.NewGuid(), Kind.Output), "Output"));
+            return module;
+        }
+
         public static List<Item> Under(Item parent, Guid kind) => parent.GetChildren().Where(i => i.FQID.Kind == kind).ToList();
 
         private static Item AddRecorder(string name)

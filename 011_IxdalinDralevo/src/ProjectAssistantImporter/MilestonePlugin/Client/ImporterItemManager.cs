@@ -17,6 +17,7 @@ namespace Ixdalin.Dralevo.ProjectAssistantImporter.MilestonePlugin.Client
 	{
 		private OverviewUserControlHoster? overviewControl;
 		private ImporterViewModel? viewModel;
+		private static bool dictionariesMerged;
 
 		public ImporterItemManager()
 		{
@@ -28,17 +29,21 @@ namespace Ixdalin.Dralevo.ProjectAssistantImporter.MilestonePlugin.Client
 		}
 
 		/// <summary>
-		/// Built once and cached until ReleaseUserControl; the theme dictionaries and view model
-		/// are only created on the first call after a release.
+		/// Built once and cached until ReleaseUserControl; the view model is only created on the
+		/// first call after a release, the theme dictionaries on the first call of all.
 		/// </summary>
 		public override ItemNodeUserControl GenerateOverviewUserControl()
 		{
 			if (overviewControl == null)
 			{
-                // These dictionaries are added on each rebuild, so repeated release and regenerate
-                // cycles stack further copies.
-                Application.Current.Resources.MergedDictionaries.Add(new ThemesDictionary { Theme = new Theme(ThemeType.Dark, ThemeColor.Default) });
-                Application.Current.Resources.MergedDictionaries.Add(new ControlsDictionary());
+                // These dictionaries are added at the first build only; later rebuilds after a
+                // release find them still merged.
+                if (!dictionariesMerged)
+                {
+                    Application.Current.Resources.MergedDictionaries.Add(new ThemesDictionary { Theme = new Theme(ThemeType.Dark, ThemeColor.Default) });
+                    Application.Current.Resources.MergedDictionaries.Add(new ControlsDictionary());
+                    dictionariesMerged = true;
+                }
 
                 viewModel = PluginDefinition.ServiceProvider.GetRequiredService<ImporterViewModel>();
 				viewModel.ImportingDone += ViewModel_ImportingDone;

@@ -125,11 +125,14 @@ namespace Ixdalin.Dralevo.ProjectAssistantImporter.MilestonePlugin.Client
 		}
 
 		/// <summary>
-		/// Only the item manager is disposed; the service provider stays alive.
+		/// The item manager and the service provider (with its logging providers) are disposed; the
+		/// next Init builds a new provider.
 		/// </summary>
 		public void Dispose()
 		{
 			importerItemManager?.Dispose();
+			(serviceProvider as IDisposable)?.Dispose();
+			serviceProvider = null;
 		}
 
 		private static ServiceProvider ConfigureServiceProvider()

@@ -467,6 +467,7 @@ internal sealed class MilestoneAccessLayer : ISystemAccessService
         // create progress reporting only for VMS recording servers (there might also be additional Failover Recorders which do not count into this)
         // Approximate time required for validation: 12 seconds per device (because scans beyond the first will be executed in parallel with multiple recording servers)
         var pData = new ProgressData(0, importItems.Count, CommonStrings.MilestoneAccessLayer_Label_ValidatingData, TimeSpan.FromSeconds(secondsEta * importItems.Count));
+        var pDataLock = new object();
         var start = DateTime.Now;
 
         var recordingServerFolder = new RecordingServerFolder();
@@ -482,21 +483,25 @@ internal sealed class MilestoneAccessLayer : ISystemAccessService
                         var result = await this.HardwareScanAsync(item.Value.Source, recServer, ct)
                             .ConfigureAwait(false);
 
-                        // Report progress for EACH async method separately (count of tasks might change)
-                        pData = pData with
+                        // Report progress for EACH async method separately (count of tasks might change);
+                        // scans finish on pool threads at once, so each count is taken under the lock.
+                        lock (pDataLock)
                         {
-                            Value = pData.Value + 1,
-                            Max = tasks.Count,
-                        };
-                        var delta = DateTime.Now - start;
-                        // Average seconds per finished scan so far, used to estimate the rest: 4
-                        // finished after 20 s with 10 tasks gives 5 s each and an ETA of 30 s.
-                        var secPerItem = delta.TotalSeconds / pData.Value;
-                        pData = pData with
-                        {
-                            Eta = TimeSpan.FromSeconds(secPerItem * (tasks.Count - pData.Value)),
-                        };
-                        progress.Report(pData);
+                            pData = pData with
+                            {
+                                Value = pData.Value + 1,
+                                Max = tasks.Count,
+                            };
+                            var delta = DateTime.Now - start;
+                            // Average seconds per finished scan so far, used to estimate the rest: 4
+                            // finished after 20 s with 10 tasks gives 5 s each and an ETA of 30 s.
+                            var secPerItem = delta.TotalSeconds / pData.Value;
+                            pData = pData with
+                            {
+                                Eta = TimeSpan.FromSeconds(secPerItem * (tasks.Count - pData.Value)),
+                            };
+                            progress.Report(pData);
+                        }
 
                         return result;
                     }
@@ -664,8 +669,8 @@ internal sealed class MilestoneAccessLayer : ISystemAccessService
                 }
 
                 // Position is taken from the first camera channel only; hardware with no camera
-                // channel makes First throw.
-                var gpPoint = hwItem.CameraFolder.Cameras.First().GisPoint;
+                // channel (an I/O module) is listed without a position.
+                var gpPoint = hwItem.CameraFolder.Cameras.FirstOrDefault()?.GisPoint;
                 var geoRef = ConfigParsingHelper.ParseGisPoint(gpPoint);
 
                 hwCol.Add(new MilestoneCameraData(
