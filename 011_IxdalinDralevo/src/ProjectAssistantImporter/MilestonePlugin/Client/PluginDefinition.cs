@@ -30,7 +30,7 @@ namespace Ixdalin.Dralevo.ProjectAssistantImporter.MilestonePlugin.Client
 		{
 			get
 			{
-				// Init sets this first, so any access before Init throws.
+				// Init sets this first and Close clears it, so any access before Init or after Close throws.
 				if (serviceProvider == null)
 				{
 					throw new InvalidOperationException("ServiceProvider accessed before it was initialized");
