@@ -90,7 +90,16 @@ public class MilestoneDataProviderCameraLoad: IDataProvider<CameraLoadData>, IDi
             driverResponseData.SyncObject.Equals(this))
         {
             // A failed response, e.g. of an offline camera, carries no load data.
-            CameraLoadData? cameraLoadData = driverResponseData.Success ? RcpHelper.ParseResponse(driverResponseData.Response) : null;
+            CameraLoadData? cameraLoadData;
+            try
+            {
+                cameraLoadData = driverResponseData.Success ? RcpHelper.ParseResponse(driverResponseData.Response) : null;
+            }
+            catch (RcpPlusCommandBuilder.RcpErrorException)
+            {
+                // A camera without the load register answers with an RCP+ error: no load data either.
+                cameraLoadData = null;
+            }
             // TrySetResult keeps a second response to the same request from throwing.
             dataReceived?.TrySetResult(cameraLoadData);
         }

@@ -54,13 +54,16 @@ namespace Ixdalin.Dralevo.Tests.CameraLoadOverlay
         }
 
         [Fact]
-        public void AnOfflineCameraEndsThePollWithoutLoad()
+        public void AnOfflineCameraOrOneWithoutTheLoadRegisterEndsThePollWithoutLoad()
         {
             var site = new FenmeFenSite();
             var provider = Start().GetRequiredService<IDataProvider<CameraLoadData>>();
             provider.CameraId = site.Camera.FQID.ObjectId;
-            site.Device.Offline = true;
+            // A camera without the load register answers with an RCP+ error.
+            Assert.False(site.Device.Tags.ContainsKey(0x0cb5));
+            Assert.Null(Poll(provider));
 
+            site.Device.Offline = true;
             Assert.Null(Poll(provider));
         }
 
