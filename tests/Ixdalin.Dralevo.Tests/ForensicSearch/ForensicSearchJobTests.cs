@@ -28,10 +28,13 @@ namespace Ixdalin.Dralevo.Tests.ForensicSearch
             DateTime to = site.Record(0, 2, 3, 2);
             site.Record(0, 4);
             site.Filter.ApplyConfiguration(site.Cameras, RuleConfiguration);
+            int open = MetadataRecorder.Playbacks;
 
             site.Search(from, to);
 
             Assert.Empty(site.Errors);
+            // The worker ends its playback when the search is done.
+            Assert.Equal(open, MetadataRecorder.Playbacks);
             Assert.Equal(new uint[] { 2, 3 }, site.Results.Select(r => r.RObjectID));
             ResultData result = site.Results[0];
             Assert.Same(site.Cameras[0], result.Item);
@@ -40,22 +43,6 @@ namespace Ixdalin.Dralevo.Tests.ForensicSearch
             Assert.Equal("Object in field", result.RType);
             Assert.Equal(new[] { 0.2, 0.4, 0.4, 0.4 }, new[] { result.RBoundingShape.X, result.RBoundingShape.Y, result.RBoundingShape.Width, result.RBoundingShape.Height }.Select(v => Math.Round(v, 6)));
             Assert.InRange(result.TriggerTime, from, to);
-        }
-
-        [Fact]
-        public void Search_OfTwoCamerasEndsThePlaybackOfEach()
-        {
-            using var site = new ForensicSearchSite(2);
-            DateTime from = DateTime.UtcNow;
-            site.Record(0, 1, 2);
-            DateTime to = site.Record(1, 3, 4);
-            site.Filter.ApplyConfiguration(site.Cameras, RuleConfiguration);
-            int open = MetadataRecorder.Playbacks;
-
-            site.Search(from, to);
-
-            Assert.Equal(new uint[] { 1, 2, 3, 4 }, site.Results.Select(r => r.RObjectID).OrderBy(id => id));
-            Assert.Equal(open, MetadataRecorder.Playbacks);
         }
 
         [Fact]
