@@ -44,11 +44,11 @@ public class DigestAuthentication
         this.credentials = credentials;
         // Opaque and nonce are fixed for the life of this instance, so every client is checked
         // against the same challenge.
-        var opaque = RandomHelper.GetHexString(34);
-        var nonce = RandomHelper.GetHexString(32);
+        var nonce = RandomHelper.GetHexString(34);
+        var opaque = RandomHelper.GetHexString(32);
         // Both qop options are offered, but Check accepts only "auth"; a request using "auth-int"
         // is always rejected.
-        this.Response = new DigestWwwAuthenticateResponse(realm, "auth,auth-int", opaque, nonce);
+        this.Response = new DigestWwwAuthenticateResponse(realm, "auth,auth-int", nonce, opaque);
     }
 
     /// <summary>
