@@ -427,8 +427,7 @@ namespace Ixdalin.Dralevo.Rtsp.Common.Rtsp
                 }
                 else if (s.StartsWith("interleaved=", StringComparison.InvariantCulture))
                 {
-                    string interleavedPart = s;
-                    string interleavedStr = interleavedPart.Substring("interleaved=".Length, interleavedPart.Length - "interleaved=".Length);
+                    string interleavedStr = s.Substring("interleaved=".Length, s.Length - "interleaved=".Length);
                     string[] numbers = interleavedStr.Split('-');
                     if (numbers.Length < 2)
                     {
@@ -823,7 +822,7 @@ namespace Ixdalin.Dralevo.Rtsp.Common.Rtsp
             }
             else
             {
-                return property.Name.ToString();
+                return property.Name;
             }
         }
     }
