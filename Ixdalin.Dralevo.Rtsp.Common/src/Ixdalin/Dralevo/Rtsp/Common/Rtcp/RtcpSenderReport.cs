@@ -55,7 +55,7 @@ public readonly struct RtcpSenderReport : IEquatable<RtcpSenderReport>
         var result = new byte[RtcpSenderReport.Length];
         // Version 2 in the top two bits gives first byte 0x80, since padding and report count are
         // both zero.
-        var firstOctet = (byte)RtcpSenderReport.Version << 6;
+        var firstOctet = RtcpSenderReport.Version << 6;
         firstOctet += RtcpSenderReport.Padding << 5;
         firstOctet += RtcpSenderReport.ReportCount;
 
