@@ -68,7 +68,7 @@ namespace Ixdalin.Dralevo.Rtsp.Client
         /// <summary>
         /// Gets the underlying TCP connection to the RTSP server.
         /// </summary>
-        internal TcpClientConnection Session => connection;
+        internal TcpClientConnection Connection => connection;
 
         /// <summary>
         /// Connects to the RTSP server if not already connected.
@@ -421,8 +421,8 @@ namespace Ixdalin.Dralevo.Rtsp.Client
             logger?.LogTrace("Received interleaved data on channel {Channel}, length {Length}", channel, length);
             // The event data keeps the 4-byte header in front of the payload. With length 300, the
             // first 304 bytes are passed on.
-            var eventArgs = data.Take(4 + length).ToArray();
-            InterleavedDataReceived?.Invoke(this, new InterleavedDataEventArgs(channel, eventArgs));
+            var packet = data.Take(4 + length).ToArray();
+            InterleavedDataReceived?.Invoke(this, new InterleavedDataEventArgs(channel, packet));
             // Any bytes after this packet are handed back with needMoreData false. The receiver
             // loop then parses them before it reads from the socket again, because another packet
             // or a reply may already be buffered.
