@@ -492,11 +492,10 @@ namespace Ixdalin.Dralevo.Rtsp.Client
                 using (var cts = CancellationTokenSource.CreateLinkedTokenSource(cancellationToken))
                 {
                     cts.CancelAfter(timeout);
-                    var ct = cts.Token;
                     // When the timeout or the caller's token fires, the waiter is cancelled. The
                     // OperationCanceledException that follows is turned into a TimeoutException
                     // below.
-                    using (var reg = ct.Register(state => ((TaskCompletionSource<string>)state).TrySetCanceled(), tcs))
+                    using (var reg = cts.Token.Register(state => ((TaskCompletionSource<string>)state).TrySetCanceled(), tcs))
                     {
                         var responseString = await tcs.Task.ConfigureAwait(false);
                         var response = Common.Rtsp.RtspSerializer.Deserialize<TResponse>(responseString);
@@ -515,8 +514,7 @@ namespace Ixdalin.Dralevo.Rtsp.Client
                                 using (var cts2 = CancellationTokenSource.CreateLinkedTokenSource(cancellationToken))
                                 {
                                     cts2.CancelAfter(timeout);
-                                    var ct2 = cts2.Token;
-                                    using (var reg2 = ct2.Register(() => tcs.TrySetCanceled()))
+                                    using (var reg2 = cts2.Token.Register(() => tcs.TrySetCanceled()))
                                     {
                                         // From here on, a dropped connection is read as the server
                                         // rejecting the credentials.
