@@ -23,7 +23,7 @@ public partial class TreeViewItemViewModel : ObservableObject
 
     public TreeViewItemViewModel Parent { get; }
 
-    [ObservablePropertyAttribute]
+    [ObservableProperty]
     private bool isEnabled;
 
     public ListCollectionView ChildrenView { get; set; }
