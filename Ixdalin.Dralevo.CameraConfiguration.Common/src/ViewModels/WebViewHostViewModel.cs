@@ -33,7 +33,7 @@ public sealed partial class WebViewHostViewModel
 
     private bool webViewInitializing;
 
-    private WebViewHostViewModel.NavigationTask? lastNavigation;
+    private NavigationTask? lastNavigation;
 
     private Uri? delayedUri;
 
@@ -162,7 +162,7 @@ public sealed partial class WebViewHostViewModel
             return;
         }
 
-        lastNavigation = new WebViewHostViewModel.NavigationTask(url, false, blocksNext);
+        lastNavigation = new NavigationTask(url, false, blocksNext);
         WebView.CoreWebView2.Navigate(url.ToString());
     }
 
