@@ -46,15 +46,15 @@ internal abstract class BasePlugin : TabPlugin
         this.ReleaseUserControl();
 
         var scope = this.scopeFactory.CreateScope();
-        var structure = scope.ServiceProvider.GetRequiredService<AdminTabUserControlFactory>()
+        var userControl = scope.ServiceProvider.GetRequiredService<AdminTabUserControlFactory>()
             .CreateUserControl(associatedItem);
 
         // The scope is added before the control, so on release the scope is disposed first, then
         // the control.
         this.disposables.Add(scope);
-        this.disposables.Add(structure);
+        this.disposables.Add(userControl);
 
-        return structure;
+        return userControl;
     }
 
     public override bool IsVisible(Item associatedItem)
