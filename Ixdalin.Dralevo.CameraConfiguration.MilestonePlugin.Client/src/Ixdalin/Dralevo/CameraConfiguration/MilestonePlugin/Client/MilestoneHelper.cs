@@ -195,9 +195,7 @@ namespace Ixdalin.Dralevo.CameraConfiguration.MilestonePlugin.Client
                     new Message("Control.DriverCommand", driverCommandData),
                     cameraItem.FQID);
 
-                string rcpReply = await tcs.Task.ConfigureAwait(true);
-
-                return rcpReply;
+                return await tcs.Task.ConfigureAwait(true);
             }
             finally
             {

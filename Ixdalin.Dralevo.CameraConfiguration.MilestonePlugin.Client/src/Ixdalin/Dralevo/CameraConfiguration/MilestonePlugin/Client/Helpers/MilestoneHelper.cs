@@ -177,9 +177,7 @@ internal static class MilestoneHelper
 
             EnvironmentManager.Instance.SendMessage(new Message("Control.DriverCommand", commandData), cameraItem.FQID);
 
-            var result = await tcs.Task.ConfigureAwait(true);
-
-            return result;
+            return await tcs.Task.ConfigureAwait(true);
         }
         finally
         {
