@@ -31,7 +31,7 @@ namespace DRAROVIO.ForensicSearchAgent.SearchAgent
         private int searchCount;
         private MultiFSSManager multiFssManager = null;
         internal static readonly FSASearchFilterIVA IVASearchFilter = new FSASearchFilterIVA();
-        private readonly int tIMEOUTVALUE = 2000;
+        private readonly int timeoutValue = 2000;
         private bool useLatestConfig;
 
 
@@ -831,10 +831,10 @@ namespace DRAROVIO.ForensicSearchAgent.SearchAgent
                 // Polling every 200 ms bounds how long cancellation or completion takes to be
                 // noticed.
                 Thread.Sleep(200);//every 200ms
-                // tIMEOUTVALUE is added as seconds, so the search is cancelled once no status or
+                // timeoutValue is added as seconds, so the search is cancelled once no status or
                 // result update has arrived for 2000 seconds. UpdateTime is refreshed before the
                 // loop and by every status and result notification.
-                if(DateTime.Now.AddSeconds(-tIMEOUTVALUE) > UpdateTime)
+                if(DateTime.Now.AddSeconds(-timeoutValue) > UpdateTime)
                 {
                     CancelCurrentSearch(Guid.Empty);
                     EnvironmentManager.Instance.Log(false, PluginDefinition.StaticName + ": SearchDefinition", activeSessionId.ToString() + " - Search Timeout.");

@@ -61,7 +61,7 @@ namespace Ixdalin.Dralevo.Tests.ForensicSearch
             const BindingFlags Own = BindingFlags.Instance | BindingFlags.NonPublic;
             typeof(VideoOS.Platform.Search.SearchDefinition).GetConstructor(Own, null, new[] { typeof(SearchScope) }, null).Invoke(Definition, new object[] { new SearchScope(DateTime.MinValue, DateTime.MaxValue, Cameras) });
             typeof(SearchDefinition).GetField("selectedCameras", Own).SetValue(Definition, new Dictionary<Item, AsyncSearchWorker>());
-            typeof(SearchDefinition).GetField("tIMEOUTVALUE", Own).SetValue(Definition, 2000);
+            typeof(SearchDefinition).GetField("timeoutValue", Own).SetValue(Definition, 2000);
             typeof(SearchDefinition).GetField("useLatestConfig", Own).SetValue(Definition, useLatestConfig);
             typeof(SearchDefinition).GetProperty("InstanceCount", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, 1);
             Definition.SearchCriteria.Changed += (EventHandler<SearchCriteriaChangedEventArgs>)Delegate.CreateDelegate(typeof(EventHandler<SearchCriteriaChangedEventArgs>), Definition, "OnSearchCriteriaChanged");
