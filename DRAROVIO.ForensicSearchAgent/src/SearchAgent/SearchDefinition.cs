@@ -518,10 +518,10 @@ namespace DRAROVIO.ForensicSearchAgent.SearchAgent
                 {
                     foreach (VideoOS.Platform.Item cam in selectedCameraList)
                     {
-                        // alreadyHasCam stays true only when no key in dictSources has the same
+                        // isNewCamera stays true only when no key in dictSources has the same
                         // FQID string. A true value therefore means the camera still has to be
                         // added.
-                        bool alreadyHasCam = true;
+                        bool isNewCamera = true;
                         foreach (VideoOS.Platform.Item key in dictSources.Keys)
                         {
                             // FQIDs are compared by their string form, not by Item reference, so
@@ -529,12 +529,12 @@ namespace DRAROVIO.ForensicSearchAgent.SearchAgent
                             // camera.
                             if (key.FQID.ToString() == cam.FQID.ToString())
                             {
-                                alreadyHasCam = false;
+                                isNewCamera = false;
                                 break;
                             }
                         }
 
-                        if (alreadyHasCam)
+                        if (isNewCamera)
                         {
                             bool foundMetaData = false;
                             string metaDataString = string.Empty;
@@ -597,19 +597,19 @@ namespace DRAROVIO.ForensicSearchAgent.SearchAgent
                 List<VideoOS.Platform.Item> itemsToBeRemoved = new List<VideoOS.Platform.Item>();
                 foreach (VideoOS.Platform.Item key in dictSources.Keys)
                 {
-                    bool itemShouldBeRemoved = false;
+                    bool itemIsInScope = false;
                     foreach (VideoOS.Platform.Item cam in selectedCameraList)
                     {
-                        // itemShouldBeRemoved becomes true when the key is still in the scope.
+                        // itemIsInScope becomes true when the key is still in the scope.
                         // Only keys left false are collected for removal.
                         if (cam.FQID.ToString() == key.FQID.ToString())
                         {
-                            itemShouldBeRemoved = true;
+                            itemIsInScope = true;
                             break;
                         }
                     }
 
-                    if (!itemShouldBeRemoved)
+                    if (!itemIsInScope)
                     {
                         itemsToBeRemoved.Add(key);
                     }
