@@ -767,7 +767,7 @@ namespace DRAROVIO.ForensicSearchAgent.SearchAgent
                 FireSearchResultsReadyEvent(activeSessionId, results);
         }
 
-        private void OnSearchHandlerStatusNotification(object sender, SearchStatusEventArgs obj)
+        private void OnSearchHandlerStatusNotification(object sender, SearchStatusEventArgs e)
         {
             UpdateTime = DateTime.Now;
             // Updates arriving when no camera is selected are ignored.
@@ -788,7 +788,7 @@ namespace DRAROVIO.ForensicSearchAgent.SearchAgent
                     // Enumerate all the items in our list. They match the list given in OnSearchHandlerResultNotification. Find the one that matches the TransactionId.
                 foreach (var entry in selectedCameras)
                     {
-                    if (entry.Value.TransactionId == obj.TransactionId)
+                    if (entry.Value.TransactionId == e.TransactionId)
                         {
                         item = entry.Key;
                         break;
@@ -802,7 +802,7 @@ namespace DRAROVIO.ForensicSearchAgent.SearchAgent
                 EnvironmentManager.Instance.Log(true, PluginDefinition.StaticName + ": SearchDefinition", "OnSearchHandlerStatusNotification - Transaction ID no longer valid - camera item non longer found");
                     return;
             }
-            EnvironmentManager.Instance.Log(false, PluginDefinition.StaticName + ": SearchDefinition", activeSessionId.ToString() + " - Updating status: " + obj.TransactionId.ToString() + ": time: " + obj.Position.ToString() + " progress: " + obj.Progress.ToString());
+            EnvironmentManager.Instance.Log(false, PluginDefinition.StaticName + ": SearchDefinition", activeSessionId.ToString() + " - Updating status: " + e.TransactionId.ToString() + ": time: " + e.Position.ToString() + " progress: " + e.Progress.ToString());
             // Locking the filter keeps status updates from several workers from interleaving on
             // the shared status container.
             lock (ivaFilter)
@@ -811,7 +811,7 @@ namespace DRAROVIO.ForensicSearchAgent.SearchAgent
                 // entries by name.
                 if (item.Name != null)
                 {
-                    ivaFilter.StatusContainer.SetCameraStatus(obj.TransactionId, obj.Progress, obj.Position, item.Name);
+                    ivaFilter.StatusContainer.SetCameraStatus(e.TransactionId, e.Progress, e.Position, item.Name);
                 }
             }
         }
