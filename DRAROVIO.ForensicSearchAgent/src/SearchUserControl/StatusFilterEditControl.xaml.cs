@@ -36,10 +36,10 @@ public partial class StatusFilterEditControl
         base.Init();
         // Only a FilterValueStatus can report status, so other filter values leave the label
         // empty.
-        if (FilterValue is FilterValueStatus valueIVA)
+        if (FilterValue is FilterValueStatus statusValue)
         {
-            valueIVA.StatusChanged -= OnStatusChanged;
-            valueIVA.StatusChanged += OnStatusChanged;
+            statusValue.StatusChanged -= OnStatusChanged;
+            statusValue.StatusChanged += OnStatusChanged;
         }
     }
 
@@ -49,9 +49,9 @@ public partial class StatusFilterEditControl
     public override void Close()
     {
         base.Close();
-        if (FilterValue is FilterValueStatus valueIVA)
+        if (FilterValue is FilterValueStatus statusValue)
         {
-            valueIVA.StatusChanged -= OnStatusChanged;
+            statusValue.StatusChanged -= OnStatusChanged;
         }
     }
     
