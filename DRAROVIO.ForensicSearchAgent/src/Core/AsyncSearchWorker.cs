@@ -116,21 +116,21 @@ namespace DRAROVIO.ForensicSearchAgent.Core
                 // on end of data, a rejected packet or reaching EndTime.
                 while (!CancellationPending)
                 {
-                    MetadataPlaybackData r = metadataSource.GetNext();
+                    MetadataPlaybackData data = metadataSource.GetNext();
 
-                    if (r == null)
+                    if (data == null)
                     {
                         CancelSearch = true;
                     }
                     else
                     {
-                        lastPacketTime = r.DateTime;
+                        lastPacketTime = data.DateTime;
                         // Wraps at 65535 back to 0, which also restarts the RTP sequence and
                         // clock.
                         sequenceNumber++;
 
                         // Packet data of the current search position
-                        byte[] packetData = MetadataExtractor.GetVCData(r.Content.GetMetadataString());
+                        byte[] packetData = MetadataExtractor.GetVCData(data.Content.GetMetadataString());
                         // Clock advances 3600 ticks per packet, e.g. packet 3 gets clock 10800.
                         var rtpPackage = new Ixdalin.Dralevo.Rtsp.Common.Rtp.RtpPacket(98, packetData)
                         {
@@ -146,7 +146,7 @@ namespace DRAROVIO.ForensicSearchAgent.Core
 
                         // The packet at or after EndTime is still processed before the search
                         // stops.
-                        if (r.DateTime >= EndTime)
+                        if (data.DateTime >= EndTime)
                         {
                             CancelSearch = true;
                         }
@@ -159,13 +159,13 @@ namespace DRAROVIO.ForensicSearchAgent.Core
                     }
 
                     // Report the progress of the item that is being searched
-                    if (sequenceNumber % 100 == 1 && r != null)
+                    if (sequenceNumber % 100 == 1 && data != null)
                     {
                         RaiseStatusUpdate?.Invoke(this, new SearchStatusEventArgs()
                         {
                             TransactionId = TransactionId,
-                            Progress = 1d - (EndTime.Subtract(r.DateTime).TotalSeconds / fullSearchTimeSpan.TotalSeconds),
-                            Position = r.DateTime
+                            Progress = 1d - (EndTime.Subtract(data.DateTime).TotalSeconds / fullSearchTimeSpan.TotalSeconds),
+                            Position = data.DateTime
                         });
                     }
                 }
