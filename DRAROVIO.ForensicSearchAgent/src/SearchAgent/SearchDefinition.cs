@@ -272,8 +272,7 @@ namespace DRAROVIO.ForensicSearchAgent.SearchAgent
                             {
                                 EnvironmentManager.Instance.Log(false, PluginDefinition.StaticName + ": SearchDefinition",
                                     activeSessionId.ToString() + ": Starting search: " + metadataItem + " Start: " + cam.Value.StartTime.ToString() + " Stop: " + cam.Value.EndTime.ToString());
-                                string REScript = "//@Task T:1 V:0 I:1 \"Object in field 1\" {\r\n//[1.b=1;4.a=c:1;]\r\nexternal ObjectState #1 := true;\r\nexternal Event #1 := OnSet ObjectState #1;\r\n//@}";
-                                cam.Value.REScript = REScript;
+                                cam.Value.REScript = "//@Task T:1 V:0 I:1 \"Object in field 1\" {\r\n//[1.b=1;4.a=c:1;]\r\nexternal ObjectState #1 := true;\r\nexternal Event #1 := OnSet ObjectState #1;\r\n//@}";
                                 // busy is true only when the manager accepted the search for this
                                 // camera. Otherwise the camera is marked finished and the error
                                 // path runs.
@@ -366,8 +365,7 @@ namespace DRAROVIO.ForensicSearchAgent.SearchAgent
                 // hash to different ids on machines with different code pages.
                 var bytes = Encoding.Default.GetBytes(name);
 
-                var res = new Guid(provider.ComputeHash(bytes));
-                return res;
+                return new Guid(provider.ComputeHash(bytes));
             }
             finally
             {

@@ -82,9 +82,7 @@ internal sealed class FilterWindowPosition : ConfigurationItemBase
                 xmlDoc.Load(xmlReader);
             }
 
-            var type = xmlDoc.DocumentElement;
-
-            this.Deserialize(type);
+            this.Deserialize(xmlDoc.DocumentElement);
             // The current layout is compared with the saved one; a match means the saved
             // coordinates still lie on an existing screen.
             if (GenerateDisplayString(true) == this.GetProperty(PluginDefinition.PropDisplayString))
@@ -132,8 +130,7 @@ internal sealed class FilterWindowPosition : ConfigurationItemBase
         // never read back.
         if (this.IsInit)
         {
-            var xmlDoc = this.SerializeToString();
-            File.WriteAllText(GetConfigName(), xmlDoc);
+            File.WriteAllText(GetConfigName(), this.SerializeToString());
         }
         else
         {
