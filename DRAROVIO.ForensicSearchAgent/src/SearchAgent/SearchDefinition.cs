@@ -26,8 +26,6 @@ namespace DRAROVIO.ForensicSearchAgent.SearchAgent
     {
         #region Private fields
 
-        #region Private fields
-
         private int searchCount;
         private MultiFSSManager multiFssManager = null;
         internal static readonly FSASearchFilterIVA IVASearchFilter = new FSASearchFilterIVA();
@@ -40,7 +38,6 @@ namespace DRAROVIO.ForensicSearchAgent.SearchAgent
         private bool searchIsOngoing;
         private Guid activeSessionId = Guid.Empty;
         internal static bool RawData = true;
-        #endregion
         #endregion
 
         #region Constructor
