@@ -26,12 +26,10 @@ namespace DRAROVIO.ForensicSearchAgent.SearchAgent
     {
         #region Private fields
 
-        #region Private fields
-
         private int searchCount;
         private MultiFSSManager multiFssManager = null;
         internal static readonly FSASearchFilterIVA IVASearchFilter = new FSASearchFilterIVA();
-        private readonly int tIMEOUTVALUE = 2000;
+        private readonly int timeoutValue = 2000;
         private bool useLatestConfig;
 
 
@@ -40,7 +38,6 @@ namespace DRAROVIO.ForensicSearchAgent.SearchAgent
         private bool searchIsOngoing;
         private Guid activeSessionId = Guid.Empty;
         internal static bool RawData = true;
-        #endregion
         #endregion
 
         #region Constructor
@@ -272,8 +269,7 @@ namespace DRAROVIO.ForensicSearchAgent.SearchAgent
                             {
                                 EnvironmentManager.Instance.Log(false, PluginDefinition.StaticName + ": SearchDefinition",
                                     activeSessionId.ToString() + ": Starting search: " + metadataItem + " Start: " + cam.Value.StartTime.ToString() + " Stop: " + cam.Value.EndTime.ToString());
-                                string REScript = "//@Task T:1 V:0 I:1 \"Object in field 1\" {\r\n//[1.b=1;4.a=c:1;]\r\nexternal ObjectState #1 := true;\r\nexternal Event #1 := OnSet ObjectState #1;\r\n//@}";
-                                cam.Value.REScript = REScript;
+                                cam.Value.REScript = "//@Task T:1 V:0 I:1 \"Object in field 1\" {\r\n//[1.b=1;4.a=c:1;]\r\nexternal ObjectState #1 := true;\r\nexternal Event #1 := OnSet ObjectState #1;\r\n//@}";
                                 // busy is true only when the manager accepted the search for this
                                 // camera. Otherwise the camera is marked finished and the error
                                 // path runs.
@@ -366,8 +362,7 @@ namespace DRAROVIO.ForensicSearchAgent.SearchAgent
                 // hash to different ids on machines with different code pages.
                 var bytes = Encoding.Default.GetBytes(name);
 
-                var res = new Guid(provider.ComputeHash(bytes));
-                return res;
+                return new Guid(provider.ComputeHash(bytes));
             }
             finally
             {
@@ -518,10 +513,10 @@ namespace DRAROVIO.ForensicSearchAgent.SearchAgent
                 {
                     foreach (VideoOS.Platform.Item cam in selectedCameraList)
                     {
-                        // alreadyHasCam stays true only when no key in dictSources has the same
+                        // isNewCamera stays true only when no key in dictSources has the same
                         // FQID string. A true value therefore means the camera still has to be
                         // added.
-                        bool alreadyHasCam = true;
+                        bool isNewCamera = true;
                         foreach (VideoOS.Platform.Item key in dictSources.Keys)
                         {
                             // FQIDs are compared by their string form, not by Item reference, so
@@ -529,12 +524,12 @@ namespace DRAROVIO.ForensicSearchAgent.SearchAgent
                             // camera.
                             if (key.FQID.ToString() == cam.FQID.ToString())
                             {
-                                alreadyHasCam = false;
+                                isNewCamera = false;
                                 break;
                             }
                         }
 
-                        if (alreadyHasCam)
+                        if (isNewCamera)
                         {
                             bool foundMetaData = false;
                             string metaDataString = string.Empty;
@@ -597,19 +592,19 @@ namespace DRAROVIO.ForensicSearchAgent.SearchAgent
                 List<VideoOS.Platform.Item> itemsToBeRemoved = new List<VideoOS.Platform.Item>();
                 foreach (VideoOS.Platform.Item key in dictSources.Keys)
                 {
-                    bool itemShouldBeRemoved = false;
+                    bool itemIsInScope = false;
                     foreach (VideoOS.Platform.Item cam in selectedCameraList)
                     {
-                        // itemShouldBeRemoved becomes true when the key is still in the scope.
+                        // itemIsInScope becomes true when the key is still in the scope.
                         // Only keys left false are collected for removal.
                         if (cam.FQID.ToString() == key.FQID.ToString())
                         {
-                            itemShouldBeRemoved = true;
+                            itemIsInScope = true;
                             break;
                         }
                     }
 
-                    if (!itemShouldBeRemoved)
+                    if (!itemIsInScope)
                     {
                         itemsToBeRemoved.Add(key);
                     }
@@ -767,7 +762,7 @@ namespace DRAROVIO.ForensicSearchAgent.SearchAgent
                 FireSearchResultsReadyEvent(activeSessionId, results);
         }
 
-        private void OnSearchHandlerStatusNotification(object sender, SearchStatusEventArgs obj)
+        private void OnSearchHandlerStatusNotification(object sender, SearchStatusEventArgs e)
         {
             UpdateTime = DateTime.Now;
             // Updates arriving when no camera is selected are ignored.
@@ -788,7 +783,7 @@ namespace DRAROVIO.ForensicSearchAgent.SearchAgent
                     // Enumerate all the items in our list. They match the list given in OnSearchHandlerResultNotification. Find the one that matches the TransactionId.
                 foreach (var entry in selectedCameras)
                     {
-                    if (entry.Value.TransactionId == obj.TransactionId)
+                    if (entry.Value.TransactionId == e.TransactionId)
                         {
                         item = entry.Key;
                         break;
@@ -802,7 +797,7 @@ namespace DRAROVIO.ForensicSearchAgent.SearchAgent
                 EnvironmentManager.Instance.Log(true, PluginDefinition.StaticName + ": SearchDefinition", "OnSearchHandlerStatusNotification - Transaction ID no longer valid - camera item non longer found");
                     return;
             }
-            EnvironmentManager.Instance.Log(false, PluginDefinition.StaticName + ": SearchDefinition", activeSessionId.ToString() + " - Updating status: " + obj.TransactionId.ToString() + ": time: " + obj.Position.ToString() + " progress: " + obj.Progress.ToString());
+            EnvironmentManager.Instance.Log(false, PluginDefinition.StaticName + ": SearchDefinition", activeSessionId.ToString() + " - Updating status: " + e.TransactionId.ToString() + ": time: " + e.Position.ToString() + " progress: " + e.Progress.ToString());
             // Locking the filter keeps status updates from several workers from interleaving on
             // the shared status container.
             lock (ivaFilter)
@@ -811,7 +806,7 @@ namespace DRAROVIO.ForensicSearchAgent.SearchAgent
                 // entries by name.
                 if (item.Name != null)
                 {
-                    ivaFilter.StatusContainer.SetCameraStatus(obj.TransactionId, obj.Progress, obj.Position, item.Name);
+                    ivaFilter.StatusContainer.SetCameraStatus(e.TransactionId, e.Progress, e.Position, item.Name);
                 }
             }
         }
@@ -831,10 +826,10 @@ namespace DRAROVIO.ForensicSearchAgent.SearchAgent
                 // Polling every 200 ms bounds how long cancellation or completion takes to be
                 // noticed.
                 Thread.Sleep(200);//every 200ms
-                // tIMEOUTVALUE is added as seconds, so the search is cancelled once no status or
+                // timeoutValue is added as seconds, so the search is cancelled once no status or
                 // result update has arrived for 2000 seconds. UpdateTime is refreshed before the
                 // loop and by every status and result notification.
-                if(DateTime.Now.AddSeconds(-tIMEOUTVALUE) > UpdateTime)
+                if(DateTime.Now.AddSeconds(-timeoutValue) > UpdateTime)
                 {
                     CancelCurrentSearch(Guid.Empty);
                     EnvironmentManager.Instance.Log(false, PluginDefinition.StaticName + ": SearchDefinition", activeSessionId.ToString() + " - Search Timeout.");
