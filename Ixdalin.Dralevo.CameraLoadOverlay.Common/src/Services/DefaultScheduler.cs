@@ -35,7 +35,7 @@ namespace Ixdalin.Dralevo.CameraLoadOverlay.Common.Services
         /// <summary>
         /// Stop only pauses the timer. A later Start resumes it.
         /// </summary>
-        public void Finish() => this.timer.Stop();
+        public void Stop() => this.timer.Stop();
 
         public void Dispose()
         {

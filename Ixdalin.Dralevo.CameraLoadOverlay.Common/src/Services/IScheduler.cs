@@ -3,7 +3,7 @@ using System;
 namespace Ixdalin.Dralevo.CameraLoadOverlay.Common.Services
 {
     /// <summary>
-    /// Raises <see cref="Elapsed"/> every <see cref="Interval"/> milliseconds between <see cref="Start"/> and <see cref="Finish"/>.
+    /// Raises <see cref="Elapsed"/> every <see cref="Interval"/> milliseconds between <see cref="Start"/> and <see cref="Stop"/>.
     /// </summary>
     public interface IScheduler
     {
@@ -13,6 +13,6 @@ namespace Ixdalin.Dralevo.CameraLoadOverlay.Common.Services
 
         void Start();
 
-        void Finish();
+        void Stop();
     }
 }

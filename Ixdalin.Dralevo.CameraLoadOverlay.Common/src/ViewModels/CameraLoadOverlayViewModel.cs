@@ -118,7 +118,7 @@ namespace Ixdalin.Dralevo.CameraLoadOverlay.Common.ViewModels
         protected override void OnDeactivated()
         {
             base.OnDeactivated();
-            this.scheduler.Finish();
+            this.scheduler.Stop();
         }
 
         [RelayCommand]
