@@ -82,7 +82,7 @@ public class CameraLoadOverlayBackgroundPlugin : BackgroundPlugin
             imageViewerAddOn.StartLiveEvent += OnStartLiveEvent;
             // Stopping live view and closing both remove the overlay; removal is a no-op once
             // done, so the two events may both fire.
-            imageViewerAddOn.StopLiveEvent += OneStopLiveEvent;
+            imageViewerAddOn.StopLiveEvent += OnStopLiveEvent;
             imageViewerAddOn.CloseEvent += OnCloseEvent;
         }
     }
@@ -95,7 +95,7 @@ public class CameraLoadOverlayBackgroundPlugin : BackgroundPlugin
         }
     }
 
-    private void OneStopLiveEvent(object sender, PassRequestEventArgs e)
+    private void OnStopLiveEvent(object sender, PassRequestEventArgs e)
     {
         if (sender is ImageViewerAddOn imageViewerAddOn)
         {
