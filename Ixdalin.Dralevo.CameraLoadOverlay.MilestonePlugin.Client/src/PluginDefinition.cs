@@ -158,8 +158,7 @@ public sealed class PluginDefinition : VideoOS.Platform.PluginDefinition
 
         // The built provider owns the singletons; nothing disposes it, so they live for the whole
         // process.
-        ServiceProvider provider = services.BuildServiceProvider();
-        return provider;
+        return services.BuildServiceProvider();
     }
 
     private static void ConfigureLogging(ILoggingBuilder logging)
