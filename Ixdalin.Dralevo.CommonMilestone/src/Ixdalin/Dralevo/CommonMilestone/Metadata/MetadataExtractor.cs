@@ -15,9 +15,8 @@ namespace Ixdalin.Dralevo.CommonMilestone.Metadata
         {
             try
             {
-                var content = origData;
                 XNamespace tt = "http://www.onvif.org/ver10/schema";
-                var xmlDocument = XDocument.Parse(content);
+                var xmlDocument = XDocument.Parse(origData);
 
                 var oXData = ExtractFromOnvif("data", tt, xmlDocument);
                 if (oXData.Length > 0)
