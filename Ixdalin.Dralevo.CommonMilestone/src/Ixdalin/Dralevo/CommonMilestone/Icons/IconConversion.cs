@@ -67,8 +67,8 @@ public static class IconConversion
                     // write the icon as PNG
                     bmp.Save(mStreamPng, ImageFormat.Png);
                     // save the icon payload binary data
-                    var iconPayloadSize = mStreamPng.ToArray();
-                    payloadData.Add(iconPayloadSize);
+                    var iconPayload = mStreamPng.ToArray();
+                    payloadData.Add(iconPayload);
 
                     // write the icon header
                     writer.Write((byte)size); // bWidth - Specifies image width in pixels.
@@ -82,13 +82,13 @@ public static class IconConversion
                     writer.Write((short)Image.GetPixelFormatSize(bmp.PixelFormat)); // wBitCount - Specifies bits per pixel.
                     // Exact PNG byte length; a mismatch against the payload makes the icon
                     // unreadable.
-                    writer.Write(iconPayloadSize.Length); // dwBytesInRes - Specifies the size of the image's data in bytes.
+                    writer.Write(iconPayload.Length); // dwBytesInRes - Specifies the size of the image's data in bytes.
                     // offset of the icon file data from beginning of ICO/CUR file
                     writer.Write(iconPayloadOffset); // dwImageOffset - Specifies the file offset to the BMP or PNG data.
 
                     // Each entry's offset is the previous one plus its PNG length, so payloads
                     // must later be written in exactly this order with no gaps.
-                    iconPayloadOffset = iconPayloadOffset + iconPayloadSize.Length;
+                    iconPayloadOffset = iconPayloadOffset + iconPayload.Length;
                 }
             }
 
@@ -104,8 +104,8 @@ public static class IconConversion
             memoryStream.Position = 0L;
             // The finished ICO bytes are copied into a fresh stream that is positioned at zero
             // before the icon is parsed.
-            using (var msPng = new MemoryStream(memoryStream.ToArray()))
-            using (Icon icon = new Icon(msPng))
+            using (var icoStream = new MemoryStream(memoryStream.ToArray()))
+            using (Icon icon = new Icon(icoStream))
             {
                 // The clone is returned because the parsed icon is disposed when this block ends.
                 return (Icon)icon.Clone();
