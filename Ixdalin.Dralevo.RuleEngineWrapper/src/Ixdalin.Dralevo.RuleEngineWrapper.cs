@@ -956,8 +956,7 @@ namespace Ixdalin.Dralevo.RuleEngineWrapper.Vcd {
         }
         [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
         public bool DecodePacket(byte[] vcdData, [System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] bool hasRtpHeader) {
-            System.ArraySegment<byte> segment = new System.ArraySegment<byte>(vcdData);
-            return DecodePacket(segment, hasRtpHeader);
+            return DecodePacket(new System.ArraySegment<byte>(vcdData), hasRtpHeader);
         }
         public bool ParseShapes {
             [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
