@@ -75,9 +75,9 @@ namespace Ixdalin.Dralevo.PluginUpdateRecommender
                     // Release notes must share the installer's base name, e.g. "Suite.msi" needs a
                     // file like "SuiteReleaseNotes.pdf" in the same folder.
                     string releaseNotesPattern = Path.GetFileNameWithoutExtension(msiPath) + ReleaseNotesSearchPattern;
-                    string[] releasenotesExist = Directory.GetFiles(folderPath, releaseNotesPattern, SearchOption.TopDirectoryOnly);
+                    string[] releaseNotesFiles = Directory.GetFiles(folderPath, releaseNotesPattern, SearchOption.TopDirectoryOnly);
 
-                    if (releasenotesExist.Length == 0)
+                    if (releaseNotesFiles.Length == 0)
                     {
                         _logger?.LogError("The installer '{FilePath}' has no accompanying release notes file.", msiPath);
                         _errorMessageCollector.AddError(new Error(ErrorCode.MissingReleaseNotes, msiPath));
@@ -87,7 +87,7 @@ namespace Ixdalin.Dralevo.PluginUpdateRecommender
                     // If several release notes match, the first one returned by the file system is
                     // used.
                     InstallerPackage package = new InstallerPackage(Path.GetFileName(msiPath), productName, version, new Uri(msiPath),
-                        new Uri(releasenotesExist[0]), null, null, SearchDomain.LocalOrUncPath);
+                        new Uri(releaseNotesFiles[0]), null, null, SearchDomain.LocalOrUncPath);
                     installerPackages.Add(package);
                 }
             }
