@@ -23,7 +23,7 @@ internal sealed class MilestoneConfigurationAccessLayer : IConfigurationAccessSe
 
     public UpdateConfiguration LoadProperties()
     {
-        var dataContractSerializer = new XmlSerializer(typeof(UpdateConfiguration));
+        var xmlSerializer = new XmlSerializer(typeof(UpdateConfiguration));
 
         // With DTDs prohibited, a stored node that carries a DOCTYPE fails with an XmlException
         // and falls through to the defaults.
@@ -38,7 +38,7 @@ internal sealed class MilestoneConfigurationAccessLayer : IConfigurationAccessSe
                 using var xmlReader = XmlReader.Create(xmlNodeReader, readerSettings);
                 // XmlSerializer wraps malformed content in InvalidOperationException, so the catch
                 // filter takes it along with XmlException.
-                return (UpdateConfiguration)dataContractSerializer.Deserialize(xmlReader);
+                return (UpdateConfiguration)xmlSerializer.Deserialize(xmlReader);
             }
             catch (Exception ex) when (ex is XmlException or InvalidOperationException)
             {
@@ -53,7 +53,7 @@ internal sealed class MilestoneConfigurationAccessLayer : IConfigurationAccessSe
 
     public void SaveProperties(UpdateConfiguration configuration)
     {
-        var dataContractSerializer = new XmlSerializer(typeof(UpdateConfiguration));
+        var xmlSerializer = new XmlSerializer(typeof(UpdateConfiguration));
 
         var writerSettings = new XmlWriterSettings
         {
@@ -76,7 +76,7 @@ internal sealed class MilestoneConfigurationAccessLayer : IConfigurationAccessSe
 
             using (var writer = XmlWriter.Create(memoryStream, writerSettings))
             {
-                dataContractSerializer.Serialize(writer, configuration, ns);
+                xmlSerializer.Serialize(writer, configuration, ns);
             }
 
             // The writer was disposed above, which flushes all output before the stream is rewound
