@@ -20,12 +20,12 @@ internal sealed class MilestoneRegistryAccessLayer : IRegistryAccessService
         var productKey = RegistryProductRoot.OpenSubKey(RegistryProductPath);
         if (productKey != null)
         {
-            var test = productKey.GetValue(KeyName);
-            if (test is not null)
+            var value = productKey.GetValue(KeyName);
+            if (value is not null)
             {
                 // Only the exact, case-sensitive text "True" reads as true. A missing key, a
                 // missing value or any other text reads as false.
-                updateRecommended = test.ToString() == bool.TrueString;
+                updateRecommended = value.ToString() == bool.TrueString;
             }
 
             productKey.Close();
