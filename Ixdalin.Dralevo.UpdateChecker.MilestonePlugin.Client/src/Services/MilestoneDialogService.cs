@@ -46,11 +46,11 @@ internal sealed class MilestoneDialogService(IServiceProvider serviceProvider) :
         };
         // FindResource throws if "download" is missing, and the cast fails unless the resource is
         // a Geometry.
-        var warningIcon = (System.Windows.Media.Geometry)WpfApplication.Current.FindResource("download");
+        var downloadIcon = (System.Windows.Media.Geometry)WpfApplication.Current.FindResource("download");
 
         var messageWindow = new MessageWindow
         {
-            Icon = warningIcon.ToImageSource(System.Windows.Media.Brushes.Black),
+            Icon = downloadIcon.ToImageSource(System.Windows.Media.Brushes.Black),
             Message = softwareUpdateContent,
             Positive = Strings.DialogService_Button_InstallUpdate,
             PositiveCommand = viewModel.InstallUpdateCommand,
