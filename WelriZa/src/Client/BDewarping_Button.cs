@@ -16,7 +16,7 @@ namespace WelriZa.Client
 
         private Item _viewItemInstance;
         private Item _window;
-        private object _objRef1;
+        private object _themeChangedReceiver;
         private object _ResponseMessageParser;
         private BDewarping_ViewItemManager _viewItemManager;
 
@@ -44,7 +44,7 @@ namespace WelriZa.Client
 
             // The receiver handle must be kept so Close can unregister it; otherwise the handler
             // would keep firing after the button is gone.
-            _objRef1 = EnvironmentManager.Instance.RegisterReceiver(
+            _themeChangedReceiver = EnvironmentManager.Instance.RegisterReceiver(
                 ThemeChangedIndicationHandler,
                 new MessageIdFilter(MessageId.SmartClient.ThemeChangedIndication));
         }
@@ -63,8 +63,8 @@ namespace WelriZa.Client
         /// </summary>
         public override void Close()
         {
-            EnvironmentManager.Instance.UnRegisterReceiver(_objRef1);
-            _objRef1 = null;
+            EnvironmentManager.Instance.UnRegisterReceiver(_themeChangedReceiver);
+            _themeChangedReceiver = null;
         }
 
         /// <summary>

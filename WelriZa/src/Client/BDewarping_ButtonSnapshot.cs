@@ -16,7 +16,7 @@ namespace WelriZa.Client
 
         private Item _viewItemInstance;
         private Item _window;
-        private object _objRef1;
+        private object _themeChangedReceiver;
 
         #endregion Private Fields
 
@@ -42,7 +42,7 @@ namespace WelriZa.Client
 
             // Handle kept for Close; without unregistering, theme messages would still reach a
             // closed instance.
-            _objRef1 = EnvironmentManager.Instance.RegisterReceiver(
+            _themeChangedReceiver = EnvironmentManager.Instance.RegisterReceiver(
                 ThemeChangedIndicationHandler,
                 new MessageIdFilter(MessageId.SmartClient.ThemeChangedIndication));
         }
@@ -61,8 +61,8 @@ namespace WelriZa.Client
         /// </summary>
         public override void Close()
         {
-            EnvironmentManager.Instance.UnRegisterReceiver(_objRef1);
-            _objRef1 = null;
+            EnvironmentManager.Instance.UnRegisterReceiver(_themeChangedReceiver);
+            _themeChangedReceiver = null;
         }
 
         /// <summary>

@@ -70,12 +70,12 @@ namespace WelriZa.Client
         private bool _stopLive;
 
         // Keep a reference for the receivers to avoid GC to clean them ...
-        object _objRef1;
-        object _objRef2;
-        object _objRef3;
-        object _objRef4;
-        object _objRef5;
-        object _objRef6;
+        object _playbackTimeReceiver;
+        object _playbackCommandReceiver;
+        object _modeChangedReceiver;
+        object _themeChangedReceiver;
+        object _ptzContextReceiver;
+        object _snapshotReceiver;
 
         // ptz dewarper related
         private Ixdalin_GPUDewarperAIO_dotNet.DSDK_AIO _transform;
@@ -236,12 +236,12 @@ namespace WelriZa.Client
             // The receiver handles are kept in fields, because the receivers stay registered only
             // while they are referenced. They are released again in
             // RemoveApplicationEventListeners.
-            _objRef1 = EnvironmentManager.Instance.RegisterReceiver(PlaybackTimeChangedHandler, new PlaybackControllerFilter("SmartClient.PlaybackCurrentTimeIndication", WindowInformation));
-            _objRef2 = EnvironmentManager.Instance.RegisterReceiver(PlaybackCommandHandler, new PlaybackControllerFilter("SmartClient.PlaybackIndication", WindowInformation));
-            _objRef3 = EnvironmentManager.Instance.RegisterReceiver(ApplicationModeChangedMessage, new WindowFilter(MessageId.System.ModeChangedIndication, WindowInformation));
-            _objRef4 = EnvironmentManager.Instance.RegisterReceiver(ThemeChangedIndicationHandler, new MessageIdFilter(MessageId.SmartClient.ThemeChangedIndication));
-            _objRef5 = EnvironmentManager.Instance.RegisterReceiver(PTZContextRequest, new MessageIdFilter("WelriZa.Client.BDewarping_Toolbar.ptz_preset_context"));
-            _objRef6 = EnvironmentManager.Instance.RegisterReceiver(SnapshotRequest, new MessageIdFilter("WelriZa.Client.BDewarping_Toolbar.snapshot"));
+            _playbackTimeReceiver = EnvironmentManager.Instance.RegisterReceiver(PlaybackTimeChangedHandler, new PlaybackControllerFilter("SmartClient.PlaybackCurrentTimeIndication", WindowInformation));
+            _playbackCommandReceiver = EnvironmentManager.Instance.RegisterReceiver(PlaybackCommandHandler, new PlaybackControllerFilter("SmartClient.PlaybackIndication", WindowInformation));
+            _modeChangedReceiver = EnvironmentManager.Instance.RegisterReceiver(ApplicationModeChangedMessage, new WindowFilter(MessageId.System.ModeChangedIndication, WindowInformation));
+            _themeChangedReceiver = EnvironmentManager.Instance.RegisterReceiver(ThemeChangedIndicationHandler, new MessageIdFilter(MessageId.SmartClient.ThemeChangedIndication));
+            _ptzContextReceiver = EnvironmentManager.Instance.RegisterReceiver(PTZContextRequest, new MessageIdFilter("WelriZa.Client.BDewarping_Toolbar.ptz_preset_context"));
+            _snapshotReceiver = EnvironmentManager.Instance.RegisterReceiver(SnapshotRequest, new MessageIdFilter("WelriZa.Client.BDewarping_Toolbar.snapshot"));
         }
 
         private void RemoveApplicationEventListeners()
@@ -258,18 +258,18 @@ namespace WelriZa.Client
             _pictureBoxStage.MouseMove -= new MouseEventHandler(_dewarperStage_MouseMove);
             _pictureBoxStage.MouseWheel -= new MouseEventHandler(_dewarperStage_MouseWheel);
 
-            EnvironmentManager.Instance.UnRegisterReceiver(_objRef1);
-            _objRef1 = null;
-            EnvironmentManager.Instance.UnRegisterReceiver(_objRef2);
-            _objRef2 = null;
-            EnvironmentManager.Instance.UnRegisterReceiver(_objRef3);
-            _objRef3 = null;
-            EnvironmentManager.Instance.UnRegisterReceiver(_objRef4);
-            _objRef4 = null;
-            EnvironmentManager.Instance.UnRegisterReceiver(_objRef5);
-            _objRef5 = null;
-            EnvironmentManager.Instance.UnRegisterReceiver(_objRef6);
-            _objRef6 = null;
+            EnvironmentManager.Instance.UnRegisterReceiver(_playbackTimeReceiver);
+            _playbackTimeReceiver = null;
+            EnvironmentManager.Instance.UnRegisterReceiver(_playbackCommandReceiver);
+            _playbackCommandReceiver = null;
+            EnvironmentManager.Instance.UnRegisterReceiver(_modeChangedReceiver);
+            _modeChangedReceiver = null;
+            EnvironmentManager.Instance.UnRegisterReceiver(_themeChangedReceiver);
+            _themeChangedReceiver = null;
+            EnvironmentManager.Instance.UnRegisterReceiver(_ptzContextReceiver);
+            _ptzContextReceiver = null;
+            EnvironmentManager.Instance.UnRegisterReceiver(_snapshotReceiver);
+            _snapshotReceiver = null;
         }
 
         /// <summary>
