@@ -1074,17 +1074,17 @@ namespace WelriZa.Client
             };
             if (Selected)
                 EnvironmentManager.Instance.SendMessage(new Message("SmartClient.PlaybackDeviceInformation", _currentTimeInformation), null, _viewItemManager.FQID);
-            // While this flag is set, the fetch thread starts no new request. ShowBitmap2 clears
+            // While this flag is set, the fetch thread starts no new request. DewarpBitmap clears
             // the flag when it finishes.
             _requestInProgress = true;
 
-            ShowBitmap2(bitmapData);
+            DewarpBitmap(bitmapData);
         }
 
         /// <summary>
         /// Trigger the transformation
         /// </summary>
-        private void ShowBitmap2(BitmapData bitmapContent)
+        private void DewarpBitmap(BitmapData bitmapContent)
         {
             // A frame is dewarped only when its time differs from the frame already shown, or when
             // a redisplay was requested, for example after mouse input, a view change or a resize.
