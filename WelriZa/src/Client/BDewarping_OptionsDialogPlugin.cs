@@ -66,7 +66,6 @@ namespace WelriZa.Client
                     string xmlDocumentTxt = File.ReadAllText(fileName);
                     XmlDocument xmlDocument = new XmlDocument();
                     xmlDocument.LoadXml(xmlDocumentTxt);
-                    _ = xmlDocument.DocumentElement;
                     Deserialize(xmlDocument.DocumentElement);
                     xmlDocument = null;
                 }

@@ -28,7 +28,6 @@ namespace WelriZa.Client
 
     public BDewarping_PropertiesUserControl_WPF(BDewarping_ViewItemManager viewItemManager)
     {
-      List<VideoOS.Platform.Item> addedCameraslist = new List<VideoOS.Platform.Item>();
     _viewItemManager = viewItemManager;
 
       InitializeComponent();

@@ -1146,8 +1146,6 @@ namespace WelriZa.Client
                 _lastWidth = width;
             }
 
-            int returnCode;
-
             if (_transform.IsInit() == true)
             {
                 _doProcessingCount++;
@@ -1158,8 +1156,7 @@ namespace WelriZa.Client
                         if (_transform.AddFrame(scan0, (uint)width, (uint)height, (uint)stride, (uint)strideUV, E_AIOD_ColorFormat.I420) == false)
                         {
                             EnvironmentManager.Instance.Log(true, BDewarping_Definition.StaticName + ": doProcessing - GPU I420", "transform AddFrame failed");
-                            returnCode = -1;
-                            return returnCode;
+                            return -1;
                         }
                     }
                     else //rgb
@@ -1167,16 +1164,14 @@ namespace WelriZa.Client
                         if (_transform.AddFrame(scan0, (uint)width, (uint)height, (uint)stride, 0, E_AIOD_ColorFormat.RGBA) == false)
                         {
                             EnvironmentManager.Instance.Log(true, BDewarping_Definition.StaticName + ": doProcessing - GPU RGBA", "transform AddFrame failed");
-                            returnCode = -1;
-                            return returnCode;
+                            return -1;
                         }
                     }
                 }
                 catch (Exception e)
                 {
                     EnvironmentManager.Instance.Log(true, BDewarping_Definition.StaticName + ": AddFrame: ", e.Message);
-                    returnCode = -1;
-                    return returnCode;
+                    return -1;
                 }
 
                 if (_transform.Dewarp() == true)
