@@ -21,8 +21,8 @@ namespace WelriZa.Client
         readonly ArrayList _presets;
         readonly ArrayList _cameraList;
 
-        public const ushort _maxNofPresets = (ushort)16;
-        public const ushort _maxNofCameraList = (ushort)50;
+        public const ushort _maxNofPresets = 16;
+        public const ushort _maxNofCameraList = 50;
 
         public const string propPreset = "WelriZa.PropertyIxdalinPreset";
         public const string propMounting = "WelriZa.PropertyIxdalinMounting";

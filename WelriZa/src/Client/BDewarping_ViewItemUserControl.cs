@@ -1207,11 +1207,11 @@ namespace WelriZa.Client
                 return;
             }
             string u = bitmapHWDecodingContent;
-            if (bitmapHWDecodingContent.ToString().ToLower().Contains("nvidia"))
+            if (bitmapHWDecodingContent.ToLower().Contains("nvidia"))
             {
                 u = " | NVIDIA";
             }
-            else if (bitmapHWDecodingContent.ToString().ToLower().Contains("intel"))
+            else if (bitmapHWDecodingContent.ToLower().Contains("intel"))
             {
                 u = " | Intel";
             }
