@@ -35,11 +35,11 @@ namespace WelriZa
         static BDewarping_Definition()
         {
             System.Reflection.Assembly myAssembly = System.Reflection.Assembly.GetExecutingAssembly();
-            string tagStart = myAssembly.GetName().Name;
-            Stream imageStreamNode = myAssembly.GetManifestResourceStream(tagStart + ".Resources.Dewarper.ico");
+            string assemblyName = myAssembly.GetName().Name;
+            Stream imageStreamNode = myAssembly.GetManifestResourceStream(assemblyName + ".Resources.Dewarper.ico");
             if (imageStreamNode != null)
                 _treeNodeImage = Image.FromStream(imageStreamNode);
-            Stream imageStreamTopNode = myAssembly.GetManifestResourceStream(tagStart + ".Resources.Dewarper.ico");
+            Stream imageStreamTopNode = myAssembly.GetManifestResourceStream(assemblyName + ".Resources.Dewarper.ico");
             if (imageStreamTopNode != null)
                 _topTreeNodeImage = Image.FromStream(imageStreamTopNode);
 
@@ -59,16 +59,16 @@ namespace WelriZa
         {
             EnvironmentManager.Instance.Log(false, StaticName, "Initializing: " + Name + " v: " + StaticVersionString);
             // The version checked is the host executable's product version, not this plugin's.
-            FileVersionInfo ven = FileVersionInfo.GetVersionInfo(Process.GetCurrentProcess().MainModule.FileName);
+            FileVersionInfo hostVersion = FileVersionInfo.GetVersionInfo(Process.GetCurrentProcess().MainModule.FileName);
             // An early return leaves every plugin list empty, so the client shows no view item,
             // toolbar button or options page from this plugin.
-            if (WelriZa.BDewarping_Definition.IsBelow2024R1(ven.ProductVersion))
+            if (WelriZa.BDewarping_Definition.IsBelow2024R1(hostVersion.ProductVersion))
             {
-                MessageBox.Show( "The " + Name +" requires Smart Client 2024 R1 or later. Current version is " + ven.ProductVersion,
+                MessageBox.Show( "The " + Name +" requires Smart Client 2024 R1 or later. Current version is " + hostVersion.ProductVersion,
                                 "Incompatible Smart Client Version",
                                 MessageBoxButton.OK,
                                 MessageBoxImage.Exclamation);
-                EnvironmentManager.Instance.Log(true, Name + ": Main", "Incompatible Smart Client Version: " + ven.ProductVersion);
+                EnvironmentManager.Instance.Log(true, Name + ": Main", "Incompatible Smart Client Version: " + hostVersion.ProductVersion);
                 return;
             }
             _viewItemPlugin.Add(new WelriZa.Client.BDewarping_ViewItemPlugin());
