@@ -14,10 +14,10 @@ namespace WelriZa.Client
         {
             InitializeComponent();
 
-            var tt = new ToolTip();
-            tt.SetToolTip(_textBoxSnap, "Path the the snapshots. The directory is created in case it does not exist.");
-            var tt2 = new ToolTip();
-            tt2.SetToolTip(_checkBoxWarnings, "Disables warnings that are related to the Welriza plug-in.");
+            var snapPathToolTip = new ToolTip();
+            snapPathToolTip.SetToolTip(_textBoxSnap, "Path the the snapshots. The directory is created in case it does not exist.");
+            var warningsToolTip = new ToolTip();
+            warningsToolTip.SetToolTip(_checkBoxWarnings, "Disables warnings that are related to the Welriza plug-in.");
         }
 
         public string SnapshotPath
