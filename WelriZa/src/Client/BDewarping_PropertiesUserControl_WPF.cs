@@ -442,12 +442,12 @@ namespace WelriZa.Client
     {
       _preset.Setup(caption, presetName, cancelBtn, acceptBtn, saving);
       // Subscribes on every open, so each open adds another handler call when the dialog closes.
-      _preset.ClosedEvent += Fp_DialogClosed;
+      _preset.ClosedEvent += PresetDialogClosed;
       PresetControlsVisibility(Visibility.Collapsed);
       _preset.Visibility = Visibility.Visible;
     }
 
-    private void Fp_DialogClosed(bool accepted, string presetName)
+    private void PresetDialogClosed(bool accepted, string presetName)
     {
       try
       {
