@@ -177,20 +177,20 @@ namespace WelriZa.Client
                 return null;
             }
 
-            var key = message.Data as DriverResponseData;
-            var syncObject = key.SyncObject as FQID;
+            var responseData = message.Data as DriverResponseData;
+            var syncObject = responseData.SyncObject as FQID;
 
             if (syncObject == null)
             {
                 return null;
             }
 
-            if (key == null)
+            if (responseData == null)
             {
                 return null;
             }
 
-            if(!key.Success)
+            if(!responseData.Success)
             {
                 return null;
             }
@@ -200,14 +200,14 @@ namespace WelriZa.Client
                 return null;
             }
 
-            if (key.Response == null)
+            if (responseData.Response == null)
             {
                 return null;
             }
 
             if (_viewItemManager.SelectedCamera.FQID != null)
             {
-                string s = key.Response;
+                string s = responseData.Response;
             }
             return null;
         }
@@ -1013,16 +1013,16 @@ namespace WelriZa.Client
             _fetchThread = null;
         }
 
-        private delegate void ShowErrorDelegate(string errorText,string errorText2);
+        private delegate void ShowErrorDelegate(string errorText,string detailText);
 
         /// <summary>
         /// Stage warning! Can be called by running thread - must be sensitive for running on the form thread!
         /// </summary>
-        private void ShowError(string errorText,string errorText2)
+        private void ShowError(string errorText,string detailText)
         {
             if (InvokeRequired == true)
             {
-                BeginInvoke(new ShowErrorDelegate(ShowError), new object[] { errorText,errorText2 });
+                BeginInvoke(new ShowErrorDelegate(ShowError), new object[] { errorText,detailText });
                 return;
             }
             _pictureBoxStage.Visible = true;
@@ -1034,9 +1034,9 @@ namespace WelriZa.Client
             SolidBrush textBrush = new SolidBrush(ClientControl.Instance.Theme.TextColor);
             g.FillRectangle(backBrush, 0, 0, newBitmap.Width, newBitmap.Height);
             g.DrawString(errorText, new System.Drawing.Font(System.Drawing.FontFamily.GenericSansSerif, 10.0F), textBrush, new PointF(20F, 20F));
-            if (!string.IsNullOrEmpty(errorText2))
+            if (!string.IsNullOrEmpty(detailText))
             {
-                g.DrawString(errorText2, new System.Drawing.Font(System.Drawing.FontFamily.GenericSansSerif, 10.0F), textBrush, new PointF(20F, 40F));
+                g.DrawString(detailText, new System.Drawing.Font(System.Drawing.FontFamily.GenericSansSerif, 10.0F), textBrush, new PointF(20F, 40F));
             }
             g.Dispose();
 
@@ -1206,16 +1206,16 @@ namespace WelriZa.Client
                 BeginInvoke(new ShowGPUStageDelegate(ShowGPUStage), new object[] { showStage, bitmapHWDecodingContent });
                 return;
             }
-            string u = bitmapHWDecodingContent;
+            string decoderText = bitmapHWDecodingContent;
             if (bitmapHWDecodingContent.ToLower().Contains("nvidia"))
             {
-                u = " | NVIDIA";
+                decoderText = " | NVIDIA";
             }
             else if (bitmapHWDecodingContent.ToLower().Contains("intel"))
             {
-                u = " | Intel";
+                decoderText = " | Intel";
             }
-            _labelCamName.Text = _selectedItem.Name + u;
+            _labelCamName.Text = _selectedItem.Name + decoderText;
             if (showStage == true)
             {
                 _pictureBoxStage.Visible = false;
@@ -1859,9 +1859,9 @@ namespace WelriZa.Client
             }
             else
             {
-                Bitmap test = new Bitmap(_pictureBoxStage.Width, _pictureBoxStage.Height);
-                _pictureBoxStage.DrawToBitmap(test, new Rectangle(0, 0, _pictureBoxStage.Width, _pictureBoxStage.Height));
-                return test;
+                Bitmap stageImage = new Bitmap(_pictureBoxStage.Width, _pictureBoxStage.Height);
+                _pictureBoxStage.DrawToBitmap(stageImage, new Rectangle(0, 0, _pictureBoxStage.Width, _pictureBoxStage.Height));
+                return stageImage;
             }
         }
 
