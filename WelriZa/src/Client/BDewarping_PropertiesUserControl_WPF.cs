@@ -28,7 +28,6 @@ namespace WelriZa.Client
 
     public BDewarping_PropertiesUserControl_WPF(BDewarping_ViewItemManager viewItemManager)
     {
-      List<VideoOS.Platform.Item> addedCameraslist = new List<VideoOS.Platform.Item>();
     _viewItemManager = viewItemManager;
 
       InitializeComponent();
@@ -443,12 +442,12 @@ namespace WelriZa.Client
     {
       _preset.Setup(caption, presetName, cancelBtn, acceptBtn, saving);
       // Subscribes on every open, so each open adds another handler call when the dialog closes.
-      _preset.ClosedEvent += Fp_DialogClosed;
+      _preset.ClosedEvent += PresetDialogClosed;
       PresetControlsVisibility(Visibility.Collapsed);
       _preset.Visibility = Visibility.Visible;
     }
 
-    private void Fp_DialogClosed(bool accepted, string presetName)
+    private void PresetDialogClosed(bool accepted, string presetName)
     {
       try
       {

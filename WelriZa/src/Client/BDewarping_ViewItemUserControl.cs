@@ -70,12 +70,12 @@ namespace WelriZa.Client
         private bool _stopLive;
 
         // Keep a reference for the receivers to avoid GC to clean them ...
-        object _objRef1;
-        object _objRef2;
-        object _objRef3;
-        object _objRef4;
-        object _objRef5;
-        object _objRef6;
+        object _playbackTimeReceiver;
+        object _playbackCommandReceiver;
+        object _modeChangedReceiver;
+        object _themeChangedReceiver;
+        object _ptzContextReceiver;
+        object _snapshotReceiver;
 
         // ptz dewarper related
         private Ixdalin_GPUDewarperAIO_dotNet.DSDK_AIO _transform;
@@ -177,20 +177,20 @@ namespace WelriZa.Client
                 return null;
             }
 
-            var key = message.Data as DriverResponseData;
-            var syncObject = key.SyncObject as FQID;
+            var responseData = message.Data as DriverResponseData;
+            var syncObject = responseData.SyncObject as FQID;
 
             if (syncObject == null)
             {
                 return null;
             }
 
-            if (key == null)
+            if (responseData == null)
             {
                 return null;
             }
 
-            if(!key.Success)
+            if(!responseData.Success)
             {
                 return null;
             }
@@ -200,14 +200,14 @@ namespace WelriZa.Client
                 return null;
             }
 
-            if (key.Response == null)
+            if (responseData.Response == null)
             {
                 return null;
             }
 
             if (_viewItemManager.SelectedCamera.FQID != null)
             {
-                string s = key.Response;
+                string s = responseData.Response;
             }
             return null;
         }
@@ -236,12 +236,12 @@ namespace WelriZa.Client
             // The receiver handles are kept in fields, because the receivers stay registered only
             // while they are referenced. They are released again in
             // RemoveApplicationEventListeners.
-            _objRef1 = EnvironmentManager.Instance.RegisterReceiver(PlaybackTimeChangedHandler, new PlaybackControllerFilter("SmartClient.PlaybackCurrentTimeIndication", WindowInformation));
-            _objRef2 = EnvironmentManager.Instance.RegisterReceiver(PlaybackCommandHandler, new PlaybackControllerFilter("SmartClient.PlaybackIndication", WindowInformation));
-            _objRef3 = EnvironmentManager.Instance.RegisterReceiver(ApplicationModeChangedMessage, new WindowFilter(MessageId.System.ModeChangedIndication, WindowInformation));
-            _objRef4 = EnvironmentManager.Instance.RegisterReceiver(ThemeChangedIndicationHandler, new MessageIdFilter(MessageId.SmartClient.ThemeChangedIndication));
-            _objRef5 = EnvironmentManager.Instance.RegisterReceiver(PTZContextRequest, new MessageIdFilter("WelriZa.Client.BDewarping_Toolbar.ptz_preset_context"));
-            _objRef6 = EnvironmentManager.Instance.RegisterReceiver(SnapshotRequest, new MessageIdFilter("WelriZa.Client.BDewarping_Toolbar.snapshot"));
+            _playbackTimeReceiver = EnvironmentManager.Instance.RegisterReceiver(PlaybackTimeChangedHandler, new PlaybackControllerFilter("SmartClient.PlaybackCurrentTimeIndication", WindowInformation));
+            _playbackCommandReceiver = EnvironmentManager.Instance.RegisterReceiver(PlaybackCommandHandler, new PlaybackControllerFilter("SmartClient.PlaybackIndication", WindowInformation));
+            _modeChangedReceiver = EnvironmentManager.Instance.RegisterReceiver(ApplicationModeChangedMessage, new WindowFilter(MessageId.System.ModeChangedIndication, WindowInformation));
+            _themeChangedReceiver = EnvironmentManager.Instance.RegisterReceiver(ThemeChangedIndicationHandler, new MessageIdFilter(MessageId.SmartClient.ThemeChangedIndication));
+            _ptzContextReceiver = EnvironmentManager.Instance.RegisterReceiver(PTZContextRequest, new MessageIdFilter("WelriZa.Client.BDewarping_Toolbar.ptz_preset_context"));
+            _snapshotReceiver = EnvironmentManager.Instance.RegisterReceiver(SnapshotRequest, new MessageIdFilter("WelriZa.Client.BDewarping_Toolbar.snapshot"));
         }
 
         private void RemoveApplicationEventListeners()
@@ -258,18 +258,18 @@ namespace WelriZa.Client
             _pictureBoxStage.MouseMove -= new MouseEventHandler(_dewarperStage_MouseMove);
             _pictureBoxStage.MouseWheel -= new MouseEventHandler(_dewarperStage_MouseWheel);
 
-            EnvironmentManager.Instance.UnRegisterReceiver(_objRef1);
-            _objRef1 = null;
-            EnvironmentManager.Instance.UnRegisterReceiver(_objRef2);
-            _objRef2 = null;
-            EnvironmentManager.Instance.UnRegisterReceiver(_objRef3);
-            _objRef3 = null;
-            EnvironmentManager.Instance.UnRegisterReceiver(_objRef4);
-            _objRef4 = null;
-            EnvironmentManager.Instance.UnRegisterReceiver(_objRef5);
-            _objRef5 = null;
-            EnvironmentManager.Instance.UnRegisterReceiver(_objRef6);
-            _objRef6 = null;
+            EnvironmentManager.Instance.UnRegisterReceiver(_playbackTimeReceiver);
+            _playbackTimeReceiver = null;
+            EnvironmentManager.Instance.UnRegisterReceiver(_playbackCommandReceiver);
+            _playbackCommandReceiver = null;
+            EnvironmentManager.Instance.UnRegisterReceiver(_modeChangedReceiver);
+            _modeChangedReceiver = null;
+            EnvironmentManager.Instance.UnRegisterReceiver(_themeChangedReceiver);
+            _themeChangedReceiver = null;
+            EnvironmentManager.Instance.UnRegisterReceiver(_ptzContextReceiver);
+            _ptzContextReceiver = null;
+            EnvironmentManager.Instance.UnRegisterReceiver(_snapshotReceiver);
+            _snapshotReceiver = null;
         }
 
         /// <summary>
@@ -1013,16 +1013,16 @@ namespace WelriZa.Client
             _fetchThread = null;
         }
 
-        private delegate void ShowErrorDelegate(string errorText,string errorText2);
+        private delegate void ShowErrorDelegate(string errorText,string detailText);
 
         /// <summary>
         /// Stage warning! Can be called by running thread - must be sensitive for running on the form thread!
         /// </summary>
-        private void ShowError(string errorText,string errorText2)
+        private void ShowError(string errorText,string detailText)
         {
             if (InvokeRequired == true)
             {
-                BeginInvoke(new ShowErrorDelegate(ShowError), new object[] { errorText,errorText2 });
+                BeginInvoke(new ShowErrorDelegate(ShowError), new object[] { errorText,detailText });
                 return;
             }
             _pictureBoxStage.Visible = true;
@@ -1034,9 +1034,9 @@ namespace WelriZa.Client
             SolidBrush textBrush = new SolidBrush(ClientControl.Instance.Theme.TextColor);
             g.FillRectangle(backBrush, 0, 0, newBitmap.Width, newBitmap.Height);
             g.DrawString(errorText, new System.Drawing.Font(System.Drawing.FontFamily.GenericSansSerif, 10.0F), textBrush, new PointF(20F, 20F));
-            if (!string.IsNullOrEmpty(errorText2))
+            if (!string.IsNullOrEmpty(detailText))
             {
-                g.DrawString(errorText2, new System.Drawing.Font(System.Drawing.FontFamily.GenericSansSerif, 10.0F), textBrush, new PointF(20F, 40F));
+                g.DrawString(detailText, new System.Drawing.Font(System.Drawing.FontFamily.GenericSansSerif, 10.0F), textBrush, new PointF(20F, 40F));
             }
             g.Dispose();
 
@@ -1074,17 +1074,17 @@ namespace WelriZa.Client
             };
             if (Selected)
                 EnvironmentManager.Instance.SendMessage(new Message("SmartClient.PlaybackDeviceInformation", _currentTimeInformation), null, _viewItemManager.FQID);
-            // While this flag is set, the fetch thread starts no new request. ShowBitmap2 clears
+            // While this flag is set, the fetch thread starts no new request. DewarpBitmap clears
             // the flag when it finishes.
             _requestInProgress = true;
 
-            ShowBitmap2(bitmapData);
+            DewarpBitmap(bitmapData);
         }
 
         /// <summary>
         /// Trigger the transformation
         /// </summary>
-        private void ShowBitmap2(BitmapData bitmapContent)
+        private void DewarpBitmap(BitmapData bitmapContent)
         {
             // A frame is dewarped only when its time differs from the frame already shown, or when
             // a redisplay was requested, for example after mouse input, a view change or a resize.
@@ -1146,8 +1146,6 @@ namespace WelriZa.Client
                 _lastWidth = width;
             }
 
-            int returnCode;
-
             if (_transform.IsInit() == true)
             {
                 _doProcessingCount++;
@@ -1158,8 +1156,7 @@ namespace WelriZa.Client
                         if (_transform.AddFrame(scan0, (uint)width, (uint)height, (uint)stride, (uint)strideUV, E_AIOD_ColorFormat.I420) == false)
                         {
                             EnvironmentManager.Instance.Log(true, BDewarping_Definition.StaticName + ": doProcessing - GPU I420", "transform AddFrame failed");
-                            returnCode = -1;
-                            return returnCode;
+                            return -1;
                         }
                     }
                     else //rgb
@@ -1167,16 +1164,14 @@ namespace WelriZa.Client
                         if (_transform.AddFrame(scan0, (uint)width, (uint)height, (uint)stride, 0, E_AIOD_ColorFormat.RGBA) == false)
                         {
                             EnvironmentManager.Instance.Log(true, BDewarping_Definition.StaticName + ": doProcessing - GPU RGBA", "transform AddFrame failed");
-                            returnCode = -1;
-                            return returnCode;
+                            return -1;
                         }
                     }
                 }
                 catch (Exception e)
                 {
                     EnvironmentManager.Instance.Log(true, BDewarping_Definition.StaticName + ": AddFrame: ", e.Message);
-                    returnCode = -1;
-                    return returnCode;
+                    return -1;
                 }
 
                 if (_transform.Dewarp() == true)
@@ -1211,16 +1206,16 @@ namespace WelriZa.Client
                 BeginInvoke(new ShowGPUStageDelegate(ShowGPUStage), new object[] { showStage, bitmapHWDecodingContent });
                 return;
             }
-            string u = bitmapHWDecodingContent;
-            if (bitmapHWDecodingContent.ToString().ToLower().Contains("nvidia"))
+            string decoderText = bitmapHWDecodingContent;
+            if (bitmapHWDecodingContent.ToLower().Contains("nvidia"))
             {
-                u = " | NVIDIA";
+                decoderText = " | NVIDIA";
             }
-            else if (bitmapHWDecodingContent.ToString().ToLower().Contains("intel"))
+            else if (bitmapHWDecodingContent.ToLower().Contains("intel"))
             {
-                u = " | Intel";
+                decoderText = " | Intel";
             }
-            _labelCamName.Text = _selectedItem.Name + u;
+            _labelCamName.Text = _selectedItem.Name + decoderText;
             if (showStage == true)
             {
                 _pictureBoxStage.Visible = false;
@@ -1864,9 +1859,9 @@ namespace WelriZa.Client
             }
             else
             {
-                Bitmap test = new Bitmap(_pictureBoxStage.Width, _pictureBoxStage.Height);
-                _pictureBoxStage.DrawToBitmap(test, new Rectangle(0, 0, _pictureBoxStage.Width, _pictureBoxStage.Height));
-                return test;
+                Bitmap stageImage = new Bitmap(_pictureBoxStage.Width, _pictureBoxStage.Height);
+                _pictureBoxStage.DrawToBitmap(stageImage, new Rectangle(0, 0, _pictureBoxStage.Width, _pictureBoxStage.Height));
+                return stageImage;
             }
         }
 
