@@ -39,7 +39,7 @@ namespace FenmeFen.Background
             _counterList = new List<string>();
             _decoder_ruleEngine = new Decoder();
 
-            _ResponseMessageParser = EnvironmentManager.Instance.RegisterReceiver(_ResponseHandler, new MessageIdFilter(MessageId.Control.DriverResponse));
+            _responseReceiver = EnvironmentManager.Instance.RegisterReceiver(_ResponseHandler, new MessageIdFilter(MessageId.Control.DriverResponse));
             // The PTZ query goes while the vendor is still unknown; its reply brings the
             // capabilities (parseResponse). The driver setting is read after it.
             CheckIxdalinPTZ();

@@ -17,7 +17,7 @@ namespace FenmeFen.Background
 {
     public partial class BIT_CameraObj : IDisposable
 	{
-        object _ResponseMessageParser;
+        object _responseReceiver;
         #region Public Properties
         public PTZmode IsPTZ { get; set; }
 		public IXDALINCam IsIxdalin { get; set; }
@@ -416,7 +416,7 @@ namespace FenmeFen.Background
 				}
 
 				if (EnvironmentManager.Instance != null)
-					EnvironmentManager.Instance.UnRegisterReceiver(_ResponseMessageParser);
+					EnvironmentManager.Instance.UnRegisterReceiver(_responseReceiver);
 			}
         }
 
