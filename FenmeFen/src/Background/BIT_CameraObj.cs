@@ -39,7 +39,7 @@ namespace FenmeFen.Background
 		public VideoOS.Platform.Data.MetadataPlaybackSource _metadataReplaySource { get; set; }
 		public VideoOS.Platform.Data.MetadataPlaybackData _followingMetadataContent { get; set; }
 		public Polygon[] _shapes { get; private set; }
-		public Shape[] _bb1 { get; private set; }
+		public Shape[] _boundingBoxes { get; private set; }
 		public Polyline[] _trajectory { get; private set; }
 		public List<string> _attributes { get; private set; }
 		public Ellipse[] _outOfBoundsMarker { get; private set; }
@@ -266,7 +266,7 @@ namespace FenmeFen.Background
 			{
 				mxNofO = (int)Client.BIT_OptionsDialogPlugin.MaxNofObjects;
 				_shapes = new Polygon[mxNofO];
-				_bb1 = new Polygon[mxNofO];
+				_boundingBoxes = new Polygon[mxNofO];
 				_trajectory = new Polyline[mxNofO];
 				_outOfBoundsMarker = new Ellipse[mxNofO];
 				_primitive_Field = new Polygon[32];
@@ -277,7 +277,7 @@ namespace FenmeFen.Background
 			for (int i = 0; i < Client.BIT_OptionsDialogPlugin.MaxNofObjects; i++)
 			{
 				// The Tag "00000" parses to 0 when the right-click handler converts it to UInt64.
-				_bb1[i] = new Polygon
+				_boundingBoxes[i] = new Polygon
 				{
 					Tag = "00000"
 				};
@@ -391,7 +391,7 @@ namespace FenmeFen.Background
 				closeVCDDecoder();
 				_CameraFQID = null;
 
-				// _shapes and _bb1 are made on the first drawing; the option may have been raised
+				// _shapes and _boundingBoxes are made on the first drawing; the option may have been raised
 				// since, so the loop stops at their length.
 				for (int i = 0; _shapes != null && i < Client.BIT_OptionsDialogPlugin.MaxNofObjects && i < _shapes.Length; i++)
 				{
@@ -399,10 +399,10 @@ namespace FenmeFen.Background
 					_shapes[i].MouseRightButtonDown -= BIT_CameraObj_MouseRightButtonDown;
 					_shapes[i].MouseLeave -= BIT_CameraObj_MouseLeave;
 					_shapes[i] = null;
-					_bb1[i].MouseEnter -= BIT_CameraObj_MouseEnter;
-					_bb1[i].MouseRightButtonDown -= BIT_CameraObj_MouseRightButtonDown;
-					_bb1[i].MouseLeave -= BIT_CameraObj_MouseLeave;
-					_bb1[i] = null;
+					_boundingBoxes[i].MouseEnter -= BIT_CameraObj_MouseEnter;
+					_boundingBoxes[i].MouseRightButtonDown -= BIT_CameraObj_MouseRightButtonDown;
+					_boundingBoxes[i].MouseLeave -= BIT_CameraObj_MouseLeave;
+					_boundingBoxes[i] = null;
 					_trajectory[i] = null;
 					_outOfBoundsMarker[i] = null;
 				}
