@@ -33,7 +33,7 @@ namespace FenmeFen.Background
 		/// Static and shared by all instances. It starts from MaxNofObjects at type load and
 		/// follows it only when the arrays grow.
 		/// </summary>
-		private static int mxNofO = (int)Client.BIT_OptionsDialogPlugin.MaxNofObjects;
+		private static int allocatedNofObjects = (int)Client.BIT_OptionsDialogPlugin.MaxNofObjects;
 		public ConfigurationItem CameraConfigItem { get; set; }
 		public VideoOS.Platform.Live.MetadataLiveSource _metadataSource { get; set; }
 		public VideoOS.Platform.Data.MetadataPlaybackSource _metadataReplaySource { get; set; }
@@ -264,11 +264,11 @@ namespace FenmeFen.Background
 			Client.BIT_OptionsDialogPlugin.MaxNofObjects = (Client.BIT_OptionsDialogPlugin.MaxNofObjects == 0) ? 1 : Client.BIT_OptionsDialogPlugin.MaxNofObjects;
 			if (Client.BIT_OptionsDialogPlugin.MaxNofObjects > _shapes.Length)
 			{
-				mxNofO = (int)Client.BIT_OptionsDialogPlugin.MaxNofObjects;
-				_shapes = new Polygon[mxNofO];
-				_boundingBoxes = new Polygon[mxNofO];
-				_trajectory = new Polyline[mxNofO];
-				_outOfBoundsMarker = new Ellipse[mxNofO];
+				allocatedNofObjects = (int)Client.BIT_OptionsDialogPlugin.MaxNofObjects;
+				_shapes = new Polygon[allocatedNofObjects];
+				_boundingBoxes = new Polygon[allocatedNofObjects];
+				_trajectory = new Polyline[allocatedNofObjects];
+				_outOfBoundsMarker = new Ellipse[allocatedNofObjects];
 				_primitive_Field = new Polygon[32];
 				_primitive_Route = new Polyline[32];
 				_primitive_Line = new Polyline[32];
