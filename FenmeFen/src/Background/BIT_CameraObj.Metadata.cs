@@ -93,7 +93,7 @@ namespace FenmeFen.Background
             }
             if (_decoder_ruleEngine.DomeInfo is DomeInfos dome)
             {
-                TrackerState = (EVCD_TrackerStateMode)(int)dome.TrackerMode;
+                TrackerState = (EVCD_TrackerStateMode)dome.TrackerMode;
             }
             _overlayUpdateTime = System.DateTime.Now;
             BIT_Background.Instance.FrameDecoded(this, _CameraFQID);

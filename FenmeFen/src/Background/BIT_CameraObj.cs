@@ -473,7 +473,6 @@ namespace FenmeFen.Background
 		internal void CheckIxdalinPTZ()
         {
 			// check Camera is PTZ
-			var configItem = this.CameraConfigItem;
 			// PTZ capability is queried once. After that the cached value is reused.
 			if (IsPTZ == PTZmode.UNKNOWN)
 			{
