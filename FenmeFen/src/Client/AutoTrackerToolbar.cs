@@ -107,8 +107,7 @@ namespace FenmeFen.Client
 
             // The PTZ check is done once at load and recorded in the shared capability table, and
             // ToolBar later requires hasPtz before it shows the button.
-            var _hasPTZ = BIT_Background.Get_PTZStatusFQID(BIT_Background.FindCurrentCamera(_viewItemInstance, _window));
-            _received.hasPtz = _hasPTZ;
+            _received.hasPtz = BIT_Background.Get_PTZStatusFQID(BIT_Background.FindCurrentCamera(_viewItemInstance, _window));
 
             // update the value in the capability hashmap
             // this is done directly when the toolbar is loaded.
@@ -244,14 +243,9 @@ namespace FenmeFen.Client
             // reported.
             if (_received.hasITracker == true)
             {
-                string menuItemLabel = Strings.MICAutoTrackingOff;
-                string menuItemLabelPanorma = Strings.MICAutoTrackingAuto;
-                string menuItemLabelCoverage = Strings.MICAutoTrackingClick;
-
-
-                ToolStripMenuItem offMenu = new ToolStripMenuItem(menuItemLabel, Resources.off, offMenu_Click);
-                ToolStripMenuItem panoramaMenu = new ToolStripMenuItem(menuItemLabelPanorma, Resources.auto, autoMenu_Click);
-                ToolStripMenuItem coverageMenu = new ToolStripMenuItem(menuItemLabelCoverage, Resources.click, clickMenu_Click);
+                ToolStripMenuItem offMenu = new ToolStripMenuItem(Strings.MICAutoTrackingOff, Resources.off, offMenu_Click);
+                ToolStripMenuItem autoMenu = new ToolStripMenuItem(Strings.MICAutoTrackingAuto, Resources.auto, autoMenu_Click);
+                ToolStripMenuItem clickMenu = new ToolStripMenuItem(Strings.MICAutoTrackingClick, Resources.click, clickMenu_Click);
                 // At most one item is checked, the one matching the last reported tracker state;
                 // an unknown state checks none.
                 if (_received.trackerState == EVCD_TrackerStateMode.e_autotracking_off_mode)
@@ -260,15 +254,15 @@ namespace FenmeFen.Client
                 }
                 if (_received.trackerState == EVCD_TrackerStateMode.e_autotracking_auto_mode)
                 {
-                    panoramaMenu.Checked = true;
+                    autoMenu.Checked = true;
                 }
                 if (_received.trackerState == EVCD_TrackerStateMode.e_autotracking_click_mode)
                 {
-                    coverageMenu.Checked = true;
+                    clickMenu.Checked = true;
                 }
                 menu.Items.Add(offMenu);
-                menu.Items.Add(panoramaMenu);
-                menu.Items.Add(coverageMenu);
+                menu.Items.Add(autoMenu);
+                menu.Items.Add(clickMenu);
             }
 
             // The menu opens at the mouse pointer and grows up and to the right of it.
