@@ -150,9 +150,9 @@ namespace FenmeFen.Client
                 }
                 // Visibility changes only when the message's camera matches this tile's camera.
                 // Messages for other cameras leave the button as it is.
-                if (message.Data is BCA_Definition.ToolBarMessageData cCommand && _received != null)
+                if (message.Data is BCA_Definition.ToolBarMessageData data && _received != null)
                 {
-                    if (cCommand.CameraFQID
+                    if (data.CameraFQID
                         .EqualGuids(BIT_Background.FindCurrentCamera(_viewItemInstance, _window)))
                     {
                         // It's the right device!
@@ -199,10 +199,8 @@ namespace FenmeFen.Client
             // full-range refocus. PTZ cameras get the dome menu below.
             if (_received.hasPtz == false)
             {
-                string AutoFocusToolLocal = Strings.AutoFocusToolLocal;
-                string AutoFocusToolFull = Strings.AutoFocusToolFull;
-                var local = new ToolStripMenuItem(AutoFocusToolLocal, null, LocalRangeRefocus_Click);
-                var full = new ToolStripMenuItem(AutoFocusToolFull, null, FullRangeRefocus_Click);
+                var local = new ToolStripMenuItem(Strings.AutoFocusToolLocal, null, LocalRangeRefocus_Click);
+                var full = new ToolStripMenuItem(Strings.AutoFocusToolFull, null, FullRangeRefocus_Click);
                 contextStrip.Items.Add(local);
                 contextStrip.Items.Add(full);
                 contextStrip.ShowImageMargin = false;
@@ -212,20 +210,13 @@ namespace FenmeFen.Client
             }
             else
             {
-                // Strings from Resx::Translations
-                string DomeFocusOnePush = Strings.DomeFocusToolOnePush;
-                string DomeFocusAuto = Strings.DomeFocusToolAuto;
-                string DomeFocusManual = Strings.DomeFocusToollManual;
-                string DomeFocusNear = Strings.DomeFocusNearTooll;
-                string DomeFocusFar = Strings.DomeFocusFarTooll;
-
                 var itemFocusMode = new ToolStripMenuItem(@"AutoFocus");
-                itemFocusMode.DropDownItems.Add(DomeFocusOnePush, null, DomeFocusOnePush_Click);
-                itemFocusMode.DropDownItems.Add(DomeFocusAuto, null, DomeFocusAuto_Click);
-                itemFocusMode.DropDownItems.Add(DomeFocusManual, null, DomeFocusManual_Click);
+                itemFocusMode.DropDownItems.Add(Strings.DomeFocusToolOnePush, null, DomeFocusOnePush_Click);
+                itemFocusMode.DropDownItems.Add(Strings.DomeFocusToolAuto, null, DomeFocusAuto_Click);
+                itemFocusMode.DropDownItems.Add(Strings.DomeFocusToollManual, null, DomeFocusManual_Click);
                 var itemNearFar = new ToolStripMenuItem(@"Focus");
-                itemNearFar.DropDownItems.Add(DomeFocusNear, null, this.DomeFocusNear);
-                itemNearFar.DropDownItems.Add(DomeFocusFar, null, this.DomeFocusFar);
+                itemNearFar.DropDownItems.Add(Strings.DomeFocusNearTooll, null, DomeFocusNear);
+                itemNearFar.DropDownItems.Add(Strings.DomeFocusFarTooll, null, DomeFocusFar);
 
                 // The indexes 0, 1 and 2 must match the order in which the one-push, auto and
                 // manual items were added above. If the stored state is none of the three, no item
