@@ -119,10 +119,8 @@ namespace FenmeFen.Client
             }
             //create ContextMove
             ContextMenuStrip PopUpPropMenu = new ContextMenuStrip();
-            ToolStripSeparator ts = new ToolStripSeparator();
 
             PopUpPropMenu.ShowCheckMargin = true;
-            Guid empty = Guid.Empty;
 
             ToolStripMenuItem itemMetadata = new ToolStripMenuItem(Translation.Strings.SmartClientToolControlsObjectClass, FenmeFen.Properties.Resources.tag, new EventHandler(objectALL_Click));
             ToolStripMenuItem itemProperties = new ToolStripMenuItem(Translation.Strings.SmartClientToolControlsAttributes, FenmeFen.Properties.Resources.tag, new EventHandler(objectAttributes_Click));
