@@ -282,7 +282,7 @@ namespace FenmeFen.Client
             this.ButtonResetColors.TabIndex = 12;
             this.ButtonResetColors.Text = Translation.Strings.GroupBoxColorsResetColors;
             this.ButtonResetColors.UseVisualStyleBackColor = true;
-            this.ButtonResetColors.Click += new System.EventHandler(this.RestColorButtonClick);
+            this.ButtonResetColors.Click += new System.EventHandler(this.ResetColorButtonClick);
             // 
             // _pictureBoxThermalAlarm
             // 

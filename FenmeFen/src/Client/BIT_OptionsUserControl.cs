@@ -236,7 +236,7 @@ namespace FenmeFen.Client
 
         internal void DefaultColors()
         {
-            RestColorButtonClick(null, null);
+            ResetColorButtonClick(null, null);
         }
         public string ColorThermalAlarmObject
         {
@@ -289,8 +289,7 @@ namespace FenmeFen.Client
             get { return ColorTranslator.ToHtml(FontDialogCounter.Color); }
             internal set
             {
-                var col = ColorTranslator.FromHtml(value);
-                FontDialogCounter.Color = col;
+                FontDialogCounter.Color = ColorTranslator.FromHtml(value);
             }
         }
         public string ColorObjattr
@@ -298,8 +297,7 @@ namespace FenmeFen.Client
             get { return ColorTranslator.ToHtml(FontDialogObjectAttribute.Color); }
             internal set
             {
-                var col = ColorTranslator.FromHtml(value);
-                FontDialogObjectAttribute.Color = col;
+                FontDialogObjectAttribute.Color = ColorTranslator.FromHtml(value);
             }
         }
 
@@ -330,8 +328,7 @@ namespace FenmeFen.Client
                 FontConverter fontConverter = new FontConverter();
                 // A string that FontConverter cannot parse throws here, and the dialog font is
                 // left unchanged.
-                var font = (Font)fontConverter.ConvertFromString(WebUtility.HtmlDecode(value));
-                FontDialogCounter.Font = font;
+                FontDialogCounter.Font = (Font)fontConverter.ConvertFromString(WebUtility.HtmlDecode(value));
             }
         }
         public string FontObjattr
@@ -344,8 +341,7 @@ namespace FenmeFen.Client
             internal set
             {
                 FontConverter fontConverter = new FontConverter();
-                var font = (Font)fontConverter.ConvertFromString(WebUtility.HtmlDecode(value));
-                FontDialogObjectAttribute.Font = font;
+                FontDialogObjectAttribute.Font = (Font)fontConverter.ConvertFromString(WebUtility.HtmlDecode(value));
             }
         }
 
@@ -355,8 +351,7 @@ namespace FenmeFen.Client
             get { return ColorTranslator.ToHtml(FontDialogObjectProp.Color); }
             internal set
             {
-                var col = ColorTranslator.FromHtml(value);
-                FontDialogObjectProp.Color = col;
+                FontDialogObjectProp.Color = ColorTranslator.FromHtml(value);
             }
         }
 
@@ -370,8 +365,7 @@ namespace FenmeFen.Client
             internal set
             {
                 FontConverter fontConverter = new FontConverter();
-                var font = (Font)fontConverter.ConvertFromString(WebUtility.HtmlDecode(value));
-                FontDialogObjectProp.Font = font;
+                FontDialogObjectProp.Font = (Font)fontConverter.ConvertFromString(WebUtility.HtmlDecode(value));
             }
         }
 
@@ -481,7 +475,7 @@ namespace FenmeFen.Client
         /// defaults is Color.AliceBlue. The sender and event args are never read, which is why
         /// DefaultColors can pass null.
         /// </summary>
-        private void RestColorButtonClick(object sender, EventArgs e)
+        private void ResetColorButtonClick(object sender, EventArgs e)
         {
             ModifyAndStoreColor(_pictureBoxAlarmObject, (BIT_OptionsDialogPlugin.defaultAlarmObjectColor));
             ModifyAndStoreColor(_pictureBoxFireObject, (BIT_OptionsDialogPlugin.defaultFireObjectColor));
