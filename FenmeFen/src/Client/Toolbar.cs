@@ -27,7 +27,7 @@ namespace FenmeFen.Client
         private static string GetThisFilePath([CallerFilePath] string path = null)
         { return path; }
 
-        internal static string GetTranslation(string ectractfromResoucefile)
+        internal static string GetTranslation(string resourceName)
         {
             CultureInfo culture = Thread.CurrentThread.CurrentUICulture;
             // The base name must match the embedded resource name exactly, or every lookup fails
@@ -35,7 +35,7 @@ namespace FenmeFen.Client
             ResourceManager res = new ResourceManager("FenmeFen.Resources.BIT_OptionsUserControl", Assembly.GetExecutingAssembly());
             // Strings are resolved for the current thread's UI culture, falling back to the
             // neutral resources when that culture has no entry.
-            return res.GetString(ectractfromResoucefile, culture);
+            return res.GetString(resourceName, culture);
         }
     }
 }
