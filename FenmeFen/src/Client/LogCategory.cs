@@ -3,7 +3,7 @@ namespace FenmeFen.Client
     /// <summary>
     /// Category names used to tag log entries by plugin area.
     /// </summary>
-    class LoggingLevel
+    class LogCategory
     {
         /// <summary>
         /// Fields are static and writable, so any code can reassign them at runtime.
