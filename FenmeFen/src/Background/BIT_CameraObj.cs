@@ -17,7 +17,7 @@ namespace FenmeFen.Background
 {
     public partial class BIT_CameraObj : IDisposable
 	{
-        object _ResponseMessageParser;
+        object _responseReceiver;
         #region Public Properties
         public PTZmode IsPTZ { get; set; }
 		public IXDALINCam IsIxdalin { get; set; }
@@ -33,13 +33,13 @@ namespace FenmeFen.Background
 		/// Static and shared by all instances. It starts from MaxNofObjects at type load and
 		/// follows it only when the arrays grow.
 		/// </summary>
-		private static int mxNofO = (int)Client.BIT_OptionsDialogPlugin.MaxNofObjects;
+		private static int allocatedNofObjects = (int)Client.BIT_OptionsDialogPlugin.MaxNofObjects;
 		public ConfigurationItem CameraConfigItem { get; set; }
 		public VideoOS.Platform.Live.MetadataLiveSource _metadataSource { get; set; }
 		public VideoOS.Platform.Data.MetadataPlaybackSource _metadataReplaySource { get; set; }
 		public VideoOS.Platform.Data.MetadataPlaybackData _followingMetadataContent { get; set; }
 		public Polygon[] _shapes { get; private set; }
-		public Shape[] _bb1 { get; private set; }
+		public Shape[] _boundingBoxes { get; private set; }
 		public Polyline[] _trajectory { get; private set; }
 		public List<string> _attributes { get; private set; }
 		public Ellipse[] _outOfBoundsMarker { get; private set; }
@@ -264,11 +264,11 @@ namespace FenmeFen.Background
 			Client.BIT_OptionsDialogPlugin.MaxNofObjects = (Client.BIT_OptionsDialogPlugin.MaxNofObjects == 0) ? 1 : Client.BIT_OptionsDialogPlugin.MaxNofObjects;
 			if (Client.BIT_OptionsDialogPlugin.MaxNofObjects > _shapes.Length)
 			{
-				mxNofO = (int)Client.BIT_OptionsDialogPlugin.MaxNofObjects;
-				_shapes = new Polygon[mxNofO];
-				_bb1 = new Polygon[mxNofO];
-				_trajectory = new Polyline[mxNofO];
-				_outOfBoundsMarker = new Ellipse[mxNofO];
+				allocatedNofObjects = (int)Client.BIT_OptionsDialogPlugin.MaxNofObjects;
+				_shapes = new Polygon[allocatedNofObjects];
+				_boundingBoxes = new Polygon[allocatedNofObjects];
+				_trajectory = new Polyline[allocatedNofObjects];
+				_outOfBoundsMarker = new Ellipse[allocatedNofObjects];
 				_primitive_Field = new Polygon[32];
 				_primitive_Route = new Polyline[32];
 				_primitive_Line = new Polyline[32];
@@ -277,7 +277,7 @@ namespace FenmeFen.Background
 			for (int i = 0; i < Client.BIT_OptionsDialogPlugin.MaxNofObjects; i++)
 			{
 				// The Tag "00000" parses to 0 when the right-click handler converts it to UInt64.
-				_bb1[i] = new Polygon
+				_boundingBoxes[i] = new Polygon
 				{
 					Tag = "00000"
 				};
@@ -391,7 +391,7 @@ namespace FenmeFen.Background
 				closeVCDDecoder();
 				_CameraFQID = null;
 
-				// _shapes and _bb1 are made on the first drawing; the option may have been raised
+				// _shapes and _boundingBoxes are made on the first drawing; the option may have been raised
 				// since, so the loop stops at their length.
 				for (int i = 0; _shapes != null && i < Client.BIT_OptionsDialogPlugin.MaxNofObjects && i < _shapes.Length; i++)
 				{
@@ -399,10 +399,10 @@ namespace FenmeFen.Background
 					_shapes[i].MouseRightButtonDown -= BIT_CameraObj_MouseRightButtonDown;
 					_shapes[i].MouseLeave -= BIT_CameraObj_MouseLeave;
 					_shapes[i] = null;
-					_bb1[i].MouseEnter -= BIT_CameraObj_MouseEnter;
-					_bb1[i].MouseRightButtonDown -= BIT_CameraObj_MouseRightButtonDown;
-					_bb1[i].MouseLeave -= BIT_CameraObj_MouseLeave;
-					_bb1[i] = null;
+					_boundingBoxes[i].MouseEnter -= BIT_CameraObj_MouseEnter;
+					_boundingBoxes[i].MouseRightButtonDown -= BIT_CameraObj_MouseRightButtonDown;
+					_boundingBoxes[i].MouseLeave -= BIT_CameraObj_MouseLeave;
+					_boundingBoxes[i] = null;
 					_trajectory[i] = null;
 					_outOfBoundsMarker[i] = null;
 				}
@@ -416,7 +416,7 @@ namespace FenmeFen.Background
 				}
 
 				if (EnvironmentManager.Instance != null)
-					EnvironmentManager.Instance.UnRegisterReceiver(_ResponseMessageParser);
+					EnvironmentManager.Instance.UnRegisterReceiver(_responseReceiver);
 			}
         }
 
@@ -473,7 +473,6 @@ namespace FenmeFen.Background
 		internal void CheckIxdalinPTZ()
         {
 			// check Camera is PTZ
-			var configItem = this.CameraConfigItem;
 			// PTZ capability is queried once. After that the cached value is reused.
 			if (IsPTZ == PTZmode.UNKNOWN)
 			{
