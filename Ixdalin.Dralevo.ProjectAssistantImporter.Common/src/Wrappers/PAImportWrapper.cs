@@ -17,7 +17,7 @@ internal static class PAImportWrapper
     /// <returns>The handle to access data.</returns>
     [DllImport("paimport.dll", CharSet = CharSet.Ansi, BestFitMapping = false, ThrowOnUnmappableChar = true)]
     [DefaultDllImportSearchPaths(DllImportSearchPath.AssemblyDirectory)]
-    private static extern IntPtr paConvertProjectFileToXml([MarshalAs(UnmanagedType.LPUTF8Str)] string lpStringstring, [MarshalAs(UnmanagedType.LPUTF8Str)] string pwd);
+    private static extern IntPtr paConvertProjectFileToXml([MarshalAs(UnmanagedType.LPUTF8Str)] string filename, [MarshalAs(UnmanagedType.LPUTF8Str)] string password);
 
     /// <summary>
     /// Gets the result.
