@@ -142,13 +142,13 @@ public sealed partial class ImportDataTableRowViewModel : ObservableRecipient
         // Sign becomes the N/S or E/W letter, so the magnitude is formatted without a minus.
         var neg = value < 0.0;
         value = Math.Abs(value);
-        var ivCut = (int)Math.Floor(value);
-        value -= ivCut;
+        var degrees = (int)Math.Floor(value);
+        value -= degrees;
         // Whole seconds of the fraction of a degree: 0.6479° is 2332 s, giving 38 min and 52 s.
-        var iv = (int)Math.Floor(3600.0 * value);
-        var s = iv % 60;
-        var m = (int)Math.Floor((double)iv / 60);
-        value = (value * 3600.0) - iv;
+        var totalSeconds = (int)Math.Floor(3600.0 * value);
+        var s = totalSeconds % 60;
+        var m = (int)Math.Floor((double)totalSeconds / 60);
+        value = (value * 3600.0) - totalSeconds;
         // Milliseconds are computed and passed at index 3, but the format string only uses 0, 1, 2
         // and 4, so they never appear.
         var ms = (int)(1000.0 * value);
@@ -156,7 +156,7 @@ public sealed partial class ImportDataTableRowViewModel : ObservableRecipient
             ? string.Format(
             CultureInfo.InvariantCulture,
             "{0}°{1:00}'{2:00}\"{4}",
-            ivCut,
+            degrees,
             m,
             s,
             ms,
@@ -164,7 +164,7 @@ public sealed partial class ImportDataTableRowViewModel : ObservableRecipient
             : string.Format(
             CultureInfo.InvariantCulture,
             "{0}°{1:00}'{2:00}\"{4}",
-            ivCut,
+            degrees,
             m,
             s,
             ms,
