@@ -98,8 +98,7 @@ public sealed partial class FileSelectionViewModel : ObservableRecipient, IFileS
         {
             Filter = "Project Assistant export file (*.bpassist)|*.bpassist",
         };
-        bool? result = dlg.ShowDialog();
-        if (result == true)
+        if (dlg.ShowDialog() == true)
         {
             this.ProjectPath = dlg.FileName;
         }
