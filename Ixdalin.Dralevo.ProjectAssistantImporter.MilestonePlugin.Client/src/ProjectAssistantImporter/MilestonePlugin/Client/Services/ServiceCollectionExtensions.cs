@@ -1,10 +1,9 @@
 using Ixdalin.Dralevo.ProjectAssistantImporter.Common;
 using Ixdalin.Dralevo.ProjectAssistantImporter.Common.Services;
 using Ixdalin.Dralevo.ProjectAssistantImporter.Common.ViewModels;
-using Ixdalin.Dralevo.ProjectAssistantImporter.MilestonePlugin.Client.Services;
 using Microsoft.Extensions.DependencyInjection;
 
-namespace Ixdalin.Dralevo.ForensicSearch.Milestone.Services
+namespace Ixdalin.Dralevo.ProjectAssistantImporter.MilestonePlugin.Client.Services
 {
 	internal static class ServiceCollectionExtensions
 	{
