@@ -402,11 +402,11 @@ internal sealed class MilestoneAccessLayer : ISystemAccessService
             camHw.Save();
 
             // Password Change: password differs from MIP password -> Save it to device
-            var x = new NetworkCredential(string.Empty, cam.Password); // Original MIP password
-            var y = new NetworkCredential(string.Empty, camera.Password); // New password from CSV
+            var currentCredential = new NetworkCredential(string.Empty, cam.Password); // Original MIP password
+            var newCredential = new NetworkCredential(string.Empty, camera.Password); // New password from CSV
             // NetworkCredential turns both SecureStrings into plain text so they can be compared;
             // a null password compares as an empty string, so null and empty count as equal.
-            if (x.Password != y.Password)
+            if (currentCredential.Password != newCredential.Password)
             {
                 var changePasswordTask = camHw.ChangePasswordHardware();
                 changePasswordTask.SecurePassword = camera.Password;
@@ -586,15 +586,15 @@ internal sealed class MilestoneAccessLayer : ISystemAccessService
 
         foreach (var item in importItems)
         {
-            var ii = item.Value;
+            var importItem = item.Value;
             // An item with no recording server able to reach it is marked as an error and will not
             // be imported; its error text is the first faulty server's message, or null if there
             // is none.
-            if (ii.AvailableRecordingServer.Count == 0)
+            if (importItem.AvailableRecordingServer.Count == 0)
             {
-                ii.State = DataItemState.Error;
-                ii.ImportAction = ImportAction.None;
-                ii.ErrorText = ii.FaultyRecordingServer.FirstOrDefault().Value;
+                importItem.State = DataItemState.Error;
+                importItem.ImportAction = ImportAction.None;
+                importItem.ErrorText = importItem.FaultyRecordingServer.FirstOrDefault().Value;
             }
         }
     }
