@@ -56,9 +56,7 @@ namespace Ixdalin.Dralevo.ProjectAssistantImporter.MilestonePlugin.Client.Servic
             mac = mac.Trim().ToUpper(CultureInfo.CurrentCulture);
             // Re-emits the parsed bytes as upper-case hex pairs joined by hyphens, e.g.
             // "001122334455" becomes "00-11-22-33-44-55".
-            mac = string.Join("-", System.Net.NetworkInformation.PhysicalAddress.Parse(mac).GetAddressBytes().Select(z => z.ToString("X2", CultureInfo.InvariantCulture)).ToArray());
-
-            return mac;
+            return string.Join("-", System.Net.NetworkInformation.PhysicalAddress.Parse(mac).GetAddressBytes().Select(z => z.ToString("X2", CultureInfo.InvariantCulture)).ToArray());
         }
     }
 }

@@ -182,9 +182,8 @@ internal sealed class MilestoneAccessLayer : ISystemAccessService
                     Strings.MilestoneAccessLayer_Error_Unexpected,
                     camera.IP));
             }
-            var grpPath = grpRet.Path;
             // The new group lives on the master site, whatever recorder the hardware is on.
-            camGroup = new CameraGroup(EnvironmentManager.Instance.MasterSite.ServerId, grpPath);
+            camGroup = new CameraGroup(EnvironmentManager.Instance.MasterSite.ServerId, grpRet.Path);
         }
         // see Form_AddCameraGroup_OnAddOK (VMS ConfigurationPlugin)
         foreach (Camera cam in hw.CameraFolder.Cameras)
@@ -212,8 +211,7 @@ internal sealed class MilestoneAccessLayer : ISystemAccessService
                     Strings.MilestoneAccessLayer_Error_Unexpected,
                     camera.IP));
             }
-            var grpPath = grpRet.Path;
-            metaGroup = new MetadataGroup(EnvironmentManager.Instance.MasterSite.ServerId, grpPath);
+            metaGroup = new MetadataGroup(EnvironmentManager.Instance.MasterSite.ServerId, grpRet.Path);
         }
         // see Form_AddCameraGroup_OnAddOK (VMS ConfigurationPlugin)
         foreach (var meta in hw.MetadataFolder.Metadatas)
@@ -608,8 +606,7 @@ internal sealed class MilestoneAccessLayer : ISystemAccessService
         var recordingServerFolder = new RecordingServerFolder();
         foreach (RecordingServer rec in recordingServerFolder.RecordingServers)
         {
-            var entry = new MilestoneRecorderInfo(new Guid(rec.Id), rec.DisplayName, rec);
-            recorders.Add(entry);
+            recorders.Add(new MilestoneRecorderInfo(new Guid(rec.Id), rec.DisplayName, rec));
         }
 
         // this should be faster than AllRecordingServers, FindRecorderByIp as data
