@@ -182,9 +182,8 @@ internal sealed class MilestoneAccessLayer : ISystemAccessService
                     Strings.MilestoneAccessLayer_Error_Unexpected,
                     camera.IP));
             }
-            var grpPath = grpRet.Path;
             // The new group lives on the master site, whatever recorder the hardware is on.
-            camGroup = new CameraGroup(EnvironmentManager.Instance.MasterSite.ServerId, grpPath);
+            camGroup = new CameraGroup(EnvironmentManager.Instance.MasterSite.ServerId, grpRet.Path);
         }
         // see Form_AddCameraGroup_OnAddOK (VMS ConfigurationPlugin)
         foreach (Camera cam in hw.CameraFolder.Cameras)
@@ -212,8 +211,7 @@ internal sealed class MilestoneAccessLayer : ISystemAccessService
                     Strings.MilestoneAccessLayer_Error_Unexpected,
                     camera.IP));
             }
-            var grpPath = grpRet.Path;
-            metaGroup = new MetadataGroup(EnvironmentManager.Instance.MasterSite.ServerId, grpPath);
+            metaGroup = new MetadataGroup(EnvironmentManager.Instance.MasterSite.ServerId, grpRet.Path);
         }
         // see Form_AddCameraGroup_OnAddOK (VMS ConfigurationPlugin)
         foreach (var meta in hw.MetadataFolder.Metadatas)
@@ -402,11 +400,11 @@ internal sealed class MilestoneAccessLayer : ISystemAccessService
             camHw.Save();
 
             // Password Change: password differs from MIP password -> Save it to device
-            var x = new NetworkCredential(string.Empty, cam.Password); // Original MIP password
-            var y = new NetworkCredential(string.Empty, camera.Password); // New password from CSV
+            var currentCredential = new NetworkCredential(string.Empty, cam.Password); // Original MIP password
+            var newCredential = new NetworkCredential(string.Empty, camera.Password); // New password from CSV
             // NetworkCredential turns both SecureStrings into plain text so they can be compared;
             // a null password compares as an empty string, so null and empty count as equal.
-            if (x.Password != y.Password)
+            if (currentCredential.Password != newCredential.Password)
             {
                 var changePasswordTask = camHw.ChangePasswordHardware();
                 changePasswordTask.SecurePassword = camera.Password;
@@ -586,15 +584,15 @@ internal sealed class MilestoneAccessLayer : ISystemAccessService
 
         foreach (var item in importItems)
         {
-            var ii = item.Value;
+            var importItem = item.Value;
             // An item with no recording server able to reach it is marked as an error and will not
             // be imported; its error text is the first faulty server's message, or null if there
             // is none.
-            if (ii.AvailableRecordingServer.Count == 0)
+            if (importItem.AvailableRecordingServer.Count == 0)
             {
-                ii.State = DataItemState.Error;
-                ii.ImportAction = ImportAction.None;
-                ii.ErrorText = ii.FaultyRecordingServer.FirstOrDefault().Value;
+                importItem.State = DataItemState.Error;
+                importItem.ImportAction = ImportAction.None;
+                importItem.ErrorText = importItem.FaultyRecordingServer.FirstOrDefault().Value;
             }
         }
     }
@@ -608,8 +606,7 @@ internal sealed class MilestoneAccessLayer : ISystemAccessService
         var recordingServerFolder = new RecordingServerFolder();
         foreach (RecordingServer rec in recordingServerFolder.RecordingServers)
         {
-            var entry = new MilestoneRecorderInfo(new Guid(rec.Id), rec.DisplayName, rec);
-            recorders.Add(entry);
+            recorders.Add(new MilestoneRecorderInfo(new Guid(rec.Id), rec.DisplayName, rec));
         }
 
         // this should be faster than AllRecordingServers, FindRecorderByIp as data
