@@ -9,7 +9,7 @@ namespace WelriZa.Client
         /// <summary>
         /// This GUID marks an unused slot; a new Preset starts empty until a name is set.
         /// </summary>
-        private string _name = "1105DD03-B556-4312-A971-AE6C34EB159F";
+        private string _name = BDewarping_ViewItemManager.emptyPresetString;
 
         private string _config;
         #endregion Private Fields
@@ -38,7 +38,7 @@ namespace WelriZa.Client
     /// Same empty marker as Preset; ItemString holds a Base64 encoded serialized camera item, or
     /// null when never set.
     /// </summary>
-    private string _name = "1105DD03-B556-4312-A971-AE6C34EB159F";
+    private string _name = BDewarping_ViewItemManager.emptyPresetString;
         private string _item;
 
     #endregion Private Fields

@@ -38,7 +38,7 @@ namespace WelriZa.Client
         Preset preset = _viewItemManager.GetPreset((int)i);
         // This GUID is the marker for an empty preset slot; empty slots are listed as their
         // 1-based number with a colon, e.g. "3:".
-        if (preset.Name == "1105DD03-B556-4312-A971-AE6C34EB159F")
+        if (preset.Name == BDewarping_ViewItemManager.emptyPresetString)
         {
           _listBoxPresets.Items.Add(i.ToString() + (":"));
         }
@@ -54,7 +54,7 @@ namespace WelriZa.Client
 
         // Camera list slots still holding the empty marker are left out of the drop-down, which
         // starts with the "Select Camera List" entry.
-        if (cameraListItemProperties.Name != "1105DD03-B556-4312-A971-AE6C34EB159F")
+        if (cameraListItemProperties.Name != BDewarping_ViewItemManager.emptyPresetString)
           _buttonSelect.Items.Add(cameraListItemProperties.Name);
         cameraListItemProperties = null;
       }
@@ -119,7 +119,7 @@ namespace WelriZa.Client
         for (uint i = 1; i <= _viewItemManager.NofPresets; i++)
         {
           Preset preset = _viewItemManager.GetPreset((int)i);
-          if (preset.Name == "1105DD03-B556-4312-A971-AE6C34EB159F")
+          if (preset.Name == BDewarping_ViewItemManager.emptyPresetString)
           {
             _listBoxPresets.Items.Add(i.ToString() + (":"));
           }
@@ -317,8 +317,8 @@ namespace WelriZa.Client
               cameraListItemProperties = _viewItemManager.GetCameraListItemProperties(i);
               if (cameraListItemProperties.ItemString != null)
               {
-                cameraListItemProperties.Name = "1105DD03-B556-4312-A971-AE6C34EB159F";
-                cameraListItemProperties.ItemString = "1105DD03-B556-4312-A971-AE6C34EB159F";
+                cameraListItemProperties.Name = BDewarping_ViewItemManager.emptyPresetString;
+                cameraListItemProperties.ItemString = BDewarping_ViewItemManager.emptyPresetString;
                 _viewItemManager.SetCameraList(cameraListItemProperties, i);
               }
             }
@@ -470,7 +470,7 @@ namespace WelriZa.Client
           else
           {
             // Clearing only resets the name to the empty marker; the stored Config is kept.
-            preset.Name = "1105DD03-B556-4312-A971-AE6C34EB159F";
+            preset.Name = BDewarping_ViewItemManager.emptyPresetString;
             _viewItemManager.SetPreset(preset, _listBoxPresets.SelectedIndex + 1);
             _listBoxPresets.Items[_listBoxPresets.SelectedIndex] = (_listBoxPresets.SelectedIndex + 1).ToString() + ":";
           }
@@ -489,7 +489,7 @@ namespace WelriZa.Client
       if (_listBoxPresets.SelectedIndex > -1 && _viewItemManager.SelectedCamera != null)
       {
         // An empty slot can be saved but not cleared.
-        if (_viewItemManager.GetPreset(_listBoxPresets.SelectedIndex + 1).Name == "1105DD03-B556-4312-A971-AE6C34EB159F")
+        if (_viewItemManager.GetPreset(_listBoxPresets.SelectedIndex + 1).Name == BDewarping_ViewItemManager.emptyPresetString)
         {
           _btnClear.IsEnabled = false;
           _btnSave.IsEnabled = true;

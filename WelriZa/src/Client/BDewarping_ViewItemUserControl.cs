@@ -1760,7 +1760,7 @@ namespace WelriZa.Client
             for (ushort i = 1; i <= _viewItemManager.NofPresets; i++)
             {
                 var preset = _viewItemManager.GetPreset(i);
-                if (preset.Name != "1105DD03-B556-4312-A971-AE6C34EB159F") //dummy preset
+                if (preset.Name != BDewarping_ViewItemManager.emptyPresetString) //dummy preset
                 {
                     _presetsMenuStrip.Items.Add(preset.Name);
                 }
